@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Popup : MonoBehaviour
+{
+	void Start()
+	{
+	}
+	void Update()
+	{
+	}
+}
