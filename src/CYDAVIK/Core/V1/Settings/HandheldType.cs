@@ -1,0 +1,8 @@
+namespace CYDAVIK.Core.V1.Settings
+{
+	public enum HandheldType
+	{
+		PHONE,
+		TABLET
+	}
+}

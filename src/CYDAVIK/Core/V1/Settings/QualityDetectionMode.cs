@@ -1,0 +1,7 @@
+namespace CYDAVIK.Core.V1.Settings
+{
+	public enum QualityDetectionMode
+	{
+		DPI
+	}
+}

@@ -1,0 +1,15 @@
+// Stand-in for TextMesh Pro's TMP_Text and TextMeshProUGUI: the text they show, kept as state.
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public partial class TMP_Text : MaskableGraphic
+    {
+        public virtual string text { get; set; } = string.Empty;
+        public float fontSize { get; set; } = 36f;
+    }
+
+    public partial class TextMeshProUGUI : TMP_Text
+    {
+    }
+}

@@ -1,0 +1,43 @@
+// Stand-in for Unity's UnityEngine.UI Graphic, Image and Text: what they show, kept as state.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public partial class Graphic : UIBehaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public bool raycastTarget { get; set; } = true;
+        public virtual Material material { get; set; }
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
+    }
+
+    public partial class MaskableGraphic : Graphic
+    {
+    }
+
+    public partial class Image : MaskableGraphic
+    {
+        public Sprite sprite { get; set; }
+        public bool preserveAspect { get; set; }
+        public float fillAmount { get; set; } = 1f;
+
+        public void SetNativeSize()
+        {
+            if (sprite != null)
+            {
+                rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
+            }
+        }
+    }
+
+    public partial class Text : MaskableGraphic
+    {
+        public virtual string text { get; set; } = string.Empty;
+        public int fontSize { get; set; } = 14;
+    }
+}
