@@ -61,6 +61,12 @@ namespace UnityEngine.StandIn
             Screen.s_dpi = dpi;
         }
 
+        // The scene names in build order, which SceneManager.LoadScene(int) and buildIndex use.
+        public static void SetBuildScenes(params string[] names)
+        {
+            UnityEngine.SceneManagement.SceneManager.s_buildScenes = new List<string>(names);
+        }
+
         public static void SetPlatform(RuntimePlatform platform)
         {
             Application.s_platform = platform;

@@ -1,0 +1,114 @@
+// Stand-in for Unity's EventSystem.current and RaycastAll, and the UIBehaviour message methods UGUI classes override.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.UI;
+
+namespace UnityEngine.EventSystems
+{
+    public struct RaycastResult
+    {
+        public GameObject gameObject { get; set; }
+        public Vector2 screenPosition { get; set; }
+        public int index { get; set; }
+    }
+
+    public partial class UIBehaviour
+    {
+        protected virtual void Awake()
+        {
+        }
+
+        protected virtual void Start()
+        {
+        }
+
+        protected virtual void OnEnable()
+        {
+        }
+
+        protected virtual void OnDisable()
+        {
+        }
+
+        protected virtual void OnDestroy()
+        {
+        }
+
+        public virtual bool IsActive()
+        {
+            return isActiveAndEnabled;
+        }
+    }
+
+    public partial class EventSystem
+    {
+        static EventSystem s_current;
+
+        public static EventSystem current
+        {
+            get { return s_current != null ? s_current : null; }
+            set { s_current = value; }
+        }
+
+        protected override void OnEnable()
+        {
+            s_current = this;
+        }
+
+        // The active objects whose raycast-target Graphic rect holds the point, top-most (last in hierarchy order) first.
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            List<GameObject> hits = new List<GameObject>();
+            foreach (GameObject root in GameObject.Live().Where(g => g.transform.parent == null))
+            {
+                foreach (GameObject go in root.Descendants(false))
+                {
+                    Graphic graphic = go.GetComponent<Graphic>();
+                    if (graphic != null && graphic.raycastTarget && graphic.enabled && BlocksRaycasts(go) && Contains(go.transform as RectTransform, eventData.position))
+                    {
+                        hits.Add(go);
+                    }
+                }
+            }
+            hits.Reverse();
+            for (int i = 0; i < hits.Count; i++)
+            {
+                raycastResults.Add(new RaycastResult { gameObject = hits[i], screenPosition = eventData.position, index = i });
+            }
+        }
+
+        static bool BlocksRaycasts(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                CanvasGroup group = t.GetComponent<CanvasGroup>();
+                if (group != null && group.enabled)
+                {
+                    if (!group.blocksRaycasts)
+                    {
+                        return false;
+                    }
+                    if (group.ignoreParentGroups)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return true;
+        }
+
+        static bool Contains(RectTransform rect, Vector2 point)
+        {
+            if (rect == null)
+            {
+                return false;
+            }
+            Vector3[] corners = new Vector3[4];
+            rect.GetWorldCorners(corners);
+            float xMin = corners.Min(c => c.x), xMax = corners.Max(c => c.x);
+            float yMin = corners.Min(c => c.y), yMax = corners.Max(c => c.y);
+            return point.x >= xMin && point.x <= xMax && point.y >= yMin && point.y <= yMax;
+        }
+    }
+}
