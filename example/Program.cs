@@ -7,10 +7,17 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
+using CYDAVIK.Core.V1.Scenes;
+using CYDAVIK.DalneTia.Popups;
+using CYDAVIK.DalneTia.Scenes;
+using CYDAVIK.DalneTia.UserData;
+using CYDAVIK.DalneTia.Webview;
+using CYDAVIK.UI.V1;
+using CYDAVIK.WebServices.V1;
 
 public static class Host
 {
-    // What the first scene holds: a camera and an EventSystem.
+    // What the first scene holds: a camera, an EventSystem, the UILayer and the app's singletons.
     public static void Boot()
     {
         Player.Reset();
@@ -18,6 +25,15 @@ public static class Host
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         new GameObject("EventSystem").AddComponent<EventSystem>();
+        GameObject uiLayer = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UILayer"));
+        uiLayer.GetComponent<Canvas>().worldCamera = camera.GetComponent<Camera>();
+        new GameObject("SceneLoader").AddComponent<ELASceneLoader>();
+        new GameObject("SceneChecker").AddComponent<ELASceneChecker>();
+        _ = LoadingIndicatorHandler.instance;
+        _ = WindowsManager.instance;
+        _ = UserDataManager.instance;
+        _ = UnityWebviewController.instance;
+        _ = WebServicesWrapper.instance;
     }
 
     public static Type FindType(string name)

@@ -10,6 +10,11 @@ namespace UnityEngine.UI
         public bool raycastTarget { get; set; } = true;
         public virtual Material material { get; set; }
 
+        public Canvas canvas
+        {
+            get { return GetComponentInParent<Canvas>(); }
+        }
+
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }

@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using CYDAVIK.DalneTia.Device;
-using CYDAVIK.DalneTia.Quests;
 using CYDAVIK.DalneTia.Webview;
-using CYDAVIK.Analytics.V1;
 using CYDAVIK.Core.Synapse.V1;
 using CYDAVIK.DalneTia.UserData;
 using CYDAVIK.WebServices.V1;
 using CYDAVIK.UI.V1;
-using CYDAVIK.DalneTia.Audio;
 
 
 namespace CYDAVIK.Core.V1.Scenes

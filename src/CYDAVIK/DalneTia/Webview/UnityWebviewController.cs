@@ -1,0 +1,21 @@
+namespace CYDAVIK.DalneTia.Webview
+{
+    using CYDAVIK.Core.V1;
+
+    /// <summary>
+    /// Hosts the in-app HTML webview, with its cookie store.
+    /// </summary>
+    public class UnityWebviewController : MonoSingleton<UnityWebviewController>
+    {
+        public global::Webview.WebviewObject m_Webview;
+
+        protected override void Awake()
+        {
+            base.Awake();
+            if (m_Webview == null)
+            {
+                m_Webview = gameObject.AddComponent<global::Webview.WebviewObject>();
+            }
+        }
+    }
+}
