@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using Picker;
 
 public class MonthItemSource : MassivePickerItem {
