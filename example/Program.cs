@@ -1,12 +1,18 @@
 // The start: boots what the app's first scene would hold, adds the entry component its argument names, runs frames and prints.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
+using CYDAVIK.Analytics.V1;
+using CYDAVIK.DalneTia.Facebook;
+using ELA.Analytics;
+using Newtonsoft.Json.Linq;
+using Server;
 using CYDAVIK.Core.V1.Scenes;
 using CYDAVIK.DalneTia.Popups;
 using CYDAVIK.DalneTia.Scenes;
@@ -17,9 +23,19 @@ using CYDAVIK.WebServices.V1;
 
 public static class Host
 {
+    // The server stand-in, at the root URL of the app's settings; the Graph host is mapped to it.
+    static void StartServer()
+    {
+        string settings = File.ReadAllText(Path.Combine(Application.streamingAssetsPath, WebServicesWrapper.SETTINGS_FILE));
+        Uri root = new Uri((string)JObject.Parse(settings)["root_url"]);
+        BackendServer.Start(root.ToString());
+        Player.MapHost("graph.facebook.com", root.Authority);
+    }
+
     // What the first scene holds: a camera, an EventSystem, the UILayer and the app's singletons.
     public static void Boot()
     {
+        StartServer();
         Player.Reset();
         GameObject camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";
@@ -29,11 +45,14 @@ public static class Host
         uiLayer.GetComponent<Canvas>().worldCamera = camera.GetComponent<Camera>();
         new GameObject("SceneLoader").AddComponent<ELASceneLoader>();
         new GameObject("SceneChecker").AddComponent<ELASceneChecker>();
+        new GameObject("AnalyticsTranslator").AddComponent<ELAAnalyticsTranslator>();
+        new GameObject("FacebookManager").AddComponent<FacebookManager>();
         _ = LoadingIndicatorHandler.instance;
         _ = WindowsManager.instance;
         _ = UserDataManager.instance;
         _ = UnityWebviewController.instance;
         _ = WebServicesWrapper.instance;
+        _ = AnalyticsReporter.instance;
     }
 
     public static Type FindType(string name)

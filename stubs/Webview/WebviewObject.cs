@@ -9,6 +9,11 @@ namespace Webview
     {
         readonly CookieContainer m_cookies = new CookieContainer();
 
+        public string userAgent
+        {
+            get { return "Mozilla/5.0 (Linux; Android) StandInWebview/1.0"; }
+        }
+
         // The value of the cookie that a request to url would carry, or an empty string.
         public string GetCookie(string url, string name)
         {

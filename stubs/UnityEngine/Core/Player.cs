@@ -18,6 +18,23 @@ namespace UnityEngine.StandIn
         public static readonly List<string> log = new List<string>();
         public static readonly List<Exception> exceptions = new List<Exception>();
 
+        // HTTP transfers in flight; each frame waits for them, so an answer is seen by the next frame.
+        internal static readonly List<System.Threading.Tasks.Task> s_transfers = new List<System.Threading.Tasks.Task>();
+        static readonly Dictionary<string, string> s_hostMap = new Dictionary<string, string>();
+
+        // Points a host name that the code fixes at an address of this machine, such as "127.0.0.1:8765"; the request goes there over plain HTTP.
+        public static void MapHost(string host, string address)
+        {
+            s_hostMap[host] = address;
+        }
+
+        internal static string Mapped(string url)
+        {
+            Uri uri = new Uri(url);
+            string address;
+            return s_hostMap.TryGetValue(uri.Host, out address) ? "http://" + address + uri.PathAndQuery : url;
+        }
+
         // Runs once a frame after the destroys; SceneManager hangs its pending load here.
         internal static Action s_endOfFrame;
 
@@ -37,6 +54,7 @@ namespace UnityEngine.StandIn
             s_coroutines.Clear();
             s_destroys.Clear();
             s_delayedDestroys.Clear();
+            s_transfers.Clear();
             log.Clear();
             exceptions.Clear();
             s_endOfFrame = null;
@@ -104,6 +122,8 @@ namespace UnityEngine.StandIn
         public static void Frame()
         {
             Time.s_frameCount++;
+            System.Threading.Tasks.Task.WaitAll(s_transfers.ToArray(), TimeSpan.FromSeconds(30));
+            s_transfers.Clear();
             foreach (MonoBehaviour mb in s_pendingStarts.ToList())
             {
                 s_pendingStarts.Remove(mb);

@@ -2,7 +2,6 @@ using UnityEngine;
 using CYDAVIK.Core.V1.AppData;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using UnityEngine.Networking;
 using System;
 
 namespace CYDAVIK.DalneTia.Facebook

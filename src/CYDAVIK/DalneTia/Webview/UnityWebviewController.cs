@@ -9,6 +9,11 @@ namespace CYDAVIK.DalneTia.Webview
     {
         public global::Webview.WebviewObject m_Webview;
 
+        public string userAgent
+        {
+            get { return m_Webview.userAgent; }
+        }
+
         protected override void Awake()
         {
             base.Awake();

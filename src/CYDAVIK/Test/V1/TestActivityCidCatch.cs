@@ -102,6 +102,9 @@ namespace CYDAVIK.Test.V1
 
         private void MakeApiCall()
         {
+            var parameters = new Dictionary<string, string>();
+            parameters["cid"] = m_cidField.text;
+            new ActivityApiHandler().StartActivity<CYDAVIKWebServicesResponse<StartPuzzleActivityPayload<JigsawLevel>>>(parameters, OnApiComplete);
         }
 
         private void OnApiComplete(CYDAVIKWebServicesResponse<StartPuzzleActivityPayload<JigsawLevel>> apiResponse)

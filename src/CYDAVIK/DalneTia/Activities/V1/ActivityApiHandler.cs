@@ -1,5 +1,4 @@
 using CYDAVIK.Analytics.V1;
-using CYDAVIK.DalneTia.Cards.V1;
 using CYDAVIK.WebServices.V1;
 using Newtonsoft.Json;
 using System;

@@ -1,0 +1,169 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using CYDAVIK.Analytics.V1;
+using CYDAVIK.Core.Synapse.V1;
+using CYDAVIK.Core.V1.AppData;
+using CYDAVIK.DalneTia.Activities.V1;
+using CYDAVIK.DalneTia.Debugger.V1;
+using CYDAVIK.DalneTia.Facebook;
+using CYDAVIK.Test.V1;
+using CYDAVIK.WebServices.V1;
+using Newtonsoft.Json.Linq;
+using Server;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+public class WebServicesTests : HostTest
+{
+    static T Call<T>(System.Action<System.Action<T>> request) where T : class
+    {
+        T answer = null;
+        bool done = false;
+        request(r => { answer = r; done = true; });
+        Assert.True(Player.RunUntil(() => done, 10));
+        return answer;
+    }
+
+    [Fact]
+    public void StartUpEnumeratesDomainsAndKillSwitch()
+    {
+        Player.RunUntil(() => WebServicesWrapper.instance.resourceEnumerateData != null, 10);
+        WebServicesWrapper wrapper = WebServicesWrapper.instance;
+        Assert.Equal("http://127.0.0.1:8765/cdn/", wrapper.GetDomainWithKey(WebServicesWrapper.DomainKey.CdnContentRootUrl));
+        Assert.Equal("https://www.dalnetia.com/", wrapper.GetDomainWithKey(WebServicesWrapper.DomainKey.SiteRootUrl));
+        var prompt = wrapper.resourceEnumerateData.m_actionData.killSwitchData.informative.Single();
+        Assert.Equal("android", prompt.m_device);
+        Assert.Equal(1f, prompt.m_apiVersion);
+        Assert.Empty(wrapper.resourceEnumerateData.m_actionData.killSwitchData.restrictive);
+    }
+
+    [Fact]
+    public void ActivityCallsSendTheirArgumentsAndGetTypedAnswers()
+    {
+        ActivityApiHandler api = new ActivityApiHandler();
+        var start = Call<CYDAVIKWebServicesResponse<StartPuzzleActivityPayload<JigsawLevel>>>(cb =>
+            api.StartActivity(new Dictionary<string, string> { { "cid", "1001,4,5" }, { "lessonid", "x" }, { "level", "3" } }, cb));
+        Assert.True(start.m_success);
+        Assert.Equal("jigsaw", start.m_payload.m_engineInfo.m_activityInfo.m_type);
+        var sent = BackendServer.Posted("/api/user_start_activity").Last();
+        Assert.Equal("android", sent["Platform"]);
+        JObject arguments = JObject.Parse(sent["arguments"]);
+        Assert.Equal("1001", (string)arguments["cid"]);
+        Assert.Equal(0, (int)arguments["lesson_id"]);
+        Assert.Equal(3, (int)arguments["level"]);
+
+        var art = Call<CYDAVIKWebServicesResponse<JObject>>(cb =>
+            api.StartFreeDrawFromUserArt(new Dictionary<string, string> { { "imgurl", "/a.png" } }, cb));
+        Assert.Equal("/a.png", (string)art.m_payload["engine_info"]["content_info"]["background_image_path"]);
+        var jigsaw = Call<CYDAVIKWebServicesResponse<JObject>>(cb => api.StartJigsawFromUserArt(new Dictionary<string, string>(), cb));
+        Assert.Equal("jigsaw", (string)jigsaw.m_payload["engine_info"]["activity_info"]["type"]);
+
+        long game = start.m_payload.m_gameResultId;
+        var end = Call<CYDAVIKWebServicesResponse<JObject>>(cb =>
+            api.EndActivity(game, new Dictionary<string, string> { { "custom_Points", "7" }, { "teachers_lessons_id", "3" } }, cb));
+        Assert.True(end.m_success);
+        JObject ended = JObject.Parse(BackendServer.Posted("/api/user_end_activity").Last()["arguments"]);
+        Assert.Equal(7, (int)ended["custom_points"]);
+        Assert.Equal(3, (int)ended["teacher_lesson_id"]);
+
+        var cancel = Call<CYDAVIKWebServicesResponse<JObject>>(cb => api.CancelActivity(game, new Dictionary<string, string>(), cb));
+        Assert.False(cancel.m_success);
+    }
+
+    [Fact]
+    public void UnknownCategoryAnswersSuccessFalse()
+    {
+        var start = Call<CYDAVIKWebServicesResponse<StartPuzzleActivityPayload<JigsawLevel>>>(cb =>
+            new ActivityApiHandler().StartActivity(new Dictionary<string, string> { { "cid", "999" } }, cb));
+        Assert.NotNull(start);
+        Assert.False(start.m_success);
+    }
+
+    [Fact]
+    public void PageAreaIsRewrittenForNativeAndWebview()
+    {
+        AnalyticsTranslator translator = AnalyticsTranslator.instance;
+        FieldInfo area = typeof(AnalyticsTranslator).GetField("m_pageArea", BindingFlags.Instance | BindingFlags.NonPublic);
+        var expected = new[]
+        {
+            new[] { "native member::home", "native home", "html5 member:: member::home" },
+            new[] { "native non-member::games", "native games", "html5 member:: non-member::games" },
+            new[] { "home", "native home", "html5 member::home" },
+            new[] { null, "native ", "html5 member::" },
+        };
+        foreach (string[] row in expected)
+        {
+            area.SetValue(translator, row[0]);
+            BaseEventLogPayload payload = translator.GetBaseEventLogPayloadForActivities(new Dictionary<string, string> { { "cid", "1" } });
+            Assert.Equal(row[1], payload.m_area);
+            Assert.Equal(row[2], payload.m_page);
+        }
+    }
+
+    [Fact]
+    public void FacebookEventIsPostedToTheGraphOnlyWithAnAppId()
+    {
+        int before = BackendServer.Posted("/activities").Count;
+        AppData.FacebookAppID = "";
+        FacebookManager.LogEventOnlyName("Rated");
+        Player.Frames(2);
+        Assert.Equal(before, BackendServer.Posted("/activities").Count);
+        try
+        {
+            AppData.FacebookAppID = "4242";
+            FacebookManager.LogEventOnlyName("Rated");
+            Player.Frames(2);
+        }
+        finally
+        {
+            AppData.FacebookAppID = "";
+        }
+        Assert.Contains("Request sent successfully", string.Join("\n", Player.log));
+        var post = BackendServer.Posted("/v2.1/4242/activities").Single();
+        Assert.Equal("CUSTOM_APP_EVENTS", post["event"]);
+        Assert.Equal("com.dalnetia.ela", post["bundle_id"]);
+        Assert.Equal("fb_mobile_rate", (string)JArray.Parse(post["custom_events"])[0]["_eventName"]);
+    }
+
+    [Fact]
+    public void TypedCategoryIdLoadsItsActivityScene()
+    {
+        Recorder recorder = Recorder.Create();
+        TestActivityCidCatch qa = TestActivityCidCatch.Create();
+        qa.EnableButton();
+        GameObject enter = qa.transform.Find("EnterButton").gameObject;
+        qa.transform.Find("CidField").GetComponent<InputField>().text = "1001";
+        ExecuteEvents.Execute(enter, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Player.Frames(3);
+        LoadSceneSC load = recorder.received.OfType<LoadSceneSC>().Single();
+        Assert.Equal("JigsawMain", load.m_scene);
+        Assert.Equal("1001", load.m_parameters["cid"]);
+        Assert.Equal("1001", PlayerPrefs.GetString("TestActivityCidCatch.m_cidField"));
+
+        qa = TestActivityCidCatch.Create();
+        qa.EnableButton();
+        Assert.Equal("1001", qa.transform.Find("CidField").GetComponent<InputField>().text);
+        qa.transform.Find("CidField").GetComponent<InputField>().text = "";
+        ExecuteEvents.Execute(qa.transform.Find("EnterButton").gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Player.Frames(3);
+        Assert.Single(recorder.received.OfType<LoadSceneSC>());
+        Assert.Contains("Error: Wrong response or unknown activity type=none", Player.log);
+    }
+
+    [Fact]
+    public void DebuggerLoadsAndOpensOnAShake()
+    {
+        GameObject wrapper = Host.Place<SRDebuggerWrapper>().gameObject;
+        SRDebug.Instance.HideDebugPanel();
+        Assert.NotNull(wrapper.GetComponent<OpenSRDebugOnShake>());
+        Player.Frames(2);
+        Assert.False(SRDebug.Instance.IsDebugPanelVisible);
+        Player.SetAcceleration(new Vector3(2.5f, 0.5f, -1f));
+        Player.Frame();
+        Assert.True(SRDebug.Instance.IsDebugPanelVisible);
+    }
+}
