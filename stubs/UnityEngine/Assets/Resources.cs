@@ -61,6 +61,10 @@ namespace UnityEngine.StandIn
 
         static Object Read(string path, Type type)
         {
+            if (type == typeof(AudioClip))
+            {
+                return AudioClip.Read(path);
+            }
             bool wantsText = type == typeof(TextAsset);
             bool wantsImage = type == typeof(Texture2D) || type == typeof(Sprite) || type == typeof(Texture);
             if (!wantsText && !wantsImage && File.Exists(path + ".json"))
