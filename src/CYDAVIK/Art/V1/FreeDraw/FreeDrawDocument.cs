@@ -1,9 +1,6 @@
 using UnityEngine;
 using CYDAVIK.Core.V1.Doodle;
 using CYDAVIK.Core.V1.Frameworks.MonoMVC;
-using CYDAVIK.Core.V1.Frameworks.Utils;
-using CYDAVIK.Core.V1.Frameworks.Context;
-using CYDAVIK.ArtActivities.UI;
 using CYDAVIK.WebServices.V1;
 
 namespace CYDAVIK.Art.V1.FreeDraw {

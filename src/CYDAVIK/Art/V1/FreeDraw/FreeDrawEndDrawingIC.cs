@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using CYDAVIK.Core.V1.Doodle;
 using CYDAVIK.Core.V1.Frameworks.MonoMVC;
-using UnityEngine.Assertions;
 
 namespace CYDAVIK.Art.V1.FreeDraw {
 	/// <summary>

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using CYDAVIK.Core.V1.Frameworks.MonoMVC;
 using CYDAVIK.Core.V1.Doodle;
-using CYDAVIK.ArtActivities.UI;
 using CYDAVIK.WebServices.V1;
-using CYDAVIK.DalneTia.Activities.V1;
 using CYDAVIK.Core.Synapse.V1;
-using CYDAVIK.Core.Synapse.V1.Commands;
-using CYDAVIK.Core.V1.Rendering;
 
 namespace CYDAVIK.Art.V1.FreeDraw {
 	/// <summary>

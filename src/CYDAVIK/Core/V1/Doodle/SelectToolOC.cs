@@ -1,0 +1,17 @@
+using CYDAVIK.Core.V1.Frameworks.MonoMVC;
+
+namespace CYDAVIK.Core.V1.Doodle
+{
+    /// <summary>
+    /// Tells the views which tool is selected.
+    /// </summary>
+    public class SelectToolOC : OutputCommand
+    {
+        public SelectToolOC(ToolInfo activeTool)
+        {
+            this.activeTool = activeTool;
+        }
+
+        public ToolInfo activeTool { get; set; }
+    }
+}
