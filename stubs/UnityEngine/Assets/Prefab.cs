@@ -111,7 +111,7 @@ namespace UnityEngine.StandIn
                     {
                         throw new ArgumentException("Prefab refers to a missing object " + text);
                     }
-                    if (type == typeof(GameObject))
+                    if (type == typeof(GameObject) || type == typeof(Object))
                     {
                         return found.gameObject;
                     }

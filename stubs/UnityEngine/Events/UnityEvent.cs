@@ -41,15 +41,17 @@ namespace UnityEngine.Events
         {
             foreach (PersistentCall call in m_PersistentCalls.ToList())
             {
-                if (call.m_Target == null)
+                // A target given as an object calls the method on whichever of its components has it.
+                GameObject go = call.m_Target as GameObject;
+                foreach (Object target in go != null ? go.GetComponents<Component>() : new[] { call.m_Target })
                 {
-                    continue;
-                }
-                MethodInfo method = call.m_Target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .FirstOrDefault(m => m.Name == call.m_MethodName && m.GetParameters().Length <= args.Length);
-                if (method != null)
-                {
-                    method.Invoke(call.m_Target, args.Take(method.GetParameters().Length).ToArray());
+                    MethodInfo method = target == null ? null : target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                        .FirstOrDefault(m => m.Name == call.m_MethodName && m.GetParameters().Length <= args.Length);
+                    if (method != null)
+                    {
+                        method.Invoke(target, args.Take(method.GetParameters().Length).ToArray());
+                        break;
+                    }
                 }
             }
             foreach (Delegate listener in m_listeners.ToList())

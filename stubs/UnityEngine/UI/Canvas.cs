@@ -17,6 +17,9 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
         public bool overrideSorting { get; set; }
         public float scaleFactor { get; set; } = 1f;
+        public float referencePixelsPerUnit { get; set; } = 100f;
+        public bool pixelPerfect { get; set; }
+        public float planeDistance { get; set; } = 100f;
     }
 
     public partial class CanvasGroup : Behaviour
