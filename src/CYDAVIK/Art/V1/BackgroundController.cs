@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CYDAVIK.Localization.V1;
 using CYDAVIK.Core.Synapse.V1;
 using CYDAVIK.Core.V1.UI;
 namespace CYDAVIK.Art.V1
