@@ -9,8 +9,6 @@ using System;
 using DG.Tweening;
 
 using CYDAVIK.Core.V1.UI;
-using CYDAVIK.Core.V1.Database;
-using CYDAVIK.Core.V1.Error;
 
 using CYDAVIK.Core.Synapse.V1;
 using CYDAVIK.Core.V1.Settings;

@@ -3,8 +3,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 using CYDAVIK.Core.V1.UI;
-using CYDAVIK.Core.V1.Database;
-using CYDAVIK.Core.V1.Error;
 
 namespace CYDAVIK.Puzzles.V1.UI
 {

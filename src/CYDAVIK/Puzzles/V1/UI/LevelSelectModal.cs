@@ -2,7 +2,6 @@ using CYDAVIK.Core.V1.Settings;
 using CYDAVIK.Core.V1.UI;
 using System;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 namespace CYDAVIK.Puzzles.V1.UI

@@ -8,7 +8,6 @@ using DOTween = DG.Tweening.DOTween;
 using CYDAVIK.Core.V1.UI;
 using CYDAVIK.Core.V1.Settings;
 using UnityObject = UnityEngine.Object;
-using CYDAVIK.Events.V1;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -78,9 +78,8 @@ namespace CYDAVIK.Puzzles.V1.UI
       toolBoxContainer.name = PREFAB_NAME;
 
       toolBoxContainer.transform.SetParent(parent, false);
-      // The component is added at runtime, so serialized fields stay unassigned unless set
-      // elsewhere.
-      var toolBox = toolBoxContainer.AddComponent<ToolBox>();
+      // The prefab's own ToolBox, with its serialized fields set.
+      var toolBox = toolBoxContainer.GetComponent<ToolBox>();
 
       m_cachedInstance = toolBox;
       return toolBox;
