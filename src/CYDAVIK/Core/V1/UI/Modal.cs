@@ -7,8 +7,8 @@ namespace CYDAVIK.Core.V1.UI
     using CYDAVIK.Core.Synapse.V1;
 
     /// <summary>
-    /// A dialog shown over the UI layer. It is shown and hidden through its CanvasGroup, or its
-    /// object when it has none. Accept and cancel call their callbacks and close it; the device's
+    /// A dialog shown over the UI layer. It is shown and hidden through its CanvasGroup's alpha, or
+    /// its object when it has none. Accept and cancel call their callbacks and close it; the device's
     /// back button cancels it. It raises LoseFocus when it closes.
     /// </summary>
     public class Modal : MonoBehaviour, ISynapseListener<NativeBackButtonPressedSC>
@@ -72,8 +72,6 @@ namespace CYDAVIK.Core.V1.UI
                 return;
             }
             m_canvasGroup.alpha = visible ? 1f : 0f;
-            m_canvasGroup.interactable = visible;
-            m_canvasGroup.blocksRaycasts = visible;
         }
 
         public virtual void Close()
