@@ -59,7 +59,7 @@ public class DrawingModelTests : HostTest
         Assert.Same(layer, doc.GetActiveLayer());
         Assert.Equal(533 * 457, layer.texture.GetPixels().Count(c => c == Color.clear));
         Assert.Equal(0, model.activeToolContainer.id);
-        Assert.Equal("PencilTool", model.activeTool.name);
+        Assert.IsType<PencilTool>(model.activeTool);
         Assert.Equal(Color.red, model.colors[0]);
         Assert.False(doc.canUndo);
         Type[] order =

@@ -8,6 +8,7 @@ namespace UnityEngine
             name = source.name;
             color = source.color;
             mainTexture = source.mainTexture;
+            CopyShaderProperties(source);
         }
 
         public Color color { get; set; } = Color.white;

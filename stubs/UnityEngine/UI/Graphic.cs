@@ -8,7 +8,13 @@ namespace UnityEngine.UI
     {
         public Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
-        public virtual Material material { get; set; }
+        Material m_material;
+
+        public virtual Material material
+        {
+            get { return m_material != null ? m_material : defaultMaterial; }
+            set { m_material = value; }
+        }
 
         public Canvas canvas
         {

@@ -18,7 +18,7 @@ namespace CYDAVIK.Core.V1.Doodle
 
         public List<ToolContainer> toolContainers { get; private set; }
         public ToolContainer activeToolContainer { get; set; }
-        public ToolInfo activeTool { get; set; }
+        public Tool activeTool { get; set; }
         public Dictionary<int, Color> colors { get; private set; }
         public DrawingMode drawingMode { get; set; }
 

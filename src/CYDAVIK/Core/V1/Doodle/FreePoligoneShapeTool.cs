@@ -68,7 +68,7 @@ namespace CYDAVIK.Core.V1.Doodle
 
             // pixelStept2 is the half-extent of the box; the unit points span -1 to 1.
             Vector2 pixelStept = m_lastPixel - startPixel;
-            Vector2 pixelStept2 = pixelStept;
+            Vector2 pixelStept2 = pixelStept / 2;
 
 
             if (keepAspectRatio)

@@ -20,7 +20,7 @@ namespace CYDAVIK.Core.V1.Doodle
         protected override List<OutputCommand> Execute(Model modelBase)
         {
             DrawingModel model = modelBase as DrawingModel;
-            List<ToolInfo> tools = model.activeToolContainer.tools;
+            List<Tool> tools = model.activeToolContainer.tools;
             model.activeTool = tools[Mathf.Clamp(toolId, 0, tools.Count - 1)];
 
             return new List<OutputCommand> { new SelectToolOC(model.activeTool) };

@@ -7,11 +7,11 @@ namespace CYDAVIK.Core.V1.Doodle
     /// </summary>
     public class SelectToolOC : OutputCommand
     {
-        public SelectToolOC(ToolInfo activeTool)
+        public SelectToolOC(Tool activeTool)
         {
             this.activeTool = activeTool;
         }
 
-        public ToolInfo activeTool { get; set; }
+        public Tool activeTool { get; set; }
     }
 }

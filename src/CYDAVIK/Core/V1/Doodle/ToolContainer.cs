@@ -8,17 +8,13 @@ namespace CYDAVIK.Core.V1.Doodle
     /// </summary>
     public class ToolContainer : SerializableObject
     {
-        public ToolContainer(int id, string[] toolNames)
+        public ToolContainer(int id, List<Tool> tools)
         {
             this.id = id;
-            tools = new List<ToolInfo>();
-            for (int i = 0; i < toolNames.Length; i++)
-            {
-                tools.Add(new ToolInfo(i, toolNames[i]));
-            }
+            this.tools = tools;
         }
 
         public int id { get; set; }
-        public List<ToolInfo> tools { get; set; }
+        public List<Tool> tools { get; set; }
     }
 }
