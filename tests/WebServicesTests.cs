@@ -57,8 +57,8 @@ public class WebServicesTests : HostTest
         Assert.Equal(3, (int)arguments["level"]);
 
         var art = Call<CYDAVIKWebServicesResponse<JObject>>(cb =>
-            api.StartFreeDrawFromUserArt(new Dictionary<string, string> { { "imgurl", "/a.png" } }, cb));
-        Assert.Equal("/a.png", (string)art.m_payload["engine_info"]["content_info"]["background_image_path"]);
+            api.StartFreeDrawFromUserArt(new Dictionary<string, string> { { "imgurl", "/pic.png" } }, cb));
+        Assert.Equal("/pic.png", (string)art.m_payload["engine_info"]["content_info"]["background_image_path"]);
         var jigsaw = Call<CYDAVIKWebServicesResponse<JObject>>(cb => api.StartJigsawFromUserArt(new Dictionary<string, string>(), cb));
         Assert.Equal("jigsaw", (string)jigsaw.m_payload["engine_info"]["activity_info"]["type"]);
 

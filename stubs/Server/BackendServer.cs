@@ -186,6 +186,11 @@ namespace Server
                     }
                     return new { success = true, payload = new { game_result_id = OpenGame(), engine_info = new { activity_info = new { type = (string)catalogue[cid], cid = cid } } } };
                 case "user_start_user_art_activity":
+                    string imagePath = (string)arguments["image_path"] ?? "";
+                    if (imagePath != "" && !File.Exists(Path.Combine(DataFolder, "userart", imagePath.TrimStart('/'))))
+                    {
+                        return Fail("no such picture");
+                    }
                     return new
                     {
                         success = true,
@@ -195,7 +200,7 @@ namespace Server
                             engine_info = new
                             {
                                 activity_info = new { type = (string)arguments["activity_type"] },
-                                content_info = new { background_image_path = (string)arguments["image_path"] ?? "", background_music_paths = new string[0] }
+                                content_info = new { background_image_path = imagePath, background_music_paths = new string[0] }
                             }
                         }
                     };

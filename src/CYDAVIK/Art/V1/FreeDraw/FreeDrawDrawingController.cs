@@ -4,7 +4,6 @@ using CYDAVIK.Core.V1.Doodle;
 using CYDAVIK.Core.V1.Frameworks.MonoMVC;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using CYDAVIK.WebServices.V1.BriteWeb;
 
 namespace CYDAVIK.Art.V1.FreeDraw {
 	/// <summary>

@@ -3,7 +3,6 @@ using CYDAVIK.Core.V1.Frameworks.MonoMVC;
 using CYDAVIK.Core.V1.Doodle;
 using CYDAVIK.WebServices.V1;
 using CYDAVIK.DalneTia.Activities.V1;
-using CYDAVIK.Core.V1.Device;
 using CYDAVIK.ArtActivities.UI;
 using CYDAVIK.Core.Synapse.V1;
 using UnityEngine.UI;

@@ -2,6 +2,7 @@ using UnityEngine;
 using CYDAVIK.ArtActivities.UI;
 using CYDAVIK.Core.V1.Frameworks.MonoMVC;
 using CYDAVIK.Core.V1.Doodle;
+using CYDAVIK.DalneTia.Activities.V1;
 
 namespace CYDAVIK.Art.V1.FreeDraw {
 	/// <summary>

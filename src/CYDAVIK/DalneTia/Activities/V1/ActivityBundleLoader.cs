@@ -6,9 +6,10 @@ using UnityEngine;
 namespace CYDAVIK.DalneTia.Activities.V1
 {
     /// <summary>
-    /// Loads the asset bundles of an activity from StreamingAssets and keeps them by id.
+    /// Loads the asset bundles of an activity from StreamingAssets and keeps them by id while the
+    /// activity's scene lasts.
     /// </summary>
-    public class ActivityBundleLoader
+    public class ActivityBundleLoader : MonoBehaviour
     {
         public enum DownloadStatus
         {
@@ -16,12 +17,27 @@ namespace CYDAVIK.DalneTia.Activities.V1
             DownloadFailed
         }
 
-        private static readonly ActivityBundleLoader m_instance = new ActivityBundleLoader();
+        private static ActivityBundleLoader m_instance;
         private readonly Dictionary<string, AssetBundle> m_bundles = new Dictionary<string, AssetBundle>();
 
         public static ActivityBundleLoader Instance
         {
-            get { return m_instance; }
+            get
+            {
+                if (m_instance == null)
+                {
+                    m_instance = new GameObject(typeof(ActivityBundleLoader).Name).AddComponent<ActivityBundleLoader>();
+                }
+                return m_instance;
+            }
+        }
+
+        private void OnDestroy()
+        {
+            foreach (AssetBundle bundle in m_bundles.Values)
+            {
+                bundle.Unload(false);
+            }
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
+using CYDAVIK.Core.Synapse.V1;
+using CYDAVIK.Core.V1.Frameworks.MonoMVC;
 using CYDAVIK.Core.V1.Scenes;
 using CYDAVIK.Core.V1.Settings;
 using CYDAVIK.UnityAudio.V1;
@@ -8,9 +10,10 @@ namespace CYDAVIK.DalneTia.Activities.V1
 {
     /// <summary>
     /// Base of an activity's controller. It starts the activity with the scene's navigation
-    /// parameters, and gives it the shared bundles, the activity calls and the music.
+    /// parameters, and gives it the shared bundles, the activity calls and the music. Once the
+    /// activity is starting it waits for the views to settle, then says it has started.
     /// </summary>
-    public abstract class ActivityControllerBase : MonoBehaviour
+    public abstract class ActivityControllerBase : MonoBehaviour, ISynapseListener<ArtActivityStartingSC>
     {
         private static readonly Dictionary<BundleType, string> BUNDLE_IDS = new Dictionary<BundleType, string>
         {
@@ -36,6 +39,11 @@ namespace CYDAVIK.DalneTia.Activities.V1
             m_navigateParameters = activityStartParameters;
         }
 
+        public void HandleSC(ArtActivityStartingSC command)
+        {
+            StartActivityWaiter.BeginWait(this, Facade.instance.view);
+        }
+
         /// <summary>
         /// A request for each shared bundle in the mask.
         /// </summary>
@@ -50,6 +58,14 @@ namespace CYDAVIK.DalneTia.Activities.V1
                 }
             }
             return requests;
+        }
+
+        /// <summary>
+        /// The masking tools' grain textures ship with the tools (Resources/ToolMasks), which load
+        /// them when the drawing model is made; the ToolMasks bundle only has to be loaded first.
+        /// </summary>
+        protected void InitializeToolMasksController()
+        {
         }
 
         protected virtual void OnErrorOccured(string error)

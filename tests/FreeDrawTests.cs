@@ -1,0 +1,199 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CYDAVIK.Art.V1;
+using CYDAVIK.Art.V1.EndDialog;
+using CYDAVIK.Art.V1.FreeDraw;
+using CYDAVIK.Art.V1.InstructionDialog;
+using CYDAVIK.ArtActivities.UI;
+using CYDAVIK.Core.Synapse.V1;
+using CYDAVIK.Core.V1.Doodle;
+using CYDAVIK.Core.V1.Frameworks.MonoMVC;
+using CYDAVIK.Core.V1.Scenes;
+using CYDAVIK.Core.V1.UI;
+using CYDAVIK.DalneTia.Activities.V1;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+public class FreeDrawTests : HostTest
+{
+    readonly Recorder m_recorder;
+
+    public FreeDrawTests()
+    {
+        m_recorder = Recorder.Create();
+    }
+
+    // The free-draw scene: its controller, started with the navigation parameters given.
+    static FreeDrawActivityController Start(Dictionary<string, string> parameters = null)
+    {
+        SceneLoader.instance.navigateParameters = parameters ?? new Dictionary<string, string>();
+        FreeDrawActivityController controller = Host.Place<FreeDrawActivityController>();
+        Player.Frames(10);
+        return controller;
+    }
+
+    static FreeDrawDocument Document()
+    {
+        return (FreeDrawDocument)Facade.instance.model.activeDocument;
+    }
+
+    static void Click(string path)
+    {
+        GameObject button = GameObject.Find(path);
+        ExecuteEvents.Execute(button, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+    }
+
+    static bool HasRed(Texture2D texture)
+    {
+        return texture.GetPixels32().Any(c => c.r > 200 && c.g < 60 && c.b < 60 && c.a > 200);
+    }
+
+    // A stroke across the middle of the drawing area, sent where the tool's hot spot lands.
+    static void Stroke()
+    {
+        GameObject area = GameObject.Find("FreeDrawUI(Clone)/ScaleAndPosition/LayerViewSet/DrawingArea");
+        Vector3 centre = LayerViewSet.instance.transform.position;
+        PointerEventData data = new PointerEventData(EventSystem.current) { position = centre };
+        ExecuteEvents.Execute(area, data, ExecuteEvents.pointerDownHandler);
+        Vector2 offset = (Vector2)(centre - ActiveToolView.instance.hotSpot.position);
+        foreach (float x in new[] { -80f, -40f, 0f, 40f, 80f })
+        {
+            data.position = (Vector2)centre + offset + new Vector2(x, 0);
+            ExecuteEvents.Execute(area, data, ExecuteEvents.dragHandler);
+        }
+        ExecuteEvents.Execute(area, data, ExecuteEvents.pointerUpHandler);
+    }
+
+    [Fact]
+    public void BlankStartBuildsTheUIModelAndToolboxThenSaysStarted()
+    {
+        Start();
+        Assert.NotNull(GameObject.Find("FreeDrawUI(Clone)"));
+        Assert.IsType<FreeDrawModel>(Facade.instance.model);
+        Assert.Equal(new[] { 533, 457 }, new[] { Document().width, Document().height });
+        Assert.Single(Document().layers.children);
+        Assert.NotNull(ArtToolBox.Find());
+        Assert.Single(m_recorder.received.OfType<ArtActivityStartingSC>());
+        Assert.Single(m_recorder.received.OfType<ArtActivityStartedSC>());
+    }
+
+    [Fact]
+    public void SavedPictureOpensUnderAClearLayer()
+    {
+        FreeDrawActivityController controller = Start(new Dictionary<string, string> { { "file", "drawings/userart/pic.png" } });
+        Assert.Equal("/pic.png", SceneLoader.instance.navigateParameters["imgurl"]);
+        Assert.Equal("/pic.png", controller.artsPayload.m_engineInfo.m_contentInfo.m_backgroundImagePath);
+        Assert.Equal(new[] { 64, 48 }, new[] { Document().width, Document().height });
+        Layer[] layers = Document().layers.children.Values.ToArray();
+        Assert.Equal(2, layers.Length);
+        Assert.Equal(new Color32(40, 90, 200, 255), (Color32)layers[0].texture.GetPixel(0, 47));
+        Assert.Equal(layers[1], Document().GetActiveLayer());
+        Assert.Equal(0, layers[1].texture.GetPixels32().Count(c => c.a != 0));
+    }
+
+    [Fact]
+    public void DrawingWithThePencilPaintsRedAndTurnsDoneOn()
+    {
+        Start();
+        ArtToolBox.Find().doneButtonEnable = false;
+        Stroke();
+        Assert.True(HasRed(Document().GetActiveLayer().texture));
+        Assert.True(GameObject.Find("DoneButton").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void UndoAndRedoButtonsTakeTheStrokeBackAndForth()
+    {
+        Start();
+        Stroke();
+        Click("UndoButton");
+        Assert.False(HasRed(Document().GetActiveLayer().texture));
+        Click("RedoButton");
+        Assert.True(HasRed(Document().GetActiveLayer().texture));
+    }
+
+    [Fact]
+    public void DoneShowsTheEndDialogOverTheBlockerAndCancelLowersIt()
+    {
+        Start();
+        Click("DoneButton");
+        GameObject blocker = GameObject.Find("FreeDrawUI(Clone)").transform.Find("EndDialogBlocker").gameObject;
+        Assert.True(blocker.activeSelf);
+        ArtActivityEndDilaog dialog = Object.FindObjectOfType<ArtActivityEndDilaog>();
+        Assert.Equal(1f, dialog.GetComponent<CanvasGroup>().alpha);
+        Assert.True(UILayer.Find().modalCanvas.activeSelf);
+        Click("CancelButton");
+        Player.Frame();
+        Assert.False(blocker.activeSelf);
+        Assert.True(dialog == null);
+    }
+
+    [Fact]
+    public void FailedBundleOrPayloadEndsInAnErrorAndNoUI()
+    {
+        Start(new Dictionary<string, string> { { "file", "a/userart/missing.png" } });
+        Assert.Contains("Error: FreeDrawActivityController: activity failed: Payload reasponse failed", Player.log);
+        Assert.Null(GameObject.Find("FreeDrawUI(Clone)"));
+
+        Host.Boot();
+        string bundle = Path.Combine(Application.streamingAssetsPath, "freedrawui");
+        Directory.Move(bundle, bundle + ".away");
+        try
+        {
+            Start();
+        }
+        finally
+        {
+            Directory.Move(bundle + ".away", bundle);
+        }
+        Assert.Contains("Error: FreeDrawActivityController: activity failed: BundleDownloadFailed", Player.log);
+        Assert.Null(GameObject.Find("FreeDrawUI(Clone)"));
+    }
+
+    [Fact]
+    public void InstructionPopupShowsItsTextsAndCallsBack()
+    {
+        int accepted = 0, cancelled = 0;
+        var parameters = new InstructionPopup.Parameters { m_title = "Draw", m_message = "Pick a colour", m_acceptCallback = () => accepted++, m_cancelCallback = () => cancelled++ };
+        InstructionPopup popup = InstructionPopup.Create(UILayer.Find(), parameters);
+        Assert.Equal("InstructionModalTablet(Clone)", popup.name);
+        Assert.Equal(0f, popup.GetComponent<CanvasGroup>().alpha);
+        UILayer.Find().ShowModal(popup);
+        popup.Show();
+        Assert.Equal("Pick a colour", popup.transform.Find("Message").GetComponent<Text>().text);
+        ExecuteEvents.Execute(popup.transform.Find("AcceptButton").gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Assert.Equal(1, accepted);
+
+        Host.Boot();
+        Player.SetScreen(1334, 750, 326);
+        popup = InstructionPopup.Create(UILayer.Find(), parameters);
+        Assert.Equal("InstructionModalPhone(Clone)", popup.name);
+        UILayer.Find().ShowModal(popup);
+        ExecuteEvents.Execute(popup.transform.Find("CancelButton").gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Assert.Equal(1, cancelled);
+    }
+
+    [Fact]
+    public void BackButtonSendsNativeBackAndTicketMachineScalesToItsRoot()
+    {
+        new GameObject("Background").AddComponent<BackgroundController>();
+        Player.Frame();
+        Click("UILayer/BackButton");
+        Assert.Single(m_recorder.received.OfType<NativeBackButtonPressedSC>());
+
+        GameObject machine = new GameObject("TicketMachine", typeof(RectTransform));
+        ((RectTransform)machine.transform).sizeDelta = new Vector2(300, 720);
+        machine.transform.localPosition = new Vector3(0, 0, 10);
+        machine.SetActive(false);
+        TicketMachineScaler scaler = machine.AddComponent<TicketMachineScaler>();
+        scaler.rootRectTransform = (RectTransform)UILayer.Find().transform;
+        machine.SetActive(true);
+        Player.Frame();
+        Assert.Equal(new Vector3(1536f / 720f, 1536f / 720f, 1536f / 720f), machine.transform.localScale);
+        Assert.Equal(10f * 1536f / 720f, machine.transform.localPosition.z, 3);
+    }
+}
