@@ -1,5 +1,6 @@
 using CYDAVIK.Core.Synapse.V1;
 using CYDAVIK.Core.V1.UI;
+using CYDAVIK.Puzzles.V1.UI;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
