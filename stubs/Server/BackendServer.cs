@@ -1,4 +1,4 @@
-// Stand-in for the app's web backend and the Facebook Graph endpoint: an HttpListener on this machine that answers each call from its request.
+// Stand-in for the app's web backend and the Facebook Graph endpoint: an HttpListener on this machine that answers each call from its request and its data files.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +16,8 @@ namespace Server
         static HttpListener s_listener;
         static long s_nextGameResultId = 1000;
         static readonly HashSet<long> s_openGames = new HashSet<long>();
+        // The announcements the parent has responded to; a new run of the player starts with none.
+        static readonly HashSet<string> s_respondedPopups = new HashSet<string>();
 
         // What the app posted: each request's path and form fields, in order.
         public static readonly List<KeyValuePair<string, Dictionary<string, string>>> requests = new List<KeyValuePair<string, Dictionary<string, string>>>();
@@ -32,6 +34,13 @@ namespace Server
             {
                 return;
             }
+            UnityEngine.StandIn.Player.ResetHook += () =>
+            {
+                lock (s_respondedPopups)
+                {
+                    s_respondedPopups.Clear();
+                }
+            };
             s_listener = new HttpListener();
             s_listener.Prefixes.Add(rootUrl);
             s_listener.Start();
@@ -137,7 +146,8 @@ namespace Server
             form.TryGetValue("device", out device);
             JObject killSwitch = Data("killswitch.json");
             Func<string, JArray> prompts = key => new JArray(((JArray)killSwitch[key]).Where(p => (string)p["device"] == device));
-            string[] endpoints = { "user_start_activity", "user_end_activity", "user_start_user_art_activity", "user_cancel_activity", "activity_get_type", "analytics_log_events" };
+            string[] endpoints = { "user_start_activity", "user_end_activity", "user_start_user_art_activity", "user_cancel_activity", "activity_get_type", "analytics_log_events",
+                "parent_validate_password", "homepage_build_parent", "popup_respond", "unity_get_assets" };
             return new
             {
                 success = true,
@@ -165,7 +175,7 @@ namespace Server
             return new { success = false, error = error };
         }
 
-        // The activity calls: each reads its "arguments" JSON.
+        // The activity, parent and asset calls: each reads its "arguments" JSON.
         static object Api(string endpoint, Dictionary<string, string> form)
         {
             string argumentsJson;
@@ -173,10 +183,27 @@ namespace Server
             {
                 return endpoint == "analytics_log_events" ? new { success = true } : Fail("no arguments");
             }
-            JObject arguments = JObject.Parse(argumentsJson);
+            JToken arguments = JToken.Parse(argumentsJson);
             JObject catalogue = Data("activities.json");
+            JObject parent = Data("parent.json");
             switch (endpoint)
             {
+                case "parent_validate_password":
+                    return new { success = true, payload = new { valid = (string)arguments["password"] == (string)parent["password"] } };
+                case "homepage_build_parent":
+                    lock (s_respondedPopups)
+                    {
+                        return new { success = true, payload = new { show_dashboard_intro = parent["announcements"].Any(a => !s_respondedPopups.Contains((string)a)) } };
+                    }
+                case "popup_respond":
+                    lock (s_respondedPopups)
+                    {
+                        s_respondedPopups.Add((string)arguments["popup"]);
+                    }
+                    return new { success = true, payload = new { } };
+                case "unity_get_assets":
+                    JObject assets = Data("assets.json");
+                    return new { success = true, payload = new { assets = arguments[0].Where(k => assets[(string)k] != null).ToDictionary(k => (string)k, k => assets[(string)k]) } };
                 case "user_start_activity":
                 case "activity_get_type":
                     string cid = (string)arguments["cid"];

@@ -1,4 +1,4 @@
-// Stand-in for the in-app browser plugin's webview component: no page is shown; its cookie store is real.
+// Stand-in for the in-app browser plugin's webview component: it keeps the URL asked for but shows no page; its cookie store is real.
 using System;
 using System.Net;
 using UnityEngine;
@@ -12,6 +12,14 @@ namespace Webview
         public string userAgent
         {
             get { return "Mozilla/5.0 (Linux; Android) StandInWebview/1.0"; }
+        }
+
+        // The page last asked for; nothing is fetched or shown.
+        public string url { get; private set; }
+
+        public void LoadURL(string url)
+        {
+            this.url = url;
         }
 
         // The value of the cookie that a request to url would carry, or an empty string.

@@ -14,6 +14,11 @@ namespace CYDAVIK.Analytics.V1
 
         private readonly List<BaseEventLogPayload> m_queue = new List<BaseEventLogPayload>();
 
+        public void QueueEvent(BaseEventLogPayload payload)
+        {
+            m_queue.Add(payload);
+        }
+
         /// <summary>
         /// Sends the queued events now, rather than with the next batch.
         /// </summary>

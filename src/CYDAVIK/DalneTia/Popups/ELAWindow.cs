@@ -4,6 +4,7 @@ namespace CYDAVIK.DalneTia.Popups
     using System.Collections.Generic;
     using UnityEngine;
     using UnityEngine.UI;
+    using CYDAVIK.Analytics.V1;
 
     /// <summary>
     /// A popup window: a title, a message and one button per label. A pressed button hands its
@@ -17,6 +18,11 @@ namespace CYDAVIK.DalneTia.Popups
         protected Text m_message;
         [SerializeField]
         protected List<Button> m_buttons = new List<Button>();
+
+        /// <summary>
+        /// The Resources path of a prefab added under the window when it shows; empty for none.
+        /// </summary>
+        protected string m_additionalContentJson;
 
         private Action<string> m_externalCallBack;
 
@@ -36,7 +42,32 @@ namespace CYDAVIK.DalneTia.Popups
                     m_buttons[i].onClick.AddListener(() => OnWindowButtonPressed(label));
                 }
             }
+            if (!string.IsNullOrEmpty(m_additionalContentJson))
+            {
+                UnityEngine.Object content = Resources.Load(m_additionalContentJson);
+                if (content != null)
+                {
+                    Instantiate(content, transform, false);
+                }
+                else
+                {
+                    Debug.LogWarning("No additional content at " + m_additionalContentJson);
+                }
+            }
+            StartAnalyticsView();
             gameObject.SetActive(true);
+        }
+
+        /// <summary>
+        /// Called as the window shows; a window that reports its view calls AnalyticsReportView.
+        /// </summary>
+        public virtual void StartAnalyticsView()
+        {
+        }
+
+        protected void AnalyticsReportView()
+        {
+            AnalyticsReceiver.instance.LogEvent(new CustomAnalyticsEvent("native popups:native view:" + GetType().Name));
         }
 
         public virtual void OnWindowButtonPressed(string buttonName)
@@ -51,6 +82,10 @@ namespace CYDAVIK.DalneTia.Popups
         public void CloseWindow()
         {
             Destroy(gameObject);
+        }
+
+        protected virtual void OnDestroy()
+        {
         }
     }
 }

@@ -14,6 +14,13 @@ namespace CYDAVIK.DalneTia.UserData
         [SerializeField]
         private string m_userGoToLocation;
 
+        private readonly MasterUserData m_masterUserData = new MasterUserData();
+
+        public MasterUserData MasterUserData
+        {
+            get { return m_masterUserData; }
+        }
+
         public string GetUserGoToLocation()
         {
             return m_userGoToLocation;

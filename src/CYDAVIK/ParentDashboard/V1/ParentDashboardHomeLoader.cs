@@ -1,28 +1,15 @@
 using System.Collections;
 using System.Collections.Generic;
 using CYDAVIK.DalneTia.Client.Endpoints;
-using CYDAVIK.DalneTia.DailyConversation;
-using CYDAVIK.DalneTia.Models.BuildParent;
 using CYDAVIK.DalneTia.UserData;
 using CYDAVIK.Assets.V2;
-using CYDAVIK.Core.Commands;
 using CYDAVIK.Core.Synapse.V1;
-using CYDAVIK.Core.V1.Models.BuildStudent;
 using CYDAVIK.Core.V1.Settings;
-using CYDAVIK.DebugSystem.V1;
-using CYDAVIK.Logging.Config.V1.Tags;
-using CYDAVIK.Models.Base.V1;
-using CYDAVIK.ParentDashboard.V1.API;
-using CYDAVIK.Pages.V1.Popup;
-using CYDAVIK.Sound.V1;
-using CYDAVIK.Tutorial.V1.Second;
 using CYDAVIK.UI.V1;
 using CYDAVIK.WebServices.V1;
-using Core.Database.SQLite;
 using Core.Localization.LinguaFranca.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
-using ABCMouse.StudentHomepage;
 using CYDAVIK.Analytics.V1;
 
 namespace CYDAVIK.ParentDashboard.V1
@@ -178,7 +165,7 @@ namespace CYDAVIK.ParentDashboard.V1
         /// </summary>
         public void SaveSeenIntro()
         {
-            Popup.Respond(PARENT_ANNOUNCEMENT_API_PARAM, null, null, false, null);
+            DalneTia.Client.Endpoints.Popup.Respond(PARENT_ANNOUNCEMENT_API_PARAM, null, null, false, null);
         }
 
         private void OnGetLocalizedIntroGraphics(bool isSuccess, GameObject obj, AssetBundleRequest info)

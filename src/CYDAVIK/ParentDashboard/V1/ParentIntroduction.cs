@@ -1,5 +1,4 @@
 using CYDAVIK.DalneTia.Client.Endpoints;
-using CYDAVIK.DalneTia.Models.BuildParent;
 using CYDAVIK.DalneTia.UserData;
 using CYDAVIK.Analytics.V1;
 using CYDAVIK.Core.Synapse.V1;

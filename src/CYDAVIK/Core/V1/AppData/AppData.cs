@@ -6,7 +6,7 @@ namespace CYDAVIK.Core.V1.AppData
     using UnityEngine;
 
     /// <summary>
-    /// The build's own data: its store and store ids and its Facebook app id, read from AppData.json
+    /// The build's own data: its store and store ids, its market and its Facebook app id, read from AppData.json
     /// in StreamingAssets.
     /// </summary>
     public static class AppData
@@ -19,6 +19,8 @@ namespace CYDAVIK.Core.V1.AppData
             public string m_store;
             [JsonProperty("store_ids")]
             public Dictionary<string, string> m_storeID = new Dictionary<string, string>();
+            [JsonProperty("market")]
+            public MarketInfo m_market;
         }
 
         private static Data m_data;
@@ -49,6 +51,11 @@ namespace CYDAVIK.Core.V1.AppData
         public static Dictionary<string, string> StoreID
         {
             get { return data.m_storeID; }
+        }
+
+        public static MarketInfo Market
+        {
+            get { return data.m_market; }
         }
     }
 }

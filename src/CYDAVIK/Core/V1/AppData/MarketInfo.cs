@@ -1,0 +1,11 @@
+namespace CYDAVIK.Core.V1.AppData
+{
+    /// <summary>
+    /// The market a build is made for.
+    /// </summary>
+    public enum MarketInfo
+    {
+        CN,
+        INTERNATIONAL
+    }
+}

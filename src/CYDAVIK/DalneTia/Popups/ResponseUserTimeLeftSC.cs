@@ -1,0 +1,17 @@
+namespace CYDAVIK.DalneTia.Popups
+{
+    using CYDAVIK.Core.Synapse.V1;
+
+    /// <summary>
+    /// The answer to RequestUserTimeLeftSC: the minutes the user has left today.
+    /// </summary>
+    public class ResponseUserTimeLeftSC : SynapseCommand
+    {
+        public int userTimeLimitTimeLeft;
+
+        public ResponseUserTimeLeftSC(int userTimeLimitTimeLeft)
+        {
+            this.userTimeLimitTimeLeft = userTimeLimitTimeLeft;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace CYDAVIK.DalneTia.Popups
+{
+    using CYDAVIK.Core.Synapse.V1;
+
+    /// <summary>
+    /// The minutes the user has left today, sent as they change.
+    /// </summary>
+    public class UserTimeLimitTimeLeftSC : SynapseCommand
+    {
+        public int userTimeLimitTimeLeft;
+
+        public UserTimeLimitTimeLeftSC(int userTimeLimitTimeLeft)
+        {
+            this.userTimeLimitTimeLeft = userTimeLimitTimeLeft;
+        }
+    }
+}

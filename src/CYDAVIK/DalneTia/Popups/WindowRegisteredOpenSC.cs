@@ -1,0 +1,17 @@
+namespace CYDAVIK.DalneTia.Popups
+{
+    using CYDAVIK.Core.Synapse.V1;
+
+    /// <summary>
+    /// WindowsManager opened this window.
+    /// </summary>
+    public class WindowRegisteredOpenSC : SynapseCommand
+    {
+        public ELAWindow window;
+
+        public WindowRegisteredOpenSC(ELAWindow window)
+        {
+            this.window = window;
+        }
+    }
+}
