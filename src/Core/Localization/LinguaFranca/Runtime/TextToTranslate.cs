@@ -1,30 +1,56 @@
-using System.Reflection;
-using TMPro;
-using UnityEngine;
-
 namespace Core.Localization.LinguaFranca.Runtime
 {
-	/// <summary>
-	/// A text to show translated. Its key is the value of its text field (the one marked
-	/// TranslationKeyIsValueInInspector), as set in the inspector or later by code.
-	/// </summary>
-	public class TextToTranslate : MonoBehaviour
-	{
-		protected string m_key;
+    using System;
+    using System.Reflection;
+    using TMPro;
+    using UnityEngine;
 
-		/// <summary>
-		/// Called after code changed the text: the new text becomes the key. The texts are written in
-		/// the source language, which is what they show, so the text itself stays as it is.
-		/// </summary>
-		public void RefreshDumpKeyAndTranslate()
-		{
-			foreach (FieldInfo field in GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			{
-				if (field.IsDefined(typeof(TranslationKeyIsValueInInspectorAttribute), true))
-				{
-					m_key = ((TMP_Text)field.GetValue(this)).text;
-				}
-			}
-		}
-	}
+    /// <summary>
+    /// A text shown in the current language. A subclass marks its text field with
+    /// TranslationKeyIsValueInInspector; the text the field holds when the key is dumped is the key.
+    /// </summary>
+    public class TextToTranslate : MonoBehaviour
+    {
+        private string m_key;
+
+        /// <summary>
+        /// Takes the text shown now as the key, and shows its translation.
+        /// </summary>
+        public void RefreshDumpKeyAndTranslate()
+        {
+            string context;
+            m_key = TextField(out context).text;
+            Translate();
+        }
+
+        /// <summary>
+        /// Shows the translation of the last key dumped, in the current language.
+        /// </summary>
+        public void Translate()
+        {
+            string context;
+            TMP_Text text = TextField(out context);
+            if (m_key != null)
+            {
+                text.text = TranslationManager.instance.Translate(context, m_key);
+            }
+        }
+
+        private TMP_Text TextField(out string context)
+        {
+            for (Type type = GetType(); type != typeof(TextToTranslate); type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    TranslationKeyIsValueInInspectorAttribute key = field.GetCustomAttribute<TranslationKeyIsValueInInspectorAttribute>();
+                    if (key != null)
+                    {
+                        context = key.context;
+                        return (TMP_Text)field.GetValue(this);
+                    }
+                }
+            }
+            throw new InvalidOperationException(GetType().Name + " marks no field with TranslationKeyIsValueInInspector");
+        }
+    }
 }
