@@ -47,6 +47,7 @@ public static class Host
         new GameObject("SceneChecker").AddComponent<ELASceneChecker>();
         new GameObject("AnalyticsTranslator").AddComponent<ELAAnalyticsTranslator>();
         new GameObject("FacebookManager").AddComponent<FacebookManager>();
+        new GameObject("MWSDataCache").AddComponent<ELAMWSDataCache>();
         _ = LoadingIndicatorHandler.instance;
         _ = WindowsManager.instance;
         _ = UserDataManager.instance;

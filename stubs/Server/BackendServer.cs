@@ -147,7 +147,7 @@ namespace Server
             JObject killSwitch = Data("killswitch.json");
             Func<string, JArray> prompts = key => new JArray(((JArray)killSwitch[key]).Where(p => (string)p["device"] == device));
             string[] endpoints = { "user_start_activity", "user_end_activity", "user_start_user_art_activity", "user_cancel_activity", "activity_get_type", "analytics_log_events",
-                "parent_validate_password", "homepage_build_parent", "popup_respond", "unity_get_assets" };
+                "parent_validate_password", "homepage_build_parent", "popup_respond", "unity_get_assets", "activitygroup_getactivityinfo", "animal_get_info" };
             return new
             {
                 success = true,
@@ -175,7 +175,7 @@ namespace Server
             return new { success = false, error = error };
         }
 
-        // The activity, parent and asset calls: each reads its "arguments" JSON.
+        // The activity, parent, classroom, animal and asset calls: each reads its "arguments" JSON.
         static object Api(string endpoint, Dictionary<string, string> form)
         {
             string argumentsJson;
@@ -204,6 +204,16 @@ namespace Server
                 case "unity_get_assets":
                     JObject assets = Data("assets.json");
                     return new { success = true, payload = new { assets = arguments[0].Where(k => assets[(string)k] != null).ToDictionary(k => (string)k, k => assets[(string)k]) } };
+                case "activitygroup_getactivityinfo":
+                    // The arguments are the classroom item's: the group first, then "", the language and the grade.
+                    JToken activities = Data("activitygroups.json")[(string)arguments[0] ?? ""];
+                    if (activities == null)
+                    {
+                        return Fail("unknown activity group");
+                    }
+                    return new { success = true, payload = new { activities = activities } };
+                case "animal_get_info":
+                    return new { success = true, payload = Data("animals.json") };
                 case "user_start_activity":
                 case "activity_get_type":
                     string cid = (string)arguments["cid"];

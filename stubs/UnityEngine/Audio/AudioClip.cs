@@ -55,7 +55,16 @@ namespace UnityEngine
             {
                 return null;
             }
-            byte[] data = File.ReadAllBytes(path + ".wav");
+            return FromWav(Path.GetFileName(path), File.ReadAllBytes(path + ".wav"));
+        }
+
+        // The clip that .wav data holds; null when the data is not a .wav.
+        internal static AudioClip FromWav(string name, byte[] data)
+        {
+            if (data.Length < 12 || Encoding.ASCII.GetString(data, 0, 4) != "RIFF")
+            {
+                return null;
+            }
             int channels = 1, frequency = 0, blockAlign = 1;
             for (int at = 12; at + 8 <= data.Length; at += 8 + BitConverter.ToInt32(data, at + 4))
             {
@@ -68,7 +77,7 @@ namespace UnityEngine
                 }
                 else if (chunk == "data")
                 {
-                    return Create(Path.GetFileName(path), BitConverter.ToInt32(data, at + 4) / blockAlign, channels, frequency, false);
+                    return Create(name, BitConverter.ToInt32(data, at + 4) / blockAlign, channels, frequency, false);
                 }
             }
             return null;

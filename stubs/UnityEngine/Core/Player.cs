@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine.StandIn
 {
-    public static class Player
+    public static partial class Player
     {
         internal static readonly List<MonoBehaviour> s_pendingStarts = new List<MonoBehaviour>();
         static readonly List<Coroutine> s_coroutines = new List<Coroutine>();

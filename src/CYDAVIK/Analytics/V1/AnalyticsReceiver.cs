@@ -14,14 +14,14 @@ namespace CYDAVIK.Analytics.V1
         public const string SENDER_KEY = "sender";
 
         /// <summary>
-        /// A tap on the named sender, e.g. "native parents:native language toggle:en_US".
+        /// A tap on the named sender, e.g. "native parents:native language toggle:en_US". Area,
+        /// page, forceSend and the extra parameters act as in a CustomAnalyticsEvent.
         /// </summary>
-        public void LogClickEvent(string sender)
+        public void LogClickEvent(string sender, string area = null, string page = null, bool forceSend = false, Dictionary<string, string> parameters = null)
         {
-            Dictionary<string, string> parameters = new Dictionary<string, string>();
-            parameters[EVENT_KEY] = CLICK_EVENT;
-            parameters[SENDER_KEY] = sender;
-            AnalyticsReporter.instance.QueueEvent(AnalyticsTranslator.instance.GetBaseEventLogPayloadForActivities(parameters));
+            Dictionary<string, string> clickParameters = parameters == null ? new Dictionary<string, string>() : new Dictionary<string, string>(parameters);
+            clickParameters[SENDER_KEY] = sender;
+            LogEvent(new CustomAnalyticsEvent(CLICK_EVENT, area, page, clickParameters, forceSend));
         }
 
         public void LogEvent(CustomAnalyticsEvent analyticsEvent)

@@ -26,19 +26,27 @@ namespace CYDAVIK.Assets.V2
             return controller != null ? controller : obj.AddComponent<T>();
         }
 
-        internal void AddAdditionalContent(GameObject page)
+        internal virtual void AddAdditionalContent(GameObject page)
+        {
+            InstantiateAdditionalContent(page);
+        }
+
+        /// <summary>
+        /// The additional content put under the page, or null when there is none.
+        /// </summary>
+        protected GameObject InstantiateAdditionalContent(GameObject page)
         {
             if (string.IsNullOrEmpty(m_additionalContentJson))
             {
-                return;
+                return null;
             }
             Object content = Resources.Load(m_additionalContentJson);
             if (content == null)
             {
                 Debug.LogWarning("No additional content at " + m_additionalContentJson);
-                return;
+                return null;
             }
-            Instantiate(content, page.transform, false);
+            return (GameObject)Instantiate(content, page.transform, false);
         }
     }
 }

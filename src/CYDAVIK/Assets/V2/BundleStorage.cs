@@ -17,19 +17,29 @@ namespace CYDAVIK.Assets.V2
         /// <summary>
         /// Instantiates the asset of the bundle at bundlePath, e.g. "LocalizedGraphics/en", and
         /// calls back with it. The asset is assetName, or the bundle's own name when that is null.
+        /// A page loader whose main view is in Resources gets the prefab at bundlePath there instead.
         /// When the requester is a page loader, its additional content is added under the
         /// instance. A missing bundle or asset calls back with false and no object.
         /// </summary>
         public void GetInstantiatedGameObject(string bundlePath, Action<bool, GameObject, AssetBundleRequest> callback, string assetName, object requester)
         {
             AssetBundleRequest request = new AssetBundleRequest(bundlePath, assetName ?? Path.GetFileName(bundlePath));
-            AssetBundle bundle;
-            if (!m_bundles.TryGetValue(bundlePath, out bundle) || bundle == null)
+            GameObject prefab;
+            DynamicBasePageLoader dynamicLoader = requester as DynamicBasePageLoader;
+            if (dynamicLoader != null && dynamicLoader.mainUIAssetSource == AssetSourceType.RESOURCES_ALWAYS_IN_BUILD)
             {
-                bundle = AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, bundlePath));
-                m_bundles[bundlePath] = bundle;
+                prefab = Resources.Load<GameObject>(bundlePath);
             }
-            GameObject prefab = bundle != null ? bundle.LoadAsset<GameObject>(request.assetName) : null;
+            else
+            {
+                AssetBundle bundle;
+                if (!m_bundles.TryGetValue(bundlePath, out bundle) || bundle == null)
+                {
+                    bundle = AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, bundlePath));
+                    m_bundles[bundlePath] = bundle;
+                }
+                prefab = bundle != null ? bundle.LoadAsset<GameObject>(request.assetName) : null;
+            }
             if (prefab == null)
             {
                 Debug.LogError("BundleStorage: no asset " + request.assetName + " in bundle " + bundlePath);

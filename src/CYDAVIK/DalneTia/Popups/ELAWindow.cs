@@ -86,6 +86,7 @@ namespace CYDAVIK.DalneTia.Popups
 
         protected virtual void OnDestroy()
         {
+            WindowsManager.instance.OnWindowDestroyed(this);
         }
     }
 }

@@ -15,6 +15,50 @@ namespace CYDAVIK.DalneTia.Popups
         public const string WINDOW_PREFAB_PATH = "Popups/ELAWindow";
         public const string EXTEND_TIME_PREFAB_PATH = "Popups/UserTimeLimitExtendTimePopup";
         public const string DISABLE_TIME_LIMIT_PREFAB_PATH = "Popups/UserTimeLimitDisableTimeLimitConfirmationPopup";
+        public const string AGE_GATE_PREFAB_PATH = "Popups/AgeGate";
+
+        private readonly List<ELAWindow> m_openWindows = new List<ELAWindow>();
+
+        /// <summary>
+        /// Whether a window this manager opened is still open.
+        /// </summary>
+        public bool IsThereAnyPopupOpen
+        {
+            get { return m_openWindows.Count > 0; }
+        }
+
+        /// <summary>
+        /// Opens the level selection window.
+        /// </summary>
+        public void OpenLevelSelection()
+        {
+            OpenWindow(WINDOW_PREFAB_PATH).InitAndShowWidow("Level Selection", "Choose the level to learn at.", string.Empty, null, new List<string> { "OK" }, null);
+        }
+
+        /// <summary>
+        /// Opens the grown-ups' gate: a sum with three answers. The right answer closes the gate and
+        /// calls onPassed; a wrong one only closes it.
+        /// </summary>
+        public void OpenAgeGate(Action onPassed)
+        {
+            int a = UnityEngine.Random.Range(2, 10);
+            int b = UnityEngine.Random.Range(2, 10);
+            string answer = (a + b).ToString();
+            // The sum and its two neighbours, turned by a random step.
+            int step = UnityEngine.Random.Range(0, 3);
+            List<string> answers = new List<string>();
+            for (int i = 0; i < 3; i++)
+            {
+                answers.Add((a + b - 1 + (i + step) % 3).ToString());
+            }
+            OpenWindow(AGE_GATE_PREFAB_PATH).InitAndShowWidow("Ask a grown-up", "What is " + a + " + " + b + "?", string.Empty, label =>
+            {
+                if (label == answer)
+                {
+                    onPassed();
+                }
+            }, answers, null);
+        }
 
         public void OpenAssessmentNotAvailable(Action<string> callback)
         {
@@ -40,15 +84,29 @@ namespace CYDAVIK.DalneTia.Popups
         }
 
         /// <summary>
-        /// Opens the window over the UI layer and tells the app with WindowRegisteredOpenSC.
+        /// Opens the window over the UI layer and tells the app with PopupInstantiatedSC and
+        /// WindowRegisteredOpenSC.
         /// </summary>
         private ELAWindow OpenWindow(string prefabPath)
         {
             UILayer uiLayer = UILayer.Find();
             GameObject window = (GameObject)Instantiate(Resources.Load(prefabPath), uiLayer != null ? uiLayer.transform : null, false);
             ELAWindow elaWindow = window.GetComponent<ELAWindow>();
+            m_openWindows.Add(elaWindow);
+            Transmitter.instance.Send(new PopupInstantiatedSC());
             Transmitter.instance.Send(new WindowRegisteredOpenSC(elaWindow));
             return elaWindow;
+        }
+
+        /// <summary>
+        /// A window is gone; when it was the last one open, the app hears AllPopupsDestroyedSC.
+        /// </summary>
+        internal void OnWindowDestroyed(ELAWindow window)
+        {
+            if (m_openWindows.Remove(window) && m_openWindows.Count == 0)
+            {
+                Transmitter.instance.Send(new AllPopupsDestroyedSC());
+            }
         }
     }
 }

@@ -4,7 +4,8 @@ namespace CYDAVIK.Pages.V1
 
     /// <summary>
     /// Base of the page controllers. At Start the page hands each PointerEventHandler under it,
-    /// inactive ones included, to SetupPointerEventHandler, where the page gives it its action.
+    /// inactive ones included, to SetupPointerEventHandler, where the page gives it its action; a
+    /// page that starts otherwise registers its buttons with AddHandlerToAndRegisterButtons.
     /// </summary>
     public abstract class BasePage : MonoBehaviour
     {
@@ -22,6 +23,29 @@ namespace CYDAVIK.Pages.V1
 
         protected virtual void SetupPointerEventHandler(GameObject child, PointerEventHandler pointerEventHandler)
         {
+        }
+
+        /// <summary>
+        /// Hands each child of the object at parentPath to SetupPointerEventHandler, giving it a
+        /// PointerEventHandler when it has none.
+        /// </summary>
+        protected void AddHandlerToAndRegisterButtons(string parentPath)
+        {
+            Transform parent = transform.Find(parentPath);
+            if (parent == null)
+            {
+                Debug.LogError(GetType().Name + ": nothing at " + parentPath);
+                return;
+            }
+            foreach (Transform child in parent)
+            {
+                PointerEventHandler handler = child.GetComponent<PointerEventHandler>();
+                if (handler == null)
+                {
+                    handler = child.gameObject.AddComponent<PointerEventHandler>();
+                }
+                SetupPointerEventHandler(child.gameObject, handler);
+            }
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using CYDAVIK.Core.V1;
 using CYDAVIK.Core.V1.Audio;
-using CYDAVIK.Core.V1.Primitives;
 using GAF.Core;
 using UnityEngine.UI;
 using CYDAVIK.UnityAudio.V1;
@@ -11,11 +10,7 @@ using GAFInternal.Core;
 
 using UnityObject = UnityEngine.Object;
 using CYDAVIK.DalneTia.Popups;
-using CYDAVIK.Core.V1.Access;
 using CYDAVIK.Core.Synapse.V1;
-using CYDAVIK.Core.Synapse.V1.Commands;
-using CYDAVIK.Samples.ActivityTemplate;
-using CYDAVIK.Core.V1.Assets;
 using CYDAVIK.StudentHomepage.V1;
 using CYDAVIK.Core.V1.Utils;
 

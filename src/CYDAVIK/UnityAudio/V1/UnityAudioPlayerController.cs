@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using CYDAVIK.Core.V1.Audio;
 using UnityEngine;
@@ -61,10 +62,16 @@ namespace CYDAVIK.UnityAudio.V1
         /// <summary>
         /// Builds the sound for config.m_uniqueId, loading its clip from m_pathToClip unless
         /// m_clip is set, then reports (success, id). An id already preloaded is reported at once.
+        /// A path that is a web address, such as a CDN sound's, is downloaded first.
         /// </summary>
         public virtual void PreloadSound(SoundConfigParamObject config, Action<bool, string> onLoaded = null)
         {
             Sound2D sound = Find(config.m_uniqueId);
+            if (sound == null && config.m_clip == null && config.m_pathToClip != null && config.m_pathToClip.StartsWith("http"))
+            {
+                StartCoroutine(Download(config, onLoaded));
+                return;
+            }
             if (sound == null)
             {
                 if (config.m_clip == null)
@@ -86,6 +93,23 @@ namespace CYDAVIK.UnityAudio.V1
             {
                 onLoaded(sound != null, config.m_uniqueId);
             }
+        }
+
+        IEnumerator Download(SoundConfigParamObject config, Action<bool, string> onLoaded)
+        {
+            WWW www = new WWW(config.m_pathToClip);
+            yield return www;
+            config.m_clip = www.error == null ? www.GetAudioClip() : null;
+            if (config.m_clip == null)
+            {
+                Debug.LogError("UnityAudioPlayerController: could not download a clip from " + config.m_pathToClip + ": " + www.error);
+                if (onLoaded != null)
+                {
+                    onLoaded(false, config.m_uniqueId);
+                }
+                yield break;
+            }
+            PreloadSound(config, onLoaded);
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ namespace CYDAVIK.Core.V1.AppData
     public enum MarketInfo
     {
         CN,
-        INTERNATIONAL
+        INTERNATIONAL,
+        US
     }
 }
