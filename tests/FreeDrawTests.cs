@@ -41,12 +41,6 @@ public class FreeDrawTests : HostTest
         return (FreeDrawDocument)Facade.instance.model.activeDocument;
     }
 
-    static void Click(string path)
-    {
-        GameObject button = GameObject.Find(path);
-        ExecuteEvents.Execute(button, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-    }
-
     static bool HasRed(Texture2D texture)
     {
         return texture.GetPixels32().Any(c => c.r > 200 && c.g < 60 && c.b < 60 && c.a > 200);
@@ -110,9 +104,9 @@ public class FreeDrawTests : HostTest
     {
         Start();
         Stroke();
-        Click("UndoButton");
+        Click(GameObject.Find("UndoButton"));
         Assert.False(HasRed(Document().GetActiveLayer().texture));
-        Click("RedoButton");
+        Click(GameObject.Find("RedoButton"));
         Assert.True(HasRed(Document().GetActiveLayer().texture));
     }
 
@@ -120,13 +114,13 @@ public class FreeDrawTests : HostTest
     public void DoneShowsTheEndDialogOverTheBlockerAndCancelLowersIt()
     {
         Start();
-        Click("DoneButton");
+        Click(GameObject.Find("DoneButton"));
         GameObject blocker = GameObject.Find("FreeDrawUI(Clone)").transform.Find("EndDialogBlocker").gameObject;
         Assert.True(blocker.activeSelf);
         ArtActivityEndDilaog dialog = Object.FindObjectOfType<ArtActivityEndDilaog>();
         Assert.Equal(1f, dialog.GetComponent<CanvasGroup>().alpha);
         Assert.True(UILayer.Find().modalCanvas.activeSelf);
-        Click("CancelButton");
+        Click(GameObject.Find("CancelButton"));
         Player.Frame();
         Assert.False(blocker.activeSelf);
         Assert.True(dialog == null);
@@ -165,7 +159,7 @@ public class FreeDrawTests : HostTest
         UILayer.Find().ShowModal(popup);
         popup.Show();
         Assert.Equal("Pick a colour", popup.transform.Find("Message").GetComponent<Text>().text);
-        ExecuteEvents.Execute(popup.transform.Find("AcceptButton").gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Click(popup.transform.Find("AcceptButton").gameObject);
         Assert.Equal(1, accepted);
 
         Host.Boot();
@@ -173,7 +167,7 @@ public class FreeDrawTests : HostTest
         popup = InstructionPopup.Create(UILayer.Find(), parameters);
         Assert.Equal("InstructionModalPhone(Clone)", popup.name);
         UILayer.Find().ShowModal(popup);
-        ExecuteEvents.Execute(popup.transform.Find("CancelButton").gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Click(popup.transform.Find("CancelButton").gameObject);
         Assert.Equal(1, cancelled);
     }
 
@@ -182,7 +176,7 @@ public class FreeDrawTests : HostTest
     {
         new GameObject("Background").AddComponent<BackgroundController>();
         Player.Frame();
-        Click("UILayer/BackButton");
+        Click(GameObject.Find("UILayer/BackButton"));
         Assert.Single(m_recorder.received.OfType<NativeBackButtonPressedSC>());
 
         GameObject machine = new GameObject("TicketMachine", typeof(RectTransform));

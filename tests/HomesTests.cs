@@ -47,7 +47,7 @@ public class HomesTests : HostTest
     static void Send<T>(Component target, ExecuteEvents.EventFunction<T> handler) where T : IEventSystemHandler =>
         ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), handler);
 
-    static void Click(Component target) => Send(target, ExecuteEvents.pointerClickHandler);
+    static void Click(Component target) => Click(target.gameObject);
 
     static void Tap(Component target)
     {

@@ -1,3 +1,5 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -8,5 +10,11 @@ public abstract class HostTest
     protected HostTest()
     {
         Host.Boot();
+    }
+
+    // A click as the host's pointer sends it.
+    protected static void Click(GameObject target)
+    {
+        ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
     }
 }

@@ -18,11 +18,6 @@ using Art = CYDAVIK.Art.V1.UI;
 
 public class LevelSelectorTests : HostTest
 {
-    static void Click(GameObject target)
-    {
-        ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-    }
-
     // What the scene sets in the inspector.
     static void Set(object target, string field, object value)
     {

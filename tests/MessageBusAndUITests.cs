@@ -83,7 +83,7 @@ public class MessageBusAndUITests : HostTest
         Assert.NotEqual("AssessmentsMain", SceneManager.GetActiveScene().name);
         ELAWindow window = Object.FindObjectOfType<ELAWindow>();
         Button ok = window.GetComponentInChildren<Button>();
-        ExecuteEvents.Execute(ok.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Click(ok.gameObject);
         Assert.Equal("ParentHomepage", recorder.received.OfType<LoadSceneSC>().Last().m_scene);
         Assert.True(recorder.received.OfType<ChangeShellPanelSC>().Single().m_show);
     }
@@ -133,7 +133,7 @@ public class MessageBusAndUITests : HostTest
         Assert.Same(texture, back.image.sprite.texture);
         Assert.Equal("backbuttonsprite", back.image.sprite.name);
 
-        ExecuteEvents.Execute(back.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Click(back.gameObject);
         Player.Frame();
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
     }
@@ -234,7 +234,7 @@ public class MessageBusAndUITests : HostTest
         Player.Frame();
         Toggle reported = null;
         controller.OnChange += t => reported = t;
-        ExecuteEvents.Execute(toggles[1].gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Click(toggles[1].gameObject);
         Assert.Same(toggles[1], reported);
         Assert.Same(toggles[1], controller.GetFirstActiveToggle());
 

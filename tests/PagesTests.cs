@@ -29,11 +29,6 @@ public class PagesTests : HostTest
     // The parent password the server stand-in accepts, from its data.
     static readonly string Password = (string)JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Server", "Data", "parent.json")))["password"];
 
-    static void Tap(GameObject target)
-    {
-        ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-    }
-
     // A tappable part of the page, by name.
     static GameObject Handler(string name)
     {
@@ -68,7 +63,7 @@ public class PagesTests : HostTest
     {
         InputField field = gate.GetComponentByName<InputField>("PasswordInputField");
         field.text = password;
-        Tap(gate.GetComponentByName<Button>("ContinueButton").gameObject);
+        Click(gate.GetComponentByName<Button>("ContinueButton").gameObject);
         Assert.Equal(string.Empty, field.text);
         Assert.True(LoadingIndicatorHandler.instance.transform.Find(LoadingIndicatorHandler.INDICATOR_NAME).gameObject.activeSelf);
     }
@@ -107,7 +102,7 @@ public class PagesTests : HostTest
         Recorder recorder = Recorder.Create();
         Assert.Equal(350f, ((RectTransform)GameObject.Find("Viewport").transform.GetChild(0)).sizeDelta.y);
 
-        Tap(Handler("LanguageToggle"));
+        Click(Handler("LanguageToggle"));
         Player.Frames(2);
         Assert.Equal(Language.zh_CN, TranslationManager.instance.currentLanguage);
         Button toggle = Handler("LanguageToggle").GetComponentInChildren<Button>();
@@ -118,20 +113,20 @@ public class PagesTests : HostTest
             ("TermsAndConditions", "terms_and_conditions", new Color32(0x4d, 0x99, 0xe0, 255)), ("PrivacyPolicy", "privacy_policy", new Color32(0x4d, 0x99, 0xe0, 255)) };
         foreach (var (button, page, colour) in popups)
         {
-            Tap(Handler(button));
+            Click(Handler(button));
             GameObject popup = GameObject.Find("ParentWebviewPopup(Clone)");
             Assert.Equal(colour, (Color32)popup.transform.Find("Header").GetComponent<Image>().color);
             Assert.Equal("https://www.dalnetia.com/html5/parents/" + page, UnityWebviewController.instance.m_Webview.url);
             Object.DestroyImmediate(popup);
         }
 
-        Tap(Handler("WeChat"));
+        Click(Handler("WeChat"));
         Assert.NotNull(GameObject.Find("WeChatPage(Clone)"));
-        Tap(Handler("Weibo"));
-        Tap(Handler("Videos"));
+        Click(Handler("Weibo"));
+        Click(Handler("Videos"));
         Assert.Equal(new[] { "http://www.weibo.com/exampleaccount", "http://i.youku.com/i/EXAMPLECHANNEL" }, Application.openedUrls);
-        Tap(Handler("Settings"));
-        Tap(Handler("BackButton"));
+        Click(Handler("Settings"));
+        Click(Handler("BackButton"));
         Assert.Equal(new[] { "ParentSettings", "StudentHomepageMain" }, recorder.received.OfType<LoadSceneSC>().Select(c => c.m_scene));
     }
 
@@ -223,19 +218,19 @@ public class PagesTests : HostTest
         Assert.True(child(popup, "Footer/Blocker").activeSelf);
         field.text = "wrong";
         Assert.False(child(popup, "Footer/Blocker").activeSelf);
-        Tap(child(popup, "Footer/DisableTimeLimitButton"));
+        Click(child(popup, "Footer/DisableTimeLimitButton"));
         Assert.True(Player.RunUntil(() => child(popup, "ErrorText").activeSelf, 10));
-        Tap(child(popup, "ForgotPasswordButton"));
+        Click(child(popup, "ForgotPasswordButton"));
         Assert.Equal(new[] { "https://www.dalnetia.cn/reset-password" }, Application.openedUrls);
 
         field.text = Password;
-        Tap(child(popup, "Footer/DisableTimeLimitButton"));
+        Click(child(popup, "Footer/DisableTimeLimitButton"));
         Assert.True(Player.RunUntil(() => popup == null, 10));
         Assert.Equal(typeof(UserTimeLimitTimeLeftPopup), Object.FindObjectOfType<UserTimeLimitDisableTimeLimitConfirmationPopup>().callerType);
 
         popup = open();
         child(popup, "PasswordInputField").GetComponent<InputField>().text = Password;
-        Tap(child(popup, "Footer/AdjustTimeLimitButton"));
+        Click(child(popup, "Footer/AdjustTimeLimitButton"));
         Assert.True(Player.RunUntil(() => popup == null, 10));
         Assert.NotNull(Object.FindObjectOfType<UserTimeLimitExtendTimePopup>());
     }

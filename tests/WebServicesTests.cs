@@ -137,7 +137,7 @@ public class WebServicesTests : HostTest
         qa.EnableButton();
         GameObject enter = qa.transform.Find("EnterButton").gameObject;
         qa.transform.Find("CidField").GetComponent<InputField>().text = "1001";
-        ExecuteEvents.Execute(enter, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Click(enter);
         Player.Frames(3);
         LoadSceneSC load = recorder.received.OfType<LoadSceneSC>().Single();
         Assert.Equal("JigsawMain", load.m_scene);
@@ -148,7 +148,7 @@ public class WebServicesTests : HostTest
         qa.EnableButton();
         Assert.Equal("1001", qa.transform.Find("CidField").GetComponent<InputField>().text);
         qa.transform.Find("CidField").GetComponent<InputField>().text = "";
-        ExecuteEvents.Execute(qa.transform.Find("EnterButton").gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Click(qa.transform.Find("EnterButton").gameObject);
         Player.Frames(3);
         Assert.Single(recorder.received.OfType<LoadSceneSC>());
         Assert.Contains("Error: Wrong response or unknown activity type=none", Player.log);
