@@ -120,6 +120,11 @@ namespace UnityEngine.StandIn
                 if (text.StartsWith("blank:"))
                 {
                     string[] size = text.Substring(6).Split('x');
+                    if (type == typeof(AudioClip))
+                    {
+                        // "blank:<samples>x<frequency>": a silent clip of that length.
+                        return AudioClip.Create("blank", int.Parse(size[0]), 1, int.Parse(size[1]), false);
+                    }
                     Texture2D texture = Texture2D.Blank(int.Parse(size[0]), int.Parse(size[1]));
                     texture.name = "blank";
                     if (type == typeof(Sprite))
