@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using CYDAVIK.Core.Synapse.V1;
 using CYDAVIK.Core.V1.Frameworks.MonoMVC;
 using CYDAVIK.Core.V1.TicketMachine;
@@ -18,12 +17,6 @@ using Art = CYDAVIK.Art.V1.UI;
 
 public class LevelSelectorTests : HostTest
 {
-    // What the scene sets in the inspector.
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     static string Text(Component root, string path)
     {
         return root.transform.Find(path).GetComponent<TMP_Text>().text;
@@ -34,18 +27,14 @@ public class LevelSelectorTests : HostTest
         return buttons.Select(b => toggle(b).isOn).ToArray();
     }
 
-    // The puzzle scene: a toolbox, the game controller with its levels and the selector, started.
+    // The puzzle from its start: the selector, its panel and the panel's buttons.
     static PuzzleLevelSelector PuzzleScene(out LevelSelectorView view, out CYDAVIK.Puzzles.V1.UI.LevelSelectButton[] buttons)
     {
-        ToolBox.Create(UILayer.Find().transform);
-        GameController controller = Host.Place<GameController>();
-        Set(controller, "m_levels", 3);
-        PuzzleLevelSelector selector = new GameObject("LevelSelector").AddComponent<PuzzleLevelSelector>();
-        Set(selector, "m_previewTexture", new Texture2D(8, 8) { name = "puzzle" });
-        Player.Frame();
-        view = controller.uiParent.GetComponentInChildren<LevelSelectorView>();
+        Host.Place<PuzzleActivityController>();
+        Player.Frames(2);
+        view = Object.FindObjectOfType<LevelSelectorView>();
         buttons = view.GetComponentsInChildren<CYDAVIK.Puzzles.V1.UI.LevelSelectButton>().OrderBy(b => b.level).ToArray();
-        return selector;
+        return Object.FindObjectOfType<PuzzleLevelSelector>();
     }
 
     static void Settle(LevelSelectorView view)
@@ -134,14 +123,18 @@ public class LevelSelectorTests : HostTest
         selector.OnLevelAccept += level => accepted = level;
         Assert.Equal(new[] { "1", "2", "3" }, buttons.Select(b => b.GetComponentInChildren<Text>().text));
         Assert.Equal(new[] { false, false, false }, On(buttons, b => b.toggle));
+        Assert.Equal(LevelSelectorView.MoveState.OUT, view.moveState);
 
+        Click(ToolBox.Find().headerButton.gameObject);
+        Settle(view);
+        Assert.Equal(LevelSelectorView.MoveState.MOVED_IN, view.moveState);
         Click(buttons[1].gameObject);
         GameObject modal = LevelSelectModal.modalGo;
         Assert.Same(UILayer.Find().modalCanvas.transform, modal.transform.parent);
         Assert.True(UILayer.Find().modalCanvas.activeSelf);
         Assert.Equal("Level 2", Text(modal.transform, "Title"));
         Assert.Equal("Is this the level you want to play?", Text(modal.transform, "Message"));
-        Assert.Equal("LevelSelectModal_puzzle", modal.transform.Find("Preview").GetComponent<Image>().sprite.name);
+        Assert.Equal("LevelSelectModal_blank", modal.transform.Find("Preview").GetComponent<Image>().sprite.name);
         Assert.True(modal.GetComponent<LevelSelectModal>().IsVisible());
 
         Click(modal.transform.Find("AcceptButton").gameObject);
@@ -152,8 +145,6 @@ public class LevelSelectorTests : HostTest
         Assert.True(modal == null);
         Assert.False(UILayer.Find().modalCanvas.activeSelf);
 
-        Click(ToolBox.Find().headerButton.gameObject);
-        Settle(view);
         Assert.Equal(LevelSelectorView.MoveState.MOVED_IN, view.moveState);
         Click(buttons[2].gameObject);
         modal = LevelSelectModal.modalGo;

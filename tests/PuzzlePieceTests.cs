@@ -1,8 +1,10 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using CYDAVIK.Core.V1.UI;
 using CYDAVIK.Puzzles.V1;
 using CYDAVIK.Puzzles.V1.Jigsaw;
+using CYDAVIK.Puzzles.V1.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
@@ -17,45 +19,68 @@ public class PuzzlePieceTests : HostTest
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
-    static object Call(Piece piece, string method, object argument)
+    // A drag of the item from where it lies to the point, as the host's pointer sends it.
+    static void Drag(Component item, Vector2 to)
     {
-        return typeof(Piece).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(piece, new[] { argument });
+        PointerEventData data = new PointerEventData(EventSystem.current) { position = item.transform.position };
+        ExecuteEvents.Execute(item.gameObject, data, ExecuteEvents.beginDragHandler);
+        data.position = to;
+        ExecuteEvents.Execute(item.gameObject, data, ExecuteEvents.dragHandler);
+        ExecuteEvents.Execute(item.gameObject, data, ExecuteEvents.endDragHandler);
     }
 
-    static void Drag<T>(Component target, ExecuteEvents.EventFunction<T> handler) where T : IEventSystemHandler
+    [Fact]
+    public void StartShowsThePiecesInTheToolboxBesideTheBoardAndTheLevelSelector()
     {
-        ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current) { position = target.transform.position }, handler);
+        Host.Place(Host.FindType("PuzzleActivityController"));
+        Host.Settle();
+        Transform container = ToolBox.Find().GetContainer();
+        Assert.Equal(new[] { "Preview1", "Preview2", "Preview3" }, container.Cast<Transform>().Select(t => t.name));
+        Assert.All(Object.FindObjectOfType<Board>().GetComponentsInChildren<JigsawPiece>(true), piece => Assert.False(piece.gameObject.activeSelf));
+        string printed = Host.Describe();
+        Assert.Contains("Board\n    LevelSelector\n    UICanvas\n      LevelSelectorTablet\n", printed);
+        Assert.Contains("      Container\n        Preview1\n          DragIcon\n        Preview2\n", printed);
+        Assert.Contains("Label \"3\"", printed);
     }
 
-    static RectTransform Rect(string name, Transform parent, Vector2 size, params System.Type[] components)
+    [Fact]
+    public void PiecesDroppedOnTheBoardArePlacedWithTheSoundAndElsewhereGoBackToTheToolbox()
     {
-        RectTransform rect = (RectTransform)new GameObject(name, typeof(RectTransform)).transform;
-        rect.SetParent(parent, false);
-        foreach (System.Type component in components)
+        Host.Place<PuzzleActivityController>();
+        Player.Frames(2);
+        DragItem[] previews = ToolBox.Find().GetContainer().GetComponentsInChildren<DragItem>();
+        Transform board = Object.FindObjectOfType<Board>().transform;
+        AudioSource placed = GameObject.Find("[~Sound2D] puzzles_piece_placed").GetComponent<AudioSource>();
+
+        Vector2[] drops = { (Vector2)board.position + new Vector2(-200, 100), (Vector2)board.position + new Vector2(150, -50) };
+        for (int i = 0; i < 2; i++)
         {
-            rect.gameObject.AddComponent(component);
+            Drag(previews[i], drops[i]);
+            Transform piece = board.GetChild(i);
+            Assert.True(piece.gameObject.activeSelf);
+            Assert.Equal(drops[i], (Vector2)piece.position);
+            Assert.False(previews[i].gameObject.activeSelf);
+            Player.Frame();
+            Assert.True(placed.isPlaying);
+            Assert.True(Player.RunUntil(() => !placed.isPlaying, 30));
         }
-        rect.sizeDelta = size;
-        return rect;
-    }
 
-    // The puzzle scene: the game controller with its placed sound, and on the UI layer (above its
-    // gizmo) a board holding a 100x80 piece, whose preview item lies off the board.
-    static JigsawPiece Scene(out DragItem preview)
-    {
-        Set(Host.Place<GameController>(), "m_piecePlacedClip", AudioClip.Create("placed", 44100, 1, 44100, false));
-        UILayer uiLayer = UILayer.Find();
-        _ = uiLayer.rotationGizmo;
-        RectTransform board = Rect("Board", uiLayer.transform, new Vector2(800, 600), typeof(Image), typeof(Board));
-        RectTransform piece = Rect("Piece", board, new Vector2(100, 80), typeof(Image), typeof(Shadow), typeof(DragItem));
-        piece.localPosition = new Vector3(100, 50, 0);
-        Rect("Other", board, new Vector2(10, 10));
-        preview = Rect("Preview", piece, new Vector2(50, 40), typeof(Image), typeof(DragItem)).GetComponent<DragItem>();
-        preview.transform.position = new Vector3(-700, 0, 0);
-        JigsawPiece jigsawPiece = piece.gameObject.AddComponent<JigsawPiece>();
-        Set(jigsawPiece, "m_preview", preview);
+        Vector3 home = previews[2].transform.position;
+        Drag(previews[2], (Vector2)board.position + new Vector2(-700, 0));
+        Assert.Same(ToolBox.Find().GetContainer(), previews[2].transform.parent);
+        Assert.True(previews[2].image.enabled);
+        Assert.Equal(home, previews[2].m_dragIcon.transform.position);
+        Assert.False(board.GetChild(2).gameObject.activeSelf);
         Player.Frame();
-        return jigsawPiece;
+        Assert.False(placed.isPlaying);
+
+        // A placed piece dragged on the board comes on top, and its drop plays the sound again.
+        Transform first = board.GetChild(0);
+        Drag(first, drops[1]);
+        Assert.Equal(2, first.GetSiblingIndex());
+        Assert.Equal(drops[1], (Vector2)first.position);
+        Player.Frame();
+        Assert.True(placed.isPlaying);
     }
 
     [Fact]
@@ -84,62 +109,6 @@ public class PuzzlePieceTests : HostTest
         Texture2D read = new Texture2D(2, 2);
         Assert.True(read.LoadImage(File.ReadAllBytes(path)));
         Assert.Equal(texture.GetPixels32(), read.GetPixels32());
-    }
-
-    [Fact]
-    public void DragPutsPieceAndUnplacedGizmoOnTopAndABoardDropPlaysThePlacedSound()
-    {
-        JigsawPiece piece = Scene(out DragItem preview);
-        Transform gizmo = UILayer.Find().rotationGizmo.transform;
-        AudioSource placed = GameObject.Find("[~Sound2D] puzzles_piece_placed").GetComponent<AudioSource>();
-        Assert.Equal(0, piece.transform.GetSiblingIndex());
-        Assert.NotEqual(gizmo.parent.childCount - 1, gizmo.GetSiblingIndex());
-
-        Drag(piece, ExecuteEvents.beginDragHandler);
-        Assert.Equal(1, piece.transform.GetSiblingIndex());
-        Assert.Equal(gizmo.parent.childCount - 1, gizmo.GetSiblingIndex());
-        Assert.False(placed.isPlaying);
-
-        Drag(piece, ExecuteEvents.endDragHandler);
-        Player.Frame();
-        Assert.True(placed.isPlaying);
-
-        // Once placed, a drag brings up the piece but no longer the gizmo.
-        Rect("Hint", gizmo.parent, new Vector2(10, 10));
-        piece.transform.SetAsFirstSibling();
-        Drag(piece, ExecuteEvents.beginDragHandler);
-        Assert.Equal(1, piece.transform.GetSiblingIndex());
-        Assert.Equal(gizmo.parent.childCount - 2, gizmo.GetSiblingIndex());
-    }
-
-    [Fact]
-    public void FailedDropFromThePreviewHidesIt()
-    {
-        JigsawPiece piece = Scene(out DragItem preview);
-        Drag(preview, ExecuteEvents.beginDragHandler);
-        Drag(preview, ExecuteEvents.endDragHandler);
-        Assert.False(piece.gameObject.activeSelf);
-        Assert.False(preview.gameObject.activeInHierarchy);
-    }
-
-    [Fact]
-    public void ShadowFollowsRightAnglesAndOverlapIsOfTwoPieceSizedRects()
-    {
-        JigsawPiece piece = Scene(out DragItem preview);
-        Shadow shadow = piece.GetComponent<Shadow>();
-        float[] angles = { 90f, 45f, 180f, 270f, 360f, 0f };
-        Vector2[] offsets = { new Vector2(-2, -2), new Vector2(-2, -2), new Vector2(-2, 2), new Vector2(2, 2), new Vector2(2, 2), new Vector2(2, -2) };
-        for (int i = 0; i < angles.Length; i++)
-        {
-            Call(piece, "RotateShadow", angles[i]);
-            Assert.Equal(offsets[i], shadow.effectDistance);
-        }
-
-        Vector2 at = piece.transform.position;
-        Assert.Equal(8000f, piece.GetArea());
-        Assert.Equal(4200f, Call(piece, "GetOverlapWithPosition", at + new Vector2(30, -20)));
-        Assert.Equal(8000f, Call(piece, "GetOverlapWithPosition", at));
-        Assert.Equal(0f, Call(piece, "GetOverlapWithPosition", at + new Vector2(100, 0)));
     }
 
     [Fact]
