@@ -100,6 +100,10 @@ namespace UnityEngine
             s_height = 1536;
             s_dpi = 264f;
             orientation = ScreenOrientation.LandscapeLeft;
+            autorotateToLandscapeLeft = false;
+            autorotateToLandscapeRight = false;
+            autorotateToPortrait = false;
+            autorotateToPortraitUpsideDown = false;
         }
 
         static Screen()

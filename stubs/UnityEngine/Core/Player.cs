@@ -118,7 +118,7 @@ namespace UnityEngine.StandIn
             Input.s_acceleration = acceleration;
         }
 
-        // One frame: pending Starts, Update, coroutines, LateUpdate, end-of-frame coroutines, destroys, a pending scene load.
+        // One frame: pending Starts, the mouse messages, Update, coroutines, LateUpdate, end-of-frame coroutines, destroys, a pending scene load.
         public static void Frame()
         {
             Time.s_frameCount++;
@@ -138,6 +138,7 @@ namespace UnityEngine.StandIn
                     }
                 }
             }
+            SendMouseMessages();
             List<MonoBehaviour> behaviours = Behaviours();
             foreach (MonoBehaviour mb in behaviours)
             {
@@ -172,6 +173,8 @@ namespace UnityEngine.StandIn
             }
             Time.s_time += Time.deltaTime;
             Time.s_realtime += Time.deltaTime;
+            // A press reads as down for one frame, as in Unity.
+            Input.s_mouseDown = false;
         }
 
         public static void Frames(int count)

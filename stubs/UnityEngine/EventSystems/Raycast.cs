@@ -59,23 +59,27 @@ namespace UnityEngine.EventSystems
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            List<GameObject> hits = new List<GameObject>();
-            foreach (GameObject root in GameObject.Live().Where(g => g.transform.parent == null))
+            List<GameObject> hits = Under(eventData.position, go =>
             {
-                foreach (GameObject go in root.Descendants(false))
-                {
-                    Graphic graphic = go.GetComponent<Graphic>();
-                    if (graphic != null && graphic.raycastTarget && graphic.enabled && BlocksRaycasts(go) && Contains(go.transform as RectTransform, eventData.position))
-                    {
-                        hits.Add(go);
-                    }
-                }
-            }
-            hits.Reverse();
+                Graphic graphic = go.GetComponent<Graphic>();
+                return graphic != null && graphic.raycastTarget && graphic.enabled && BlocksRaycasts(go);
+            });
             for (int i = 0; i < hits.Count; i++)
             {
                 raycastResults.Add(new RaycastResult { gameObject = hits[i], screenPosition = eventData.position, index = i });
             }
+        }
+
+        // The active objects that are targets and whose rect holds the point, top-most (last in hierarchy order) first; the collider mouse messages hit-test through it too.
+        internal static List<GameObject> Under(Vector2 point, System.Func<GameObject, bool> isTarget)
+        {
+            List<GameObject> hits = new List<GameObject>();
+            foreach (GameObject root in GameObject.Live().Where(g => g.transform.parent == null))
+            {
+                hits.AddRange(root.Descendants(false).Where(go => isTarget(go) && Contains(go.transform as RectTransform, point)));
+            }
+            hits.Reverse();
+            return hits;
         }
 
         static bool BlocksRaycasts(GameObject go)
