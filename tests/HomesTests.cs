@@ -145,33 +145,99 @@ public class HomesTests : HostTest
         Assert.Equal((Grade.PRE_K, (string)null), (type, teacher));
     }
 
+    // An object of the classroom scene that hears the mouse: a rect at that point with a collider, and its notifier.
+    static MouseEventNotifier Clickable(string name, Vector3 position)
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform), typeof(MeshCollider));
+        go.transform.SetParent(ClassroomControl.ClassroomInstance.transform, false);
+        ((RectTransform)go.transform).sizeDelta = new Vector2(200, 200);
+        go.transform.position = position;
+        return go.AddComponent<MouseEventNotifier>();
+    }
+
+    // The host's mouse at that point, pressed or not, for one frame.
+    static void Mouse(Vector3 position, bool pressed)
+    {
+        Player.SetMouse(position, pressed);
+        Player.Frame();
+    }
+
+    static readonly Vector3 Over = new Vector3(400, 400, 0), Away = new Vector3(1500, 400, 0);
+
     [Fact]
-    public void ClassroomDetailsFollowTheMouseAndTheTime()
+    public void PressingTheStudentPlaysOneOfItsSoundsUnlessACategoryPopUpIsOpen()
     {
         Classroom("01");
-        MouseEventNotifier notifier = Host.Place<MouseEventNotifier>();
+        MouseEventNotifier student = Clickable("Student", Over);
+        Scene<ClassroomStudentSound>(("m_notifier", student), ("m_audioIds", new[] { "student_hi", "apple" }));
+        Func<int> playing = () => new[] { "classroom_student_hi", "classroom_apple" }.Count(Playing);
+
+        CategoryPopUp popup = CategoryPopUp.Create(ClassroomControl.ClassroomInstance.transform);
+        Mouse(Over, true);
+        Mouse(Over, false);
+        Assert.Equal(0, playing());
+        Click(Find(popup, "CloseButton"));
+        Player.Frame();
+        Mouse(Over, true);
+        Mouse(Over, false);
+        Assert.Equal(1, playing());
+    }
+
+    [Fact]
+    public void PressingAHotspotFadesItsImageInAndLeavingOrReleasingFadesItOut()
+    {
+        Classroom("01");
+        MouseEventNotifier notifier = Clickable("Hotspot", Over);
+        Image hotspot = new GameObject("Image").AddComponent<Image>();
+        Scene<ButtonlessHotspot>(("m_notifier", notifier), ("m_hotspot", hotspot));
+
+        Mouse(Over, true);
+        Assert.Equal(Color.Lerp(Color.clear, Color.white, Time.deltaTime / 0.1f), hotspot.color);
+        Player.Frames(2);
+        Assert.Equal(Color.white, hotspot.color);
+        Mouse(Over, false);
+        Player.Frames(2);
+        Assert.Equal(Color.clear, hotspot.color);
+
+        // Down, exit, up: the exit fades it out and the up is no click.
         int clicks = 0;
         notifier.OnMouseClickEvents += () => clicks++;
-        Image hotspot = new GameObject("Hotspot").AddComponent<Image>();
-        Scene<ButtonlessHotspot>(("m_notifier", notifier), ("m_hotspot", hotspot));
-        Scene<ClassroomStudentSound>(("m_notifier", notifier), ("m_audioIds", new[] { "student_hi" }));
+        Mouse(Over, true);
+        Mouse(Away, true);
+        Player.Frames(2);
+        Assert.Equal(Color.clear, hotspot.color);
+        Mouse(Away, false);
+        Assert.Equal(0, clicks);
+    }
+
+    [Fact]
+    public void TheTopMostNotifierUnderTheMouseRelaysItsDownUpAndClick()
+    {
+        Classroom("01");
+        MouseEventNotifier below = Clickable("Desk", Over);
+        MouseEventNotifier notifier = Clickable("Student", Over);
+        List<string> events = new List<string>();
+        foreach (MouseEventNotifier n in new[] { below, notifier })
+        {
+            n.OnMouseDownEvents += () => events.Add(n.name + " down");
+            n.OnMouseUpEvents += () => events.Add(n.name + " up");
+            n.OnMouseClickEvents += () => events.Add(n.name + " click");
+        }
+        Player.SetMouse(Over, true);
+        Player.Frames(2);
+        Player.SetMouse(Over, false);
+        Player.Frames(2);
+        Assert.Equal(new[] { "Student down", "Student up", "Student click" }, events);
+    }
+
+    [Fact]
+    public void ClassroomDetailsPickTheirSpriteAndFollowTheTime()
+    {
+        Classroom("01");
+        Image image = new GameObject("Image").AddComponent<Image>();
         Sprite[] sprites = new Sprite[2].Select(_ => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToArray();
-        RandomSelectSprite random = Scene<RandomSelectSprite>(("m_selectableSprites", sprites), ("m_targetImage", hotspot));
-        Assert.Same(sprites[random.getRandomSelectedValue()], hotspot.sprite);
-
-        notifier.SendMessage("OnMouseDown");
-        Player.Frame();
-        Assert.Equal(Color.Lerp(Color.clear, Color.white, Time.deltaTime / 0.1f), hotspot.color);
-        Assert.True(Playing("classroom_student_hi"));
-        notifier.SendMessage("OnMouseUp");
-        Player.Frames(3);
-        Assert.Equal((Color.clear, 1), (hotspot.color, clicks));
-
-        CategoryPopUp.Create(ClassroomControl.ClassroomInstance.transform);
-        notifier.SendMessage("OnMouseDown");
-        notifier.SendMessage("OnMouseUp");
-        Player.Frames(3);
-        Assert.Equal((Color.clear, 1), (hotspot.color, clicks));
+        RandomSelectSprite random = Scene<RandomSelectSprite>(("m_selectableSprites", sprites), ("m_targetImage", image));
+        Assert.Same(sprites[random.getRandomSelectedValue()], image.sprite);
 
         Transform minute = Find(Host.Place<Clock>(), "m_minute");
         DateTime before = DateTime.Now;
