@@ -35,12 +35,18 @@ public class PagesTests : HostTest
         return Object.FindObjectsOfType<CYDAVIK.PointerEventHandler>().First(h => h.name == name).gameObject;
     }
 
-    static ParentDashboardHomeLoader OpenDashboardAtItsIntroduction()
+    static void OpenDashboardAtItsIntroduction()
     {
         Host.Place<OrientationManager>();
-        ParentDashboardHomeLoader loader = Host.Place<ParentDashboardHomeLoader>();
+        Host.Place<ParentDashboardHomeLoader>();
         Assert.True(Player.RunUntil(() => Object.FindObjectOfType<ParentIntroduction>() != null, 60));
-        return loader;
+    }
+
+    // The parent taps the introduction's continue button.
+    static void ContinueFromIntroduction()
+    {
+        Click(Object.FindObjectOfType<ParentIntroduction>().transform.Find("Content/ContinueButton").gameObject);
+        Player.Frame();
     }
 
     // The gate as the parent area's scene holds it, under its container.
@@ -72,23 +78,22 @@ public class PagesTests : HostTest
     public void DashboardShowsItsIntroductionOnceThenTheHome()
     {
         int responded = BackendServer.Posted("/api/popup_respond").Count;
-        ParentDashboardHomeLoader loader = OpenDashboardAtItsIntroduction();
+        OpenDashboardAtItsIntroduction();
         ParentIntroduction intro = Object.FindObjectOfType<ParentIntroduction>();
         LocalizedGraphicsReferencer graphics = Object.FindObjectOfType<LocalizedGraphicsReferencer>();
         Assert.Same(graphics.assets[1], intro.transform.Find("Content/Picture").GetComponent<Image>().overrideSprite);
         Assert.Null(Object.FindObjectOfType<ParentDashboardHome>());
         Assert.Null(GameObject.Find("ParentDashboardHomeAdditionalContent(Clone)"));
 
-        loader.SaveSeenIntro();
-        loader.Init(true);
-        Player.Frame();
+        ContinueFromIntroduction();
         Assert.True(intro == null && graphics == null);
         Assert.NotNull(Object.FindObjectOfType<ParentDashboardHome>());
         Assert.NotNull(GameObject.Find("ParentDashboardHomeAdditionalContent(Clone)"));
         Assert.True(Player.RunUntil(() => BackendServer.Posted("/api/popup_respond").Count > responded, 10));
         Assert.Equal("parent_announcement", (string)JObject.Parse(BackendServer.Posted("/api/popup_respond").Last()["arguments"])["popup"]);
 
-        loader.Init();
+        // The next visit: the scene's loader starts again.
+        Host.Place<ParentDashboardHomeLoader>();
         Assert.True(Player.RunUntil(() => Object.FindObjectsOfType<ParentDashboardHome>().Length == 2, 10));
         Assert.Null(Object.FindObjectOfType<ParentIntroduction>());
         Assert.Empty(Player.exceptions);
@@ -97,8 +102,8 @@ public class PagesTests : HostTest
     [Fact]
     public void DashboardButtonsGoWhereTheirCodeSendsThem()
     {
-        OpenDashboardAtItsIntroduction().Init(true);
-        Player.Frame();
+        OpenDashboardAtItsIntroduction();
+        ContinueFromIntroduction();
         Recorder recorder = Recorder.Create();
         Assert.Equal(350f, ((RectTransform)GameObject.Find("Viewport").transform.GetChild(0)).sizeDelta.y);
 

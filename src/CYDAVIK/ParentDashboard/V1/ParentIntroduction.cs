@@ -25,6 +25,16 @@ namespace CYDAVIK.ParentDashboard.V1
             AnalyticsReceiver.instance.LogEvent(new CustomAnalyticsEvent("@parents:parentAnnouncementPop", null, null, null, false));
         }
 
+        /// <summary>
+        /// The continue button: tells the server the intro was seen, then opens the dashboard home
+        /// in its place.
+        /// </summary>
+        public void OnContinueClicked()
+        {
+            ParentDashboardHomeLoader.instance.SaveSeenIntro();
+            ParentDashboardHomeLoader.instance.Init(true);
+        }
+
         private void SetupLocalizedGraphics()
         {
             // An invalid referencer leaves the intro with its default sprites, though the popup
