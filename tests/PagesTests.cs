@@ -136,6 +136,22 @@ public class PagesTests : HostTest
     }
 
     [Fact]
+    public void PhoneOpensTheGateTheIntroductionAndTheDashboardInTheirPhoneViews()
+    {
+        Player.SetScreen(1334, 750, 326);
+        Assert.Equal("Password_phone(Clone)", LoadPasswordGate().name);
+        Host.Place<ParentDashboardHomeLoader>();
+        Assert.True(Player.RunUntil(() => Object.FindObjectOfType<ParentIntroduction>() != null, 60));
+        Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
+        Assert.Equal("ParentsIntroduction_phone(Clone)", Object.FindObjectOfType<ParentIntroduction>().name);
+
+        ContinueFromIntroduction();
+        Assert.Equal("ParentsHome_phone(Clone)", Object.FindObjectOfType<ParentDashboardHome>().name);
+        Assert.Equal(640f, ((RectTransform)GameObject.Find("Viewport").transform.GetChild(0)).sizeDelta.y);
+        Assert.Empty(Player.exceptions);
+    }
+
+    [Fact]
     public void PasswordGateLocksAfterTenIdleMinutesAndOpensOnTheRightPassword()
     {
         ParentDashboardPassword gate = LoadPasswordGate();
