@@ -215,18 +215,19 @@ public class PagesTests : HostTest
     public void TimeLeftPopupShowsTheTimeAndItsButtonsAskForThePassword()
     {
         Recorder recorder = Recorder.Create();
+        // The shell opens the popup with its readable labels, then sends the minutes left.
         Func<UserTimeLimitTimeLeftPopup> open = () =>
         {
             GameObject prefab = (GameObject)Resources.Load("Popups/UserTimeLimitTimeLeftPopup");
             var window = Object.Instantiate(prefab, UILayer.Find().transform, false).GetComponent<UserTimeLimitTimeLeftPopup>();
-            window.InitAndShowWidow("Time Left", "Time left today", string.Empty, null,
-                new List<string> { "AdjustTimeLimitButton", "DisableTimeLimitButton", "ForgotPasswordButton" }, null);
+            window.InitAndShowWidow("Time Left", "Time left today", string.Empty, null, new List<string> { "Adjust", "Turn off", "Forgot password?" }, null);
             return window;
         };
         Func<Component, string, GameObject> child = (window, path) => window.transform.Find("Content/UIPanel/" + path).gameObject;
 
         UserTimeLimitTimeLeftPopup popup = open();
         Assert.Single(recorder.received.OfType<RequestUserTimeLeftSC>());
+        Assert.Equal("Adjust", child(popup, "Footer/AdjustTimeLimitButton").GetComponentInChildren<Text>().text);
         TMP_Text time = child(popup, "SectionText").GetComponent<TMP_Text>();
         Transmitter.instance.Send(new ResponseUserTimeLeftSC(65));
         Assert.Equal("1 hr 5 min", time.text);
@@ -239,21 +240,22 @@ public class PagesTests : HostTest
         Assert.True(child(popup, "Footer/Blocker").activeSelf);
         field.text = "wrong";
         Assert.False(child(popup, "Footer/Blocker").activeSelf);
-        Click(child(popup, "Footer/DisableTimeLimitButton"));
+        Click(child(popup, "Footer/AdjustTimeLimitButton"));
         Assert.True(Player.RunUntil(() => child(popup, "ErrorText").activeSelf, 10));
+        Assert.Equal("wrong", (string)JObject.Parse(BackendServer.Posted("/api/parent_validate_password").Last()["arguments"])["password"]);
         Click(child(popup, "ForgotPasswordButton"));
         Assert.Equal(new[] { "https://www.dalnetia.cn/reset-password" }, Application.openedUrls);
 
         field.text = Password;
-        Click(child(popup, "Footer/DisableTimeLimitButton"));
-        Assert.True(Player.RunUntil(() => popup == null, 10));
-        Assert.Equal(typeof(UserTimeLimitTimeLeftPopup), Object.FindObjectOfType<UserTimeLimitDisableTimeLimitConfirmationPopup>().callerType);
-
-        popup = open();
-        child(popup, "PasswordInputField").GetComponent<InputField>().text = Password;
         Click(child(popup, "Footer/AdjustTimeLimitButton"));
         Assert.True(Player.RunUntil(() => popup == null, 10));
         Assert.NotNull(Object.FindObjectOfType<UserTimeLimitExtendTimePopup>());
+
+        popup = open();
+        child(popup, "PasswordInputField").GetComponent<InputField>().text = Password;
+        Click(child(popup, "Footer/DisableTimeLimitButton"));
+        Assert.True(Player.RunUntil(() => popup == null, 10));
+        Assert.Equal(typeof(UserTimeLimitTimeLeftPopup), Object.FindObjectOfType<UserTimeLimitDisableTimeLimitConfirmationPopup>().callerType);
     }
 
     [Fact]

@@ -8,7 +8,7 @@ namespace CYDAVIK.DalneTia.Popups
 
     /// <summary>
     /// A popup window: a title, a message and one button per label. A pressed button hands its
-    /// label to the window's callback and closes the window.
+    /// name to the window's callback and closes the window.
     /// </summary>
     public class ELAWindow : MonoBehaviour
     {
@@ -37,9 +37,9 @@ namespace CYDAVIK.DalneTia.Popups
                 m_buttons[i].gameObject.SetActive(used);
                 if (used)
                 {
-                    string label = lables[i];
-                    m_buttons[i].GetComponentInChildren<Text>().text = label;
-                    m_buttons[i].onClick.AddListener(() => OnWindowButtonPressed(label));
+                    string buttonName = m_buttons[i].name;
+                    m_buttons[i].GetComponentInChildren<Text>().text = lables[i];
+                    m_buttons[i].onClick.AddListener(() => OnWindowButtonPressed(buttonName));
                 }
             }
             if (!string.IsNullOrEmpty(m_additionalContentJson))

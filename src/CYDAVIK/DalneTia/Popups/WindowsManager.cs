@@ -51,9 +51,10 @@ namespace CYDAVIK.DalneTia.Popups
             {
                 answers.Add((a + b - 1 + (i + step) % 3).ToString());
             }
-            OpenWindow(AGE_GATE_PREFAB_PATH).InitAndShowWidow("Ask a grown-up", "What is " + a + " + " + b + "?", string.Empty, label =>
+            OpenWindow(AGE_GATE_PREFAB_PATH).InitAndShowWidow("Ask a grown-up", "What is " + a + " + " + b + "?", string.Empty, buttonName =>
             {
-                if (label == answer)
+                // The gate's buttons are Answer0 to Answer2, in the order of the answers.
+                if (buttonName == "Answer" + answers.IndexOf(answer))
                 {
                     onPassed();
                 }
