@@ -1,18 +1,19 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using CYDAVIK.Analytics.V1;
 using CYDAVIK.Core.Synapse.V1;
 using CYDAVIK.Core.V1.AppData;
 using CYDAVIK.DalneTia.Activities.V1;
 using CYDAVIK.DalneTia.Debugger.V1;
 using CYDAVIK.DalneTia.Facebook;
+using CYDAVIK.StudentHomepage.V1;
 using CYDAVIK.Test.V1;
 using CYDAVIK.WebServices.V1;
 using Newtonsoft.Json.Linq;
 using Server;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
@@ -84,21 +85,31 @@ public class WebServicesTests : HostTest
     }
 
     [Fact]
-    public void PageAreaIsRewrittenForNativeAndWebview()
+    public void AnalyticsEventsCarryThePageOfTheSceneLoaded()
     {
-        AnalyticsTranslator translator = AnalyticsTranslator.instance;
-        FieldInfo area = typeof(AnalyticsTranslator).GetField("m_pageArea", BindingFlags.Instance | BindingFlags.NonPublic);
-        var expected = new[]
+        BaseEventLogPayload before = AnalyticsTranslator.instance.GetBaseEventLogPayloadForActivities(new Dictionary<string, string>());
+        Assert.Equal(new[] { "native ", "html5 member::" }, new[] { before.m_area, before.m_page });
+
+        Transmitter.instance.Send(new LoadSceneSC("StudentHomepageMain"));
+        Player.Frame();
+        ExecuteEvents.Execute(new GameObject("CN").AddComponent<CNLevelSelectorButtonBehaviour>().gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+        // Starting an activity sends the waiting events first.
+        Call<CYDAVIKWebServicesResponse<JObject>>(cb => new ActivityApiHandler().StartActivity(new Dictionary<string, string> { { "cid", "1001" } }, cb));
+        JObject sent = (JObject)JArray.Parse(BackendServer.Posted("/api/analytics_log_events").Last()["events"]).Single();
+        Assert.Equal("@cnLevelSelect:openPopup:manual", (string)sent["parameters"]["event"]);
+        Assert.Equal("native StudentHomepageMain", (string)sent["area"]);
+        Assert.Equal("html5 member::StudentHomepageMain", (string)sent["page"]);
+
+        var rewritten = new[]
         {
             new[] { "native member::home", "native home", "html5 member:: member::home" },
             new[] { "native non-member::games", "native games", "html5 member:: non-member::games" },
-            new[] { "home", "native home", "html5 member::home" },
-            new[] { null, "native ", "html5 member::" },
         };
-        foreach (string[] row in expected)
+        foreach (string[] row in rewritten)
         {
-            area.SetValue(translator, row[0]);
-            BaseEventLogPayload payload = translator.GetBaseEventLogPayloadForActivities(new Dictionary<string, string> { { "cid", "1" } });
+            SceneManager.LoadScene(row[0]);
+            Player.Frame();
+            BaseEventLogPayload payload = AnalyticsTranslator.instance.GetBaseEventLogPayloadForActivities(new Dictionary<string, string>());
             Assert.Equal(row[1], payload.m_area);
             Assert.Equal(row[2], payload.m_page);
         }
