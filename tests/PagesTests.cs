@@ -42,11 +42,13 @@ public class PagesTests : HostTest
         Assert.True(Player.RunUntil(() => Object.FindObjectOfType<ParentIntroduction>() != null, 60));
     }
 
-    // The parent taps the introduction's continue button.
+    // The parent taps the introduction's continue button; the server hears of it before the test goes on.
     static void ContinueFromIntroduction()
     {
+        int responded = BackendServer.Posted("/api/popup_respond").Count;
         Click(Object.FindObjectOfType<ParentIntroduction>().transform.Find("Content/ContinueButton").gameObject);
         Player.Frame();
+        Assert.True(Player.RunUntil(() => BackendServer.Posted("/api/popup_respond").Count > responded, 10));
     }
 
     // The gate as the parent area's scene holds it, under its container.
@@ -77,7 +79,6 @@ public class PagesTests : HostTest
     [Fact]
     public void DashboardShowsItsIntroductionOnceThenTheHome()
     {
-        int responded = BackendServer.Posted("/api/popup_respond").Count;
         OpenDashboardAtItsIntroduction();
         ParentIntroduction intro = Object.FindObjectOfType<ParentIntroduction>();
         LocalizedGraphicsReferencer graphics = Object.FindObjectOfType<LocalizedGraphicsReferencer>();
@@ -89,7 +90,6 @@ public class PagesTests : HostTest
         Assert.True(intro == null && graphics == null);
         Assert.NotNull(Object.FindObjectOfType<ParentDashboardHome>());
         Assert.NotNull(GameObject.Find("ParentDashboardHomeAdditionalContent(Clone)"));
-        Assert.True(Player.RunUntil(() => BackendServer.Posted("/api/popup_respond").Count > responded, 10));
         Assert.Equal("parent_announcement", (string)JObject.Parse(BackendServer.Posted("/api/popup_respond").Last()["arguments"])["popup"]);
 
         // The next visit: the scene's loader starts again.
