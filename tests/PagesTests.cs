@@ -35,12 +35,20 @@ public class PagesTests : HostTest
         return Object.FindObjectsOfType<CYDAVIK.PointerEventHandler>().First(h => h.name == name).gameObject;
     }
 
-    static ParentDashboardHomeLoader OpenDashboardAtItsIntroduction()
+    static void OpenDashboardAtItsIntroduction()
     {
         Host.Place<OrientationManager>();
-        ParentDashboardHomeLoader loader = Host.Place<ParentDashboardHomeLoader>();
+        Host.Place<ParentDashboardHomeLoader>();
         Assert.True(Player.RunUntil(() => Object.FindObjectOfType<ParentIntroduction>() != null, 60));
-        return loader;
+    }
+
+    // The parent taps the introduction's continue button; the server hears of it before the test goes on.
+    static void ContinueFromIntroduction()
+    {
+        int responded = BackendServer.Posted("/api/popup_respond").Count;
+        Click(Object.FindObjectOfType<ParentIntroduction>().transform.Find("Content/ContinueButton").gameObject);
+        Player.Frame();
+        Assert.True(Player.RunUntil(() => BackendServer.Posted("/api/popup_respond").Count > responded, 10));
     }
 
     // The gate as the parent area's scene holds it, under its container.
@@ -71,24 +79,21 @@ public class PagesTests : HostTest
     [Fact]
     public void DashboardShowsItsIntroductionOnceThenTheHome()
     {
-        int responded = BackendServer.Posted("/api/popup_respond").Count;
-        ParentDashboardHomeLoader loader = OpenDashboardAtItsIntroduction();
+        OpenDashboardAtItsIntroduction();
         ParentIntroduction intro = Object.FindObjectOfType<ParentIntroduction>();
         LocalizedGraphicsReferencer graphics = Object.FindObjectOfType<LocalizedGraphicsReferencer>();
         Assert.Same(graphics.assets[1], intro.transform.Find("Content/Picture").GetComponent<Image>().overrideSprite);
         Assert.Null(Object.FindObjectOfType<ParentDashboardHome>());
         Assert.Null(GameObject.Find("ParentDashboardHomeAdditionalContent(Clone)"));
 
-        loader.SaveSeenIntro();
-        loader.Init(true);
-        Player.Frame();
+        ContinueFromIntroduction();
         Assert.True(intro == null && graphics == null);
         Assert.NotNull(Object.FindObjectOfType<ParentDashboardHome>());
         Assert.NotNull(GameObject.Find("ParentDashboardHomeAdditionalContent(Clone)"));
-        Assert.True(Player.RunUntil(() => BackendServer.Posted("/api/popup_respond").Count > responded, 10));
         Assert.Equal("parent_announcement", (string)JObject.Parse(BackendServer.Posted("/api/popup_respond").Last()["arguments"])["popup"]);
 
-        loader.Init();
+        // The next visit: the scene's loader starts again.
+        Host.Place<ParentDashboardHomeLoader>();
         Assert.True(Player.RunUntil(() => Object.FindObjectsOfType<ParentDashboardHome>().Length == 2, 10));
         Assert.Null(Object.FindObjectOfType<ParentIntroduction>());
         Assert.Empty(Player.exceptions);
@@ -97,8 +102,8 @@ public class PagesTests : HostTest
     [Fact]
     public void DashboardButtonsGoWhereTheirCodeSendsThem()
     {
-        OpenDashboardAtItsIntroduction().Init(true);
-        Player.Frame();
+        OpenDashboardAtItsIntroduction();
+        ContinueFromIntroduction();
         Recorder recorder = Recorder.Create();
         Assert.Equal(350f, ((RectTransform)GameObject.Find("Viewport").transform.GetChild(0)).sizeDelta.y);
 
@@ -128,6 +133,22 @@ public class PagesTests : HostTest
         Click(Handler("Settings"));
         Click(Handler("BackButton"));
         Assert.Equal(new[] { "ParentSettings", "StudentHomepageMain" }, recorder.received.OfType<LoadSceneSC>().Select(c => c.m_scene));
+    }
+
+    [Fact]
+    public void PhoneOpensTheGateTheIntroductionAndTheDashboardInTheirPhoneViews()
+    {
+        Player.SetScreen(1334, 750, 326);
+        Assert.Equal("Password_phone(Clone)", LoadPasswordGate().name);
+        Host.Place<ParentDashboardHomeLoader>();
+        Assert.True(Player.RunUntil(() => Object.FindObjectOfType<ParentIntroduction>() != null, 60));
+        Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
+        Assert.Equal("ParentsIntroduction_phone(Clone)", Object.FindObjectOfType<ParentIntroduction>().name);
+
+        ContinueFromIntroduction();
+        Assert.Equal("ParentsHome_phone(Clone)", Object.FindObjectOfType<ParentDashboardHome>().name);
+        Assert.Equal(640f, ((RectTransform)GameObject.Find("Viewport").transform.GetChild(0)).sizeDelta.y);
+        Assert.Empty(Player.exceptions);
     }
 
     [Fact]
@@ -194,18 +215,19 @@ public class PagesTests : HostTest
     public void TimeLeftPopupShowsTheTimeAndItsButtonsAskForThePassword()
     {
         Recorder recorder = Recorder.Create();
+        // The shell opens the popup with its readable labels, then sends the minutes left.
         Func<UserTimeLimitTimeLeftPopup> open = () =>
         {
             GameObject prefab = (GameObject)Resources.Load("Popups/UserTimeLimitTimeLeftPopup");
             var window = Object.Instantiate(prefab, UILayer.Find().transform, false).GetComponent<UserTimeLimitTimeLeftPopup>();
-            window.InitAndShowWidow("Time Left", "Time left today", string.Empty, null,
-                new List<string> { "AdjustTimeLimitButton", "DisableTimeLimitButton", "ForgotPasswordButton" }, null);
+            window.InitAndShowWidow("Time Left", "Time left today", string.Empty, null, new List<string> { "Adjust", "Turn off", "Forgot password?" }, null);
             return window;
         };
         Func<Component, string, GameObject> child = (window, path) => window.transform.Find("Content/UIPanel/" + path).gameObject;
 
         UserTimeLimitTimeLeftPopup popup = open();
         Assert.Single(recorder.received.OfType<RequestUserTimeLeftSC>());
+        Assert.Equal("Adjust", child(popup, "Footer/AdjustTimeLimitButton").GetComponentInChildren<Text>().text);
         TMP_Text time = child(popup, "SectionText").GetComponent<TMP_Text>();
         Transmitter.instance.Send(new ResponseUserTimeLeftSC(65));
         Assert.Equal("1 hr 5 min", time.text);
@@ -218,21 +240,22 @@ public class PagesTests : HostTest
         Assert.True(child(popup, "Footer/Blocker").activeSelf);
         field.text = "wrong";
         Assert.False(child(popup, "Footer/Blocker").activeSelf);
-        Click(child(popup, "Footer/DisableTimeLimitButton"));
+        Click(child(popup, "Footer/AdjustTimeLimitButton"));
         Assert.True(Player.RunUntil(() => child(popup, "ErrorText").activeSelf, 10));
+        Assert.Equal("wrong", (string)JObject.Parse(BackendServer.Posted("/api/parent_validate_password").Last()["arguments"])["password"]);
         Click(child(popup, "ForgotPasswordButton"));
         Assert.Equal(new[] { "https://www.dalnetia.cn/reset-password" }, Application.openedUrls);
 
         field.text = Password;
-        Click(child(popup, "Footer/DisableTimeLimitButton"));
-        Assert.True(Player.RunUntil(() => popup == null, 10));
-        Assert.Equal(typeof(UserTimeLimitTimeLeftPopup), Object.FindObjectOfType<UserTimeLimitDisableTimeLimitConfirmationPopup>().callerType);
-
-        popup = open();
-        child(popup, "PasswordInputField").GetComponent<InputField>().text = Password;
         Click(child(popup, "Footer/AdjustTimeLimitButton"));
         Assert.True(Player.RunUntil(() => popup == null, 10));
         Assert.NotNull(Object.FindObjectOfType<UserTimeLimitExtendTimePopup>());
+
+        popup = open();
+        child(popup, "PasswordInputField").GetComponent<InputField>().text = Password;
+        Click(child(popup, "Footer/DisableTimeLimitButton"));
+        Assert.True(Player.RunUntil(() => popup == null, 10));
+        Assert.Equal(typeof(UserTimeLimitTimeLeftPopup), Object.FindObjectOfType<UserTimeLimitDisableTimeLimitConfirmationPopup>().callerType);
     }
 
     [Fact]
