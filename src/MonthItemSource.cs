@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using DG.Tweening;
 using Picker;
 
 public class MonthItemSource : MassivePickerItem {

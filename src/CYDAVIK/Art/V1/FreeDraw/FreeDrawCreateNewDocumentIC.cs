@@ -4,6 +4,8 @@ using CYDAVIK.Core.V1.Frameworks.MonoMVC;
 using CYDAVIK.Core.V1.Doodle;
 using CYDAVIK.WebServices.V1;
 using CYDAVIK.Core.Synapse.V1;
+using CYDAVIK.DalneTia.Activities.V1;
+using CYDAVIK.ArtActivities.UI;
 
 namespace CYDAVIK.Art.V1.FreeDraw {
 	/// <summary>

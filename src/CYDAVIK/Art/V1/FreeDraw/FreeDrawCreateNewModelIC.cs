@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using CYDAVIK.Core.V1.Frameworks.MonoMVC;
+using CYDAVIK.ArtActivities.UI;
+using CYDAVIK.DalneTia.Activities.V1;
 
 namespace CYDAVIK.Art.V1.FreeDraw {
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using CYDAVIK.Core.V1.Doodle;
 using CYDAVIK.Core.V1.Frameworks.MonoMVC;
+using CYDAVIK.ArtActivities.UI;
 using CYDAVIK.WebServices.V1;
 
 namespace CYDAVIK.Art.V1.FreeDraw {

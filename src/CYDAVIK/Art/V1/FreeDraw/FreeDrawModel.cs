@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using CYDAVIK.Core.V1.Frameworks.MonoMVC;
 using CYDAVIK.Core.V1.Doodle;
+using CYDAVIK.ArtActivities.UI;
 using CYDAVIK.WebServices.V1;
+using CYDAVIK.DalneTia.Activities.V1;
 using CYDAVIK.Core.Synapse.V1;
 
 namespace CYDAVIK.Art.V1.FreeDraw {

@@ -2,6 +2,7 @@ using CYDAVIK.Core.V1.Frameworks.MonoMVC;
 using UnityEngine;
 using UnityEngine.UI;
 using CYDAVIK.Core.V1.Doodle;
+using CYDAVIK.ArtActivities.UI;
 
 namespace CYDAVIK.Art.V1.FreeDraw {
 	/// <summary>

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using CYDAVIK.DalneTia.Webview;
+using CYDAVIK.Analytics.V1;
 using CYDAVIK.Core.Synapse.V1;
 using CYDAVIK.DalneTia.UserData;
 using CYDAVIK.WebServices.V1;
