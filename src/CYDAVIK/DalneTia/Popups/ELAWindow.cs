@@ -1,11 +1,11 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using CYDAVIK.Analytics.V1;
+
 namespace CYDAVIK.DalneTia.Popups
 {
-    using System;
-    using System.Collections.Generic;
-    using UnityEngine;
-    using UnityEngine.UI;
-    using CYDAVIK.Analytics.V1;
-
     /// <summary>
     /// A popup window: a title, a message and one button per label. A pressed button hands its
     /// label to the window's callback and closes the window.

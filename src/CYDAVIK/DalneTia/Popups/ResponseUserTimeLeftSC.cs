@@ -1,7 +1,7 @@
+using CYDAVIK.Core.Synapse.V1;
+
 namespace CYDAVIK.DalneTia.Popups
 {
-    using CYDAVIK.Core.Synapse.V1;
-
     /// <summary>
     /// The answer to RequestUserTimeLeftSC: the minutes the user has left today.
     /// </summary>

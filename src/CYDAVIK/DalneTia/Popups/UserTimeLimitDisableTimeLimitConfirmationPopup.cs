@@ -1,7 +1,7 @@
+using System;
+
 namespace CYDAVIK.DalneTia.Popups
 {
-    using System;
-
     /// <summary>
     /// The window where the parent confirms turning the time limit off.
     /// </summary>

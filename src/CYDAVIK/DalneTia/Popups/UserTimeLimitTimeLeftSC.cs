@@ -1,7 +1,7 @@
+using CYDAVIK.Core.Synapse.V1;
+
 namespace CYDAVIK.DalneTia.Popups
 {
-    using CYDAVIK.Core.Synapse.V1;
-
     /// <summary>
     /// The minutes the user has left today, sent as they change.
     /// </summary>

@@ -1,12 +1,12 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using CYDAVIK.Core.Synapse.V1;
+using CYDAVIK.Core.V1;
+using CYDAVIK.Core.V1.UI;
+
 namespace CYDAVIK.DalneTia.Popups
 {
-    using System;
-    using System.Collections.Generic;
-    using UnityEngine;
-    using CYDAVIK.Core.Synapse.V1;
-    using CYDAVIK.Core.V1;
-    using CYDAVIK.Core.V1.UI;
-
     /// <summary>
     /// Opens the app's popup windows from their prefabs under Resources/Popups, over the UI layer.
     /// </summary>

@@ -1,7 +1,7 @@
+using UnityEngine;
+
 namespace CYDAVIK.DalneTia.Popups
 {
-    using UnityEngine;
-
     public static class WindowsUtils
     {
         /// <summary>

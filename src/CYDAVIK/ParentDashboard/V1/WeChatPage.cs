@@ -1,9 +1,9 @@
+using UnityEngine;
+using CYDAVIK.Core.V1;
+using CYDAVIK.Core.V1.UI;
+
 namespace CYDAVIK.ParentDashboard.V1
 {
-    using UnityEngine;
-    using CYDAVIK.Core.V1;
-    using CYDAVIK.Core.V1.UI;
-
     /// <summary>
     /// The page telling parents how to follow the app on WeChat. Its view is loaded over the UI
     /// layer the first time it shows.

@@ -1,11 +1,11 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using CYDAVIK.Core.Synapse.V1;
+
 namespace CYDAVIK.Core.V1.UI
 {
-    using System;
-    using UnityEngine;
-    using UnityEngine.UI;
-    using TMPro;
-    using CYDAVIK.Core.Synapse.V1;
-
     /// <summary>
     /// A dialog shown over the UI layer. It is shown and hidden through its CanvasGroup's alpha, or
     /// its object when it has none. Accept and cancel call their callbacks and close it; the device's

@@ -1,7 +1,7 @@
+using UnityEngine;
+
 namespace CYDAVIK.Core.V1.UI
 {
-    using UnityEngine;
-
     /// <summary>
     /// The rotation handle shown in the UI layer, over the item being turned.
     /// </summary>
