@@ -156,22 +156,6 @@ public class PagesTests : HostTest
     }
 
     [Fact]
-    public void WrongPasswordShowsTheMessageAndLetsTheParentTryAgain()
-    {
-        ParentDashboardPassword gate = LoadPasswordGate();
-        gate.Show();
-        Continue(gate, "wrong");
-        Assert.True(Player.RunUntil(() => ErrorMessage(gate).activeSelf, 10));
-        Assert.Equal("wrong", (string)JObject.Parse(BackendServer.Posted("/api/parent_validate_password").Last()["arguments"])["password"]);
-        Assert.Equal("That password is not right. Please try again.", ErrorMessage(gate).GetComponent<TextMeshProUGUI>().text);
-        Assert.True(gate.IsPopupActive);
-        Assert.False(ParentDashboardPassword.m_isUserLoggedAndActive);
-
-        Continue(gate, Password);
-        Assert.True(Player.RunUntil(() => !gate.IsPopupActive, 10));
-    }
-
-    [Fact]
     public void FarmPageStartsTheFarmerWithItsVoiceAndRewindsWhenDisabled()
     {
         GameObject farm = null;

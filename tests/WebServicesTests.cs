@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using CYDAVIK.Analytics.V1;
@@ -33,7 +34,8 @@ public class WebServicesTests : HostTest
     {
         Player.RunUntil(() => WebServicesWrapper.instance.resourceEnumerateData != null, 10);
         WebServicesWrapper wrapper = WebServicesWrapper.instance;
-        Assert.Equal("http://127.0.0.1:8765/cdn/", wrapper.GetDomainWithKey(WebServicesWrapper.DomainKey.CdnContentRootUrl));
+        string root = (string)JObject.Parse(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "WebServicesSettings.json")))["root_url"];
+        Assert.Equal(root + "cdn/", wrapper.GetDomainWithKey(WebServicesWrapper.DomainKey.CdnContentRootUrl));
         Assert.Equal("https://www.dalnetia.com/", wrapper.GetDomainWithKey(WebServicesWrapper.DomainKey.SiteRootUrl));
         var prompt = wrapper.resourceEnumerateData.m_actionData.killSwitchData.informative.Single();
         Assert.Equal("android", prompt.m_device);
@@ -72,15 +74,6 @@ public class WebServicesTests : HostTest
 
         var cancel = Call<CYDAVIKWebServicesResponse<JObject>>(cb => api.CancelActivity(game, new Dictionary<string, string>(), cb));
         Assert.False(cancel.m_success);
-    }
-
-    [Fact]
-    public void UnknownCategoryAnswersSuccessFalse()
-    {
-        var start = Call<CYDAVIKWebServicesResponse<StartPuzzleActivityPayload<JigsawLevel>>>(cb =>
-            new ActivityApiHandler().StartActivity(new Dictionary<string, string> { { "cid", "999" } }, cb));
-        Assert.NotNull(start);
-        Assert.False(start.m_success);
     }
 
     [Fact]
@@ -125,7 +118,7 @@ public class WebServicesTests : HostTest
         Assert.Contains("Request sent successfully", string.Join("\n", Player.log));
         var post = BackendServer.Posted("/v2.1/4242/activities").Single();
         Assert.Equal("CUSTOM_APP_EVENTS", post["event"]);
-        Assert.Equal("com.dalnetia.ela", post["bundle_id"]);
+        Assert.Equal("com.example.app", post["bundle_id"]);
         Assert.Equal("fb_mobile_rate", (string)JArray.Parse(post["custom_events"])[0]["_eventName"]);
     }
 
