@@ -6,7 +6,7 @@ using Picker;
 public class MonthItemSource : MassivePickerItem {
 	protected Text m_Text;
 	
-	public static string[] monthNames = new string[] {"January", "February", "March", "April", "May", "June", "July", "Auguest", "September", 
+	public static string[] monthNames = new string[] {"January", "February", "March", "April", "May", "June", "July", "August", "September", 
 		"October", "November", "December" };
 
 

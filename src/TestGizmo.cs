@@ -50,7 +50,7 @@ public class TestGizmo : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         Vector2 dir = mouse - pos;
         angle = (Mathf.Atan2(dir.y, dir.x) - startAngle) * Mathf.Rad2Deg;
 
-        Quaternion quaternion = Quaternion.AngleAxis(angle - startAngle, transform.forward);
+        Quaternion quaternion = Quaternion.AngleAxis(angle, transform.forward);
         quaternion.y = 0;
 
         quaternion.eulerAngles = new Vector3(0, 0, quaternion.eulerAngles.z);

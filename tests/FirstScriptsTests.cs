@@ -124,9 +124,10 @@ public class FirstScriptsTests : HostTest
     {
         TestGizmo gizmo = Host.Place<TestGizmo>();
         Player.Frame();
-        PointerEventData data = new PointerEventData(null) { position = new Vector2(100, 0) };
+        // A drag that starts above the object turns it by the angle swept, as one from its right would.
+        PointerEventData data = new PointerEventData(null) { position = new Vector2(0, 100) };
         ExecuteEvents.Execute(gizmo.gameObject, data, ExecuteEvents.beginDragHandler);
-        data.position = new Vector2(0, 100);
+        data.position = new Vector2(-100, 0);
         ExecuteEvents.Execute(gizmo.gameObject, data, ExecuteEvents.dragHandler);
         Assert.Equal(90f, gizmo.transform.eulerAngles.z, 3);
         Assert.Equal(0f, gizmo.transform.eulerAngles.x, 3);

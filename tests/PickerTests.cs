@@ -118,12 +118,12 @@ public class PickerTests : HostTest
         Player.Frame();
         Assert.Equal(new[] { "January", "February" }, column.content.GetComponentsInChildren<Text>().Select(t => t.text));
 
-        PointerEventData drag = new PointerEventData(EventSystem.current) { delta = new Vector2(0, 510) };
+        PointerEventData drag = new PointerEventData(EventSystem.current) { delta = new Vector2(0, 714) };
         ExecuteEvents.Execute(column.gameObject, drag, ExecuteEvents.beginDragHandler);
         ExecuteEvents.Execute(column.gameObject, drag, ExecuteEvents.dragHandler);
         ExecuteEvents.Execute(column.gameObject, drag, ExecuteEvents.endDragHandler);
-        Assert.Equal(5, column.GetSelectedItemIndex());
-        Assert.Equal(new[] { "May", "June", "July" }, column.content.GetComponentsInChildren<Text>().Select(t => t.text));
+        Assert.Equal(7, column.GetSelectedItemIndex());
+        Assert.Equal(new[] { "July", "August", "September" }, column.content.GetComponentsInChildren<Text>().Select(t => t.text));
     }
 
     [Fact]
