@@ -72,6 +72,19 @@ public class AudioTests : HostTest
     }
 
     [Fact]
+    public void ARolloverIsNotPlayedBesideContentThatWaitsForItsStart()
+    {
+        SoundConfigParamObject content = Config("content", AudioGroupType.CONTENT_AUDIO, 2f);
+        content.m_isPlayOnLoad = true;
+        Audio.PreloadSound(content);
+        Audio.PreloadSound(Config("rollover", AudioGroupType.ROLLOVER_AUDIO, 2f));
+        Audio.PlaySoundById("rollover");
+        Player.Frame();
+        Assert.True(Source("content").isPlaying);
+        Assert.False(Source("rollover").isPlaying);
+    }
+
+    [Fact]
     public void PreloadOfAMissingClipReportsFailure()
     {
         var loaded = new List<bool>();
@@ -107,15 +120,18 @@ public class AudioTests : HostTest
         var finished = new List<string>();
         SoundConfigParamObject content = Config("content", AudioGroupType.CONTENT_AUDIO, 2f);
         SoundConfigParamObject music = Config("music", AudioGroupType.BACKGROUND_AUDIO, 2f);
-        content.m_stoppedPlayingCallback = music.m_stoppedPlayingCallback = stopped.Add;
+        SoundConfigParamObject idle = Config("idle", AudioGroupType.CONTENT_AUDIO, 2f);
+        content.m_stoppedPlayingCallback = music.m_stoppedPlayingCallback = idle.m_stoppedPlayingCallback = stopped.Add;
         music.m_finishedPlayingCallback = finished.Add;
         Audio.PreloadSound(content);
         Audio.PreloadSound(music);
         Player.Frame();
         Audio.PlaySoundById("content");
         Audio.PlaySoundById("music");
+        Audio.PreloadSound(idle);
 
-        // Stopping a group stops only that group and calls its stopped callbacks.
+        // Stopping a group stops only what plays in that group and calls its stopped callbacks;
+        // a sound that never played reports nothing.
         Audio.StopAllSounds(AudioGroupType.CONTENT_AUDIO);
         Assert.Equal(new[] { "content" }, stopped);
         Assert.False(Source("content").isPlaying);
@@ -137,8 +153,12 @@ public class AudioTests : HostTest
         sound.Mute(true);
         Assert.True(Source("music").mute);
 
+        // A paused sound is stopped with its group.
+        Audio.PauseSound("music");
+        Audio.StopAllSounds(AudioGroupType.BACKGROUND_AUDIO);
+        Assert.Equal(new[] { "content", "music" }, stopped);
+
         // Sample 22050 of the 2 s clip's 88200 is 0.5 s; the seek starts a stopped sound there.
-        Audio.StopSound("music");
         sound.SetCurrentPositionAsSamples(22050);
         Assert.True(sound.isPlaying);
         Assert.Equal(22050, sound.timeAsSample);

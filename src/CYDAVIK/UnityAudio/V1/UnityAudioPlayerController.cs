@@ -174,7 +174,12 @@ namespace CYDAVIK.UnityAudio.V1
         {
             foreach (Sound2D sound in SoundsIn(new List<AudioGroupType>() { group }))
             {
-                sound.Stop();
+                // Only a sound that plays, waits for its Start to play, or is paused (it keeps its
+                // time) is stopped; one that never played or has stopped reports nothing.
+                if (sound.isPlaying || sound.isPlayedOnLoad || sound.timeAsSeconds > 0f)
+                {
+                    sound.Stop();
+                }
             }
         }
 
@@ -206,7 +211,9 @@ namespace CYDAVIK.UnityAudio.V1
             List<AudioGroupType> groups = new List<AudioGroupType>();
             foreach (Sound2D sound in m_sounds.Values)
             {
-                if (sound != null && sound != except && sound.isPlaying)
+                // A play asked before the sound's Start, or on load, waits for that Start and
+                // counts as playing.
+                if (sound != null && sound != except && (sound.isPlaying || sound.isPlayedOnLoad))
                 {
                     groups.Add(sound.audioGroupType);
                 }
