@@ -46,15 +46,32 @@ public class FreeDrawTests : HostTest
         return texture.GetPixels32().Any(c => c.r > 200 && c.g < 60 && c.b < 60 && c.a > 200);
     }
 
-    // A stroke across the middle of the drawing area, sent where the tool's hot spot lands.
-    static void Stroke()
+    // The top-most object a raycast finds at that point of the screen.
+    static GameObject HitAt(Vector2 position)
     {
-        GameObject area = GameObject.Find("FreeDrawUI(Clone)/ScaleAndPosition/LayerViewSet/DrawingArea");
+        List<RaycastResult> hits = new List<RaycastResult>();
+        EventSystem.current.RaycastAll(new PointerEventData(EventSystem.current) { position = position }, hits);
+        return hits[0].gameObject;
+    }
+
+    // The screen rect a UI object covers.
+    static Rect ScreenRect(Component ui)
+    {
+        Vector3[] corners = new Vector3[4];
+        ((RectTransform)ui.transform).GetWorldCorners(corners);
+        return new Rect(corners[0].x, corners[0].y, corners[2].x - corners[0].x, corners[2].y - corners[0].y);
+    }
+
+    // A stroke from the middle of the drawing area, sent to what a raycast finds there, ending reach
+    // pixels to the right, where the tool's hot spot lands.
+    static void Stroke(float reach = 80f)
+    {
         Vector3 centre = LayerViewSet.instance.transform.position;
+        GameObject area = HitAt(centre);
         PointerEventData data = new PointerEventData(EventSystem.current) { position = centre };
         ExecuteEvents.Execute(area, data, ExecuteEvents.pointerDownHandler);
         Vector2 offset = (Vector2)(centre - ActiveToolView.instance.hotSpot.position);
-        foreach (float x in new[] { -80f, -40f, 0f, 40f, 80f })
+        foreach (float x in new[] { -reach, -reach / 2, 0f, reach / 2, reach })
         {
             data.position = (Vector2)centre + offset + new Vector2(x, 0);
             ExecuteEvents.Execute(area, data, ExecuteEvents.dragHandler);
@@ -97,6 +114,42 @@ public class FreeDrawTests : HostTest
         Stroke();
         Assert.True(HasRed(Document().GetActiveLayer().texture));
         Assert.True(GameObject.Find("DoneButton").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void EachToolHasAButtonInItsOwnPlaceThatSelectsIt()
+    {
+        Start();
+        Button[] buttons = ArtToolBox.Find().GetComponentsInChildren<Button>();
+        Rect area = ScreenRect(GameObject.Find("FreeDrawUI(Clone)/ScaleAndPosition/LayerViewSet/DrawingArea").transform);
+        foreach (Button button in buttons)
+        {
+            Rect rect = ScreenRect(button);
+            System.Func<Rect, bool> overlaps = other => rect.xMin < other.xMax && other.xMin < rect.xMax && rect.yMin < other.yMax && other.yMin < rect.yMax;
+            Assert.False(overlaps(area));
+            Assert.Single(buttons, other => overlaps(ScreenRect(other)));
+        }
+
+        DrawingModel model = (DrawingModel)Facade.instance.model;
+        List<Tool> selected = new List<Tool>();
+        foreach (Button button in ArtToolBox.Find().transform.Find("ToolButtons").GetComponentsInChildren<Button>())
+        {
+            Click(HitAt(ScreenRect(button).center));
+            selected.Add(model.activeTool);
+        }
+        Assert.Equal(model.activeToolContainer.tools, selected);
+        Assert.Equal(DrawingMode.ZERO, model.drawingMode);
+    }
+
+    [Fact]
+    public void BucketReleasedOutsideThePictureFillsNothing()
+    {
+        Start();
+        Click(ArtToolBox.Find().transform.Find("ToolButtons/Bucket").gameObject);
+        Stroke(1000f);
+        Assert.False(HasRed(Document().GetActiveLayer().texture));
+        Stroke(0f);
+        Assert.True(HasRed(Document().GetActiveLayer().texture));
     }
 
     [Fact]
