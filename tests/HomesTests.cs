@@ -92,7 +92,6 @@ public class HomesTests : HostTest
         Assert.True(Player.RunUntil(() => Find(popup, "Activities/1002") != null, 20));
         Assert.Equal("[\"T-K Classroom Libraries\", \"\", \"English\", \"\"]", BackendServer.Posted("/api/activitygroup_getactivityinfo").Last()["arguments"]);
         Assert.Equal("Animal Puzzle", Find(popup, "Activities/1001").GetComponentInChildren<Text>().text);
-        Assert.Equal("Englishtk-lib-prek", CYDAVIK.Core.V1.SessionManager.subjectPageId);
 
         Tap(subject);
         Send(letter, ExecuteEvents.pointerDownHandler);

@@ -6,14 +6,14 @@ namespace CYDAVIK.Core.V1
     /// </summary>
     public static class SessionManager
     {
-        public static string subjectPageId { get; private set; }
+        private static string m_subjectPageId;
 
-        public static string subjectPageJsonParams { get; private set; }
+        private static string m_subjectPageJsonParams;
 
         public static void SetSubjectPageIdAndParams(string id, string jsonParams)
         {
-            subjectPageId = id;
-            subjectPageJsonParams = jsonParams;
+            m_subjectPageId = id;
+            m_subjectPageJsonParams = jsonParams;
         }
     }
 }
