@@ -11,9 +11,6 @@ namespace DG.Tweening
 
     public enum LogBehaviour
     {
-        Default,
-        Verbose,
-        ErrorsOnly
     }
 
     public interface IDOTweenInit
@@ -27,11 +24,6 @@ namespace DG.Tweening
         internal float m_duration;
         internal float m_elapsed;
         internal TweenCallback m_onComplete;
-
-        public bool IsActive()
-        {
-            return DOTween.s_tweens.Contains(this);
-        }
 
         // Stops the tween; with complete, it first jumps to its end and calls OnComplete.
         public void Kill(bool complete = false)
@@ -57,10 +49,6 @@ namespace DG.Tweening
     }
 
     public class Tweener : Tween
-    {
-    }
-
-    public class Sequence : Tween
     {
     }
 

@@ -20,7 +20,7 @@ namespace Server
         static readonly HashSet<string> s_respondedPopups = new HashSet<string>();
 
         // What the app posted: each request's path and form fields, in order.
-        public static readonly List<KeyValuePair<string, Dictionary<string, string>>> requests = new List<KeyValuePair<string, Dictionary<string, string>>>();
+        static readonly List<KeyValuePair<string, Dictionary<string, string>>> requests = new List<KeyValuePair<string, Dictionary<string, string>>>();
 
         static string DataFolder
         {

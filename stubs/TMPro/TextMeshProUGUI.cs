@@ -6,7 +6,6 @@ namespace TMPro
     public partial class TMP_Text : MaskableGraphic
     {
         public virtual string text { get; set; } = string.Empty;
-        public float fontSize { get; set; } = 36f;
     }
 
     public partial class TextMeshProUGUI : TMP_Text

@@ -15,11 +15,6 @@ namespace UnityEngine
             return Directory.Exists(path) ? new AssetBundle { m_folder = path, name = Path.GetFileName(path) } : null;
         }
 
-        public Object LoadAsset(string name)
-        {
-            return s_folder.Load(m_folder, name, typeof(Object));
-        }
-
         public T LoadAsset<T>(string name) where T : Object
         {
             return s_folder.Load(m_folder, name, typeof(T)) as T;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Material: a named asset that keeps its colour and texture.
+// Stand-in for Unity's Material: a named asset whose copies keep its shader properties.
 namespace UnityEngine
 {
     public partial class Material : Object
@@ -6,12 +6,7 @@ namespace UnityEngine
         public Material(Material source)
         {
             name = source.name;
-            color = source.color;
-            mainTexture = source.mainTexture;
             CopyShaderProperties(source);
         }
-
-        public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         }
 
         public Material material { get; set; }
-        public Material sharedMaterial { get; set; }
     }
 
     public partial class MeshRenderer : Renderer
@@ -26,7 +25,6 @@ namespace UnityEngine
     public partial class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get; set; }
     }
 
     public partial class Collider : Component

@@ -205,7 +205,7 @@ namespace UnityEngine.StandIn
         }
 
         // Object.Instantiate: a new hierarchy whose components carry the serialized fields, with references inside it pointing at the clones.
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Action<Transform> place)
+        internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
         {
             if (original == null)
             {
@@ -232,10 +232,6 @@ namespace UnityEngine.StandIn
             {
                 copy.transform.SetParent(parent, worldPositionStays);
             }
-            if (place != null)
-            {
-                place(copy.transform);
-            }
             copy.SetActive(active);
             return map[original];
         }
@@ -245,7 +241,6 @@ namespace UnityEngine.StandIn
             GameObject go = new GameObject(source.name, false);
             go.m_activeSelf = source.m_activeSelf;
             go.tag = source.tag;
-            go.layer = source.layer;
             map[source] = go;
             foreach (Component c in source.m_components)
             {

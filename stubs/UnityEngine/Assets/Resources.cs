@@ -20,11 +20,6 @@ namespace UnityEngine
             return s_folder.Load(Root, path, typeof(Object));
         }
 
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            return s_folder.Load(Root, path, systemTypeInstance);
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return s_folder.Load(Root, path, typeof(T)) as T;

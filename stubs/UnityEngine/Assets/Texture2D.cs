@@ -8,29 +8,12 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        RGB24 = 3,
         RGBA32 = 4,
         ARGB32 = 5
     }
 
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1
-    }
-
     public partial class Texture : Object
     {
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
         public virtual int width { get; set; }
         public virtual int height { get; set; }
     }
@@ -47,7 +30,6 @@ namespace UnityEngine
 
         public Texture2D(int width, int height, TextureFormat format, bool mipChain)
         {
-            this.format = format;
             Allocate(width, height);
         }
 
@@ -75,8 +57,6 @@ namespace UnityEngine
             }
             return pixels;
         }
-
-        public TextureFormat format { get; private set; }
 
         public override int width
         {
@@ -161,20 +141,6 @@ namespace UnityEngine
         {
         }
 
-        public void Apply(bool updateMipmaps)
-        {
-        }
-
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
-        {
-        }
-
-        public bool Resize(int width, int height)
-        {
-            Allocate(width, height);
-            return true;
-        }
-
         public byte[] EncodeToPNG()
         {
             byte[] rgba = new byte[m_width * m_height * 4];
@@ -233,44 +199,20 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
-
-        public Rect textureRect
-        {
-            get { return rect; }
-        }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return Create(texture, rect, pivot, 100f);
-        }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
+            return new Sprite { texture = texture, rect = rect };
         }
     }
 
     public partial class TextAsset : Object
     {
-        public TextAsset()
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            this.text = text;
-            bytes = System.Text.Encoding.UTF8.GetBytes(text);
-        }
-
         internal TextAsset(byte[] data)
         {
-            bytes = data;
             text = System.Text.Encoding.UTF8.GetString(data);
         }
 
         public string text { get; private set; }
-        public byte[] bytes { get; private set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's AddComponentMenu attribute: keeps the menu path and order the editor would list a component under.
+// Stand-in for Unity's AddComponentMenu attribute: the editor's menu path for a component, which nothing here reads.
 using System;
 
 namespace UnityEngine
@@ -6,13 +6,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute
     {
-        public string componentMenu { get; }
-        public int componentOrder { get; }
-
         public AddComponentMenu(string menuName, int order = 0)
         {
-            componentMenu = menuName;
-            componentOrder = order;
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Camera and Animator: a camera that keeps x and y (world units are screen pixels), an animator that keeps its parameters and state.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -16,9 +15,6 @@ namespace UnityEngine
         }
 
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public bool orthographic { get; set; } = true;
-        public float orthographicSize { get; set; } = 5f;
 
         public int pixelWidth
         {
@@ -71,45 +67,10 @@ namespace UnityEngine
             m_parameters[name] = value;
         }
 
-        public int GetInteger(string name)
-        {
-            return m_parameters.TryGetValue(name, out object value) && value is int i ? i : 0;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            m_parameters[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            return m_parameters.TryGetValue(name, out object value) && value is float f ? f : 0f;
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            m_parameters[name] = value;
-        }
-
-        public void SetTrigger(string name)
-        {
-            m_parameters[name] = true;
-        }
-
-        public void ResetTrigger(string name)
-        {
-            m_parameters.Remove(name);
-        }
-
         // The state the animator is in; the host or the code moves it with Play.
         public void Play(string stateName)
         {
             m_state = stateName;
-        }
-
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName);
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

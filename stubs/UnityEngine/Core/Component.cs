@@ -1,7 +1,5 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour: the GetComponent family, enabled, coroutines.
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -21,36 +19,15 @@ namespace UnityEngine
             get { return m_gameObject.transform; }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
         public override string name
         {
             get { return m_gameObject.name; }
             set { m_gameObject.name = value; }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return m_gameObject.CompareTag(tag);
-        }
-
         public T GetComponent<T>()
         {
             return m_gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
-
-        public Component GetComponent(string type)
-        {
-            return m_gameObject.GetComponent(type);
         }
 
         public T[] GetComponents<T>()
@@ -61,11 +38,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             return m_gameObject.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return m_gameObject.GetComponentInChildren<T>(includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -81,16 +53,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             return m_gameObject.GetComponentInParent<T>();
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return m_gameObject.GetComponentsInParent<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            m_gameObject.SendMessage(methodName, value);
         }
 
         internal override void DestroyNow()
@@ -129,8 +91,6 @@ namespace UnityEngine
         internal bool m_started;
         internal bool m_startPending;
 
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
@@ -141,27 +101,12 @@ namespace UnityEngine
             return Player.StartCoroutine(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine((IEnumerator)Messages.Send(this, methodName, null));
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null)
             {
                 routine.m_done = true;
             }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Player.StopCoroutines(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Player.StopCoroutines(this, null);
         }
 
         public void Invoke(string methodName, float time)

@@ -9,14 +9,11 @@ namespace UnityEngine
     {
         internal static float s_time;
         internal static float s_realtime;
-        internal static int s_frameCount;
 
         internal static void Reset()
         {
             s_time = 0f;
             s_realtime = 0f;
-            s_frameCount = 0;
-            timeScale = 1f;
         }
 
         public static float time
@@ -38,13 +35,6 @@ namespace UnityEngine
         {
             get { return s_realtime; }
         }
-
-        public static int frameCount
-        {
-            get { return s_frameCount; }
-        }
-
-        public static float timeScale { get; set; } = 1f;
     }
 
     public static class Debug
@@ -78,13 +68,10 @@ namespace UnityEngine
 
     public enum ScreenOrientation
     {
-        Unknown = 0,
         Portrait = 1,
-        PortraitUpsideDown = 2,
         LandscapeLeft = 3,
         LandscapeRight = 4,
-        AutoRotation = 5,
-        Landscape = 3
+        AutoRotation = 5
     }
 
     public static class Screen
@@ -141,8 +128,6 @@ namespace UnityEngine
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
         WebGLPlayer = 17
     }
 
@@ -175,11 +160,6 @@ namespace UnityEngine
             get { return "1.0.0"; }
         }
 
-        public static bool isEditor
-        {
-            get { return s_platform == RuntimePlatform.OSXEditor || s_platform == RuntimePlatform.WindowsEditor || s_platform == RuntimePlatform.LinuxEditor; }
-        }
-
         public static string persistentDataPath
         {
             get
@@ -198,11 +178,6 @@ namespace UnityEngine
             get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
         }
 
-        public static string dataPath
-        {
-            get { return AppContext.BaseDirectory; }
-        }
-
         public static void OpenURL(string url)
         {
             openedUrls.Add(url);
@@ -211,11 +186,9 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        internal static string s_deviceModel = "StandIn Tablet";
-
         public static string deviceModel
         {
-            get { return s_deviceModel; }
+            get { return "StandIn Tablet"; }
         }
     }
 
@@ -224,7 +197,6 @@ namespace UnityEngine
         internal static Vector3 s_mousePosition;
         internal static bool s_mouseDown;
         internal static bool s_mouseHeld;
-        internal static int s_touchCount;
         internal static Vector3 s_acceleration;
 
         internal static void Reset()
@@ -232,7 +204,6 @@ namespace UnityEngine
             s_mousePosition = Vector3.zero;
             s_mouseDown = false;
             s_mouseHeld = false;
-            s_touchCount = 0;
             s_acceleration = new Vector3(0f, 0f, -1f);
         }
 
@@ -245,7 +216,7 @@ namespace UnityEngine
 
         public static int touchCount
         {
-            get { return s_touchCount; }
+            get { return 0; }
         }
 
         public static Vector3 acceleration

@@ -93,7 +93,7 @@ namespace UnityEngine.StandIn
             }
             if (c is MonoBehaviour mb)
             {
-                Player.StopCoroutines(mb, null);
+                Player.StopCoroutines(mb);
             }
         }
 

@@ -20,13 +20,6 @@ namespace UnityEngine
             set { m_name = value; }
         }
 
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID()
-        {
-            return m_id;
-        }
-
         public override string ToString()
         {
             return m_name + " (" + GetType().Name + ")";
@@ -119,47 +112,32 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Prefab.Clone(original, null, false, null);
+            return (T)Prefab.Clone(original, null, false);
         }
 
         public static Object Instantiate(Object original)
         {
-            return Prefab.Clone(original, null, false, null);
+            return Prefab.Clone(original, null, false);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Prefab.Clone(original, parent, false, null);
+            return (T)Prefab.Clone(original, parent, false);
         }
 
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
         {
-            return (T)Prefab.Clone(original, parent, instantiateInWorldSpace, null);
+            return (T)Prefab.Clone(original, parent, instantiateInWorldSpace);
         }
 
         public static Object Instantiate(Object original, Transform parent)
         {
-            return Prefab.Clone(original, parent, false, null);
+            return Prefab.Clone(original, parent, false);
         }
 
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
         {
-            return Prefab.Clone(original, parent, instantiateInWorldSpace, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Prefab.Clone(original, null, false, t => { t.position = position; t.rotation = rotation; });
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Prefab.Clone(original, null, false, t => { t.position = position; t.rotation = rotation; });
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Prefab.Clone(original, parent, true, t => { t.position = position; t.rotation = rotation; });
+            return Prefab.Clone(original, parent, instantiateInWorldSpace);
         }
 
         public static Object FindObjectOfType(Type type)
@@ -200,20 +178,6 @@ namespace UnityEngine
         {
             return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
         }
-    }
-
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
     }
 
     public class ScriptableObject : Object

@@ -79,12 +79,6 @@ namespace UnityEngine.StandIn
             Screen.s_dpi = dpi;
         }
 
-        // The scene names in build order, which SceneManager.LoadScene(int) and buildIndex use.
-        public static void SetBuildScenes(params string[] names)
-        {
-            UnityEngine.SceneManagement.SceneManager.s_buildScenes = new List<string>(names);
-        }
-
         public static void SetPlatform(RuntimePlatform platform)
         {
             Application.s_platform = platform;
@@ -96,21 +90,11 @@ namespace UnityEngine.StandIn
             Application.s_persistentDataPath = path;
         }
 
-        public static void SetDeviceModel(string model)
-        {
-            SystemInfo.s_deviceModel = model;
-        }
-
         public static void SetMouse(Vector3 position, bool pressed)
         {
             Input.s_mousePosition = position;
             Input.s_mouseDown = pressed && !Input.s_mouseHeld;
             Input.s_mouseHeld = pressed;
-        }
-
-        public static void SetTouchCount(int count)
-        {
-            Input.s_touchCount = count;
         }
 
         public static void SetAcceleration(Vector3 acceleration)
@@ -121,7 +105,6 @@ namespace UnityEngine.StandIn
         // One frame: pending Starts, the mouse messages, Update, coroutines, LateUpdate, end-of-frame coroutines, destroys, a pending scene load.
         public static void Frame()
         {
-            Time.s_frameCount++;
             System.Threading.Tasks.Task.WaitAll(s_transfers.ToArray(), TimeSpan.FromSeconds(30));
             s_transfers.Clear();
             foreach (MonoBehaviour mb in s_pendingStarts.ToList())
@@ -230,9 +213,9 @@ namespace UnityEngine.StandIn
             return coroutine;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine c in s_coroutines.Where(c => c.m_owner == owner && (routine == null || c.m_routine == routine)))
+            foreach (Coroutine c in s_coroutines.Where(c => c.m_owner == owner))
             {
                 c.m_done = true;
             }
@@ -276,10 +259,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -314,28 +293,9 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_predicate(); }
-        }
-    }
-
     public partial class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone { get; internal set; }
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
     }
 
     public sealed class Coroutine : YieldInstruction

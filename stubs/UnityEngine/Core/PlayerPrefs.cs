@@ -40,11 +40,6 @@ namespace UnityEngine
             Values.Remove(key);
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-        }
-
         public static void SetInt(string key, int value)
         {
             Values[key] = (long)value;
@@ -53,16 +48,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0)
         {
             return Values.TryGetValue(key, out object value) && value is long l ? (int)l : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Values[key] = (double)value;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out object value) && value is double d ? (float)d : defaultValue;
         }
 
         public static void SetString(string key, string value)

@@ -8,35 +8,16 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject { get; set; }
-        public Vector2 screenPosition { get; set; }
-        public int index { get; set; }
     }
 
     public partial class UIBehaviour
     {
-        protected virtual void Awake()
-        {
-        }
-
         protected virtual void Start()
         {
         }
 
         protected virtual void OnEnable()
         {
-        }
-
-        protected virtual void OnDisable()
-        {
-        }
-
-        protected virtual void OnDestroy()
-        {
-        }
-
-        public virtual bool IsActive()
-        {
-            return isActiveAndEnabled;
         }
     }
 
@@ -59,15 +40,11 @@ namespace UnityEngine.EventSystems
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            List<GameObject> hits = Under(eventData.position, go =>
+            raycastResults.AddRange(Under(eventData.position, go =>
             {
                 Graphic graphic = go.GetComponent<Graphic>();
                 return graphic != null && graphic.raycastTarget && graphic.enabled && BlocksRaycasts(go);
-            });
-            for (int i = 0; i < hits.Count; i++)
-            {
-                raycastResults.Add(new RaycastResult { gameObject = hits[i], screenPosition = eventData.position, index = i });
-            }
+            }).Select(go => new RaycastResult { gameObject = go }));
         }
 
         // The active objects that are targets and whose rect holds the point, top-most (last in hierarchy order) first; the collider mouse messages hit-test through it too.

@@ -32,11 +32,6 @@ namespace UnityEngine.Events
             return m_PersistentCalls.Count;
         }
 
-        public void RemoveAllListeners()
-        {
-            m_listeners.Clear();
-        }
-
         protected void InvokeAll(params object[] args)
         {
             foreach (PersistentCall call in m_PersistentCalls.ToList())
@@ -88,11 +83,6 @@ namespace UnityEngine.Events
             m_listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_listeners.Remove(call);
-        }
-
         public void Invoke(T0 arg0)
         {
             InvokeAll(arg0);
@@ -105,11 +95,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0, T1> call)
         {
             m_listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            m_listeners.Remove(call);
         }
 
         public void Invoke(T0 arg0, T1 arg1)

@@ -1,5 +1,4 @@
 // Stand-in for Unity's SceneManager: no scene files; a load, at the next frame, destroys the scene's objects and renames the active scene.
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.StandIn;
@@ -8,25 +7,17 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     public struct Scene
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-
-        public bool IsValid()
-        {
-            return true;
-        }
     }
 
     public static class SceneManager
     {
-        // The scenes in build order, as the host sets them with Player.SetBuildScenes.
-        internal static List<string> s_buildScenes = new List<string>();
         static Scene s_active;
         static Scene? s_pending;
 
@@ -47,7 +38,7 @@ namespace UnityEngine.SceneManagement
 
         static Scene Make(int index)
         {
-            return new Scene { buildIndex = index, name = index >= 0 && index < s_buildScenes.Count ? s_buildScenes[index] : "Scene" + index };
+            return new Scene { buildIndex = index, name = "Scene" + index };
         }
 
         public static Scene GetActiveScene()
@@ -62,7 +53,7 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName)
         {
-            Queue(new Scene { name = sceneName, buildIndex = s_buildScenes.IndexOf(sceneName) });
+            Queue(new Scene { name = sceneName, buildIndex = -1 });
         }
 
         static void Queue(Scene scene)

@@ -1,13 +1,11 @@
-// Stand-in for Unity's Canvas, CanvasGroup, GraphicRaycaster, Mask, Shadow and Outline: settings kept as state.
+// Stand-in for Unity's Canvas, CanvasGroup, GraphicRaycaster and Shadow: settings kept as state.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
     public enum RenderMode
     {
-        ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2
+        ScreenSpaceCamera = 1
     }
 
     public partial class Canvas : Behaviour
@@ -37,18 +35,8 @@ namespace UnityEngine.UI
     {
     }
 
-    public partial class Mask : UIBehaviour
-    {
-        public bool showMaskGraphic { get; set; } = true;
-    }
-
     public partial class Shadow : UIBehaviour
     {
-        public Color effectColor { get; set; } = new Color(0f, 0f, 0f, 0.5f);
         public Vector2 effectDistance { get; set; } = new Vector2(1f, -1f);
-    }
-
-    public partial class Outline : Shadow
-    {
     }
 }

@@ -34,21 +34,10 @@ namespace UnityEngine.UI
     public partial class Image : MaskableGraphic
     {
         public Sprite sprite { get; set; }
-        public bool preserveAspect { get; set; }
-        public float fillAmount { get; set; } = 1f;
-
-        public void SetNativeSize()
-        {
-            if (sprite != null)
-            {
-                rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
-            }
-        }
     }
 
     public partial class Text : MaskableGraphic
     {
         public virtual string text { get; set; } = string.Empty;
-        public int fontSize { get; set; } = 14;
     }
 }

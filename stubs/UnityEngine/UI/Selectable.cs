@@ -11,10 +11,7 @@ namespace UnityEngine.UI
     {
         public enum Transition
         {
-            None = 0,
-            ColorTint = 1,
-            SpriteSwap = 2,
-            Animation = 3
+            ColorTint = 1
         }
 
         public bool interactable { get; set; } = true;
@@ -133,24 +130,6 @@ namespace UnityEngine.UI
                 }
             }
         }
-
-        public bool AnyTogglesOn()
-        {
-            return m_toggles.Any(t => t.isOn);
-        }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return m_toggles.Where(t => t.isOn);
-        }
-
-        public void SetAllTogglesOff()
-        {
-            foreach (Toggle toggle in m_toggles.ToList())
-            {
-                toggle.isOn = false;
-            }
-        }
     }
 
     public partial class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
@@ -163,13 +142,10 @@ namespace UnityEngine.UI
         public RectTransform content { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
-        public bool dragging { get; private set; }
 
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
-            dragging = true;
         }
 
         // Dragging moves the content with the pointer along the axes that scroll.
@@ -186,12 +162,6 @@ namespace UnityEngine.UI
 
         public virtual void OnEndDrag(PointerEventData eventData)
         {
-            dragging = false;
-        }
-
-        public void StopMovement()
-        {
-            velocity = Vector2.zero;
         }
     }
 
