@@ -299,13 +299,20 @@ public class HomesTests : HostTest
         Assert.Contains("Error: Unknown type of button/prefab", Player.log);
     }
 
+    // The linked homepage's scene: its EventSystem and the loader.
+    static void LinkedHomepage()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        Host.Place<CYDAVIK.Core.V1.Settings.OrientationManager>();
+        Host.Place<ClassroomLinkedHomepageLoader>();
+        Player.Frames(2);
+    }
+
     [Fact]
     public void ClassroomLinkedHomepageOpensItsPopupsAndTheirButtonsSendTheirScenes()
     {
         Recorder recorder = Recorder.Create();
-        Host.Place<CYDAVIK.Core.V1.Settings.OrientationManager>();
-        Host.Place<ClassroomLinkedHomepageLoader>();
-        Player.Frames(2);
+        LinkedHomepage();
         Assert.True(recorder.received.OfType<ChangeShellPanelSC>().Single().m_show);
         Action<string> tap = name => Click(Object.FindObjectsOfType<PointerEventHandler>().Single(h => h.name == name));
         Func<string> sum = () => Find(Object.FindObjectOfType<ELAWindow>(), "Message").GetComponent<Text>().text
@@ -321,14 +328,20 @@ public class HomesTests : HostTest
         Player.Frame();
         Assert.Null(Object.FindObjectOfType<ELAWindow>());
         Assert.Empty(Scenes(recorder));
-        tap("ConfirmButton");
-        answer(true);
         tap("CloseButton");
         Assert.Null(GameObject.Find("ClassroomLinkedAccount_ClassroomPopup(Clone)"));
+        tap("ButtonClassroom");
+        tap("ConfirmButton");
+        answer(true);
+        Player.Frame();
+        Assert.Equal("SubscriptionPage", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
         Player.SetPlatform(RuntimePlatform.Android);
+        LinkedHomepage();
         tap("ButtonLearningPath");
         tap("ConfirmButton");
+        Player.Frame();
+        LinkedHomepage();
         tap("ButtonMyLessons");
         Assert.Equal(new[] { "SubscriptionPage", "SubscriptionPage", "MyLessons" }, Scenes(recorder));
         Assert.All(recorder.received.OfType<LoadSceneSC>(), c => Assert.False(c.m_addToActionStack));

@@ -225,8 +225,7 @@ public class MessageBusAndUITests : HostTest
         var toggles = new List<Toggle>();
         foreach (string name in new[] { "Red", "Blue" })
         {
-            Toggle toggle = new GameObject(name).AddComponent<Toggle>();
-            toggle.transform.SetParent(group.transform);
+            Toggle toggle = UIObject(name, group.transform, new Vector2(100, 100), new Vector3(toggles.Count * 200, 0, 0)).AddComponent<Toggle>();
             toggles.Add(toggle);
         }
         typeof(ToggleGroupController).GetField("m_toggles", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(controller, toggles);

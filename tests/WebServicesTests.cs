@@ -148,6 +148,8 @@ public class WebServicesTests : HostTest
         Assert.Equal("1001", load.m_parameters["cid"]);
         Assert.Equal("1001", PlayerPrefs.GetString("TestActivityCidCatch.m_cidField"));
 
+        // The loaded scene holds its own EventSystem.
+        new GameObject("EventSystem").AddComponent<EventSystem>();
         qa = TestActivityCidCatch.Create();
         qa.EnableButton();
         Assert.Equal("1001", qa.transform.Find("CidField").GetComponent<InputField>().text);

@@ -36,7 +36,8 @@ namespace UnityEngine.EventSystems
             s_current = this;
         }
 
-        // The active objects whose raycast-target Graphic rect holds the point, top-most (last in hierarchy order) first.
+        // The active objects whose raycast-target Graphic rect holds the point: the higher sorting order of
+        // their canvas first, then top-most (last in hierarchy order) first.
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
@@ -44,7 +45,26 @@ namespace UnityEngine.EventSystems
             {
                 Graphic graphic = go.GetComponent<Graphic>();
                 return graphic != null && graphic.raycastTarget && graphic.enabled && BlocksRaycasts(go);
-            }).Select(go => new RaycastResult { gameObject = go }));
+            }).OrderByDescending(SortingOrder).Select(go => new RaycastResult { gameObject = go }));
+        }
+
+        // The sorting order of the nearest canvas that overrides sorting, or else of the root canvas.
+        static int SortingOrder(GameObject go)
+        {
+            Canvas root = null;
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                Canvas canvas = t.GetComponent<Canvas>();
+                if (canvas != null && canvas.overrideSorting)
+                {
+                    return canvas.sortingOrder;
+                }
+                if (canvas != null)
+                {
+                    root = canvas;
+                }
+            }
+            return root != null ? root.sortingOrder : 0;
         }
 
         // The active objects that are targets and whose rect holds the point, top-most (last in hierarchy order) first; the collider mouse messages hit-test through it too.
