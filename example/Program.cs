@@ -14,6 +14,7 @@ using ELA.Analytics;
 using Newtonsoft.Json.Linq;
 using Server;
 using CYDAVIK.Core.V1.Scenes;
+using CYDAVIK.Core.V1.Settings;
 using CYDAVIK.DalneTia.Popups;
 using CYDAVIK.DalneTia.Scenes;
 using CYDAVIK.DalneTia.UserData;
@@ -48,6 +49,10 @@ public static class Host
         new GameObject("AnalyticsTranslator").AddComponent<ELAAnalyticsTranslator>();
         new GameObject("FacebookManager").AddComponent<FacebookManager>();
         new GameObject("MWSDataCache").AddComponent<ELAMWSDataCache>();
+        // Each scene holds an OrientationManager beside these; this one stays for all of them.
+        GameObject orientation = new GameObject("OrientationManager");
+        orientation.AddComponent<OrientationManager>();
+        UnityEngine.Object.DontDestroyOnLoad(orientation);
         _ = LoadingIndicatorHandler.instance;
         _ = WindowsManager.instance;
         _ = UserDataManager.instance;

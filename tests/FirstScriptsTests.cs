@@ -63,7 +63,7 @@ public class FirstScriptsTests : HostTest
     public void OrientationLocksPortraitOnPhoneAndLandscapeOnTablet()
     {
         Player.SetScreen(1334, 750, 326);
-        Host.Place<OrientationManager>();
+        OrientationManager.Instance.SetInitialOrientation();
         Assert.True(Screen.autorotateToPortrait);
         Assert.False(Screen.autorotateToLandscapeLeft);
         Player.Frames(2);
@@ -71,7 +71,7 @@ public class FirstScriptsTests : HostTest
 
         Host.Boot();
         Screen.orientation = ScreenOrientation.Portrait;
-        Host.Place<OrientationManager>();
+        OrientationManager.Instance.SetInitialOrientation();
         Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
         Player.Frames(2);
         Assert.Equal(ScreenOrientation.AutoRotation, Screen.orientation);
@@ -82,7 +82,7 @@ public class FirstScriptsTests : HostTest
     [Fact]
     public void SecondOrientationManagerRemovesOnlyItself()
     {
-        OrientationManager first = Host.Place<OrientationManager>();
+        OrientationManager first = OrientationManager.Instance;
         OrientationManager second = Host.Place<OrientationManager>();
         Player.Frame();
         Assert.Same(first, OrientationManager.Instance);

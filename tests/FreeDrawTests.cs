@@ -62,18 +62,23 @@ public class FreeDrawTests : HostTest
         return new Rect(corners[0].x, corners[0].y, corners[2].x - corners[0].x, corners[2].y - corners[0].y);
     }
 
-    // A stroke from the middle of the drawing area, sent to what a raycast finds there, ending reach
-    // pixels to the right, where the tool's hot spot lands.
-    static void Stroke(float reach = 80f)
+    // The screen point over that pixel of the picture.
+    static Vector2 OverPixel(Vector2 pixel)
     {
-        Vector3 centre = LayerViewSet.instance.transform.position;
-        GameObject area = HitAt(centre);
-        PointerEventData data = new PointerEventData(EventSystem.current) { position = centre };
+        return LayerViewSet.instance.transform.TransformPoint(pixel - new Vector2(Document().width, Document().height) / 2f);
+    }
+
+    // A stroke on the drawing area: pressed over the first pixel, then dragged and released so that
+    // the tool's hot spot goes through each pixel of the picture.
+    static void Stroke(params Vector2[] pixels)
+    {
+        GameObject area = HitAt(LayerViewSet.instance.transform.position);
+        PointerEventData data = new PointerEventData(EventSystem.current) { position = OverPixel(pixels[0]) };
         ExecuteEvents.Execute(area, data, ExecuteEvents.pointerDownHandler);
-        Vector2 offset = (Vector2)(centre - ActiveToolView.instance.hotSpot.position);
-        foreach (float x in new[] { -reach, -reach / 2, 0f, reach / 2, reach })
+        Vector2 offset = data.position - (Vector2)ActiveToolView.instance.hotSpot.position;
+        foreach (Vector2 pixel in pixels)
         {
-            data.position = (Vector2)centre + offset + new Vector2(x, 0);
+            data.position = OverPixel(pixel) + offset;
             ExecuteEvents.Execute(area, data, ExecuteEvents.dragHandler);
         }
         ExecuteEvents.Execute(area, data, ExecuteEvents.pointerUpHandler);
@@ -111,7 +116,7 @@ public class FreeDrawTests : HostTest
     {
         Start();
         ArtToolBox.Find().doneButtonEnable = false;
-        Stroke();
+        Stroke(new Vector2(200, 228), new Vector2(330, 228));
         Assert.True(HasRed(Document().GetActiveLayer().texture));
         Assert.True(GameObject.Find("DoneButton").GetComponent<Button>().interactable);
     }
@@ -142,21 +147,29 @@ public class FreeDrawTests : HostTest
     }
 
     [Fact]
-    public void BucketReleasedOutsideThePictureFillsNothing()
+    public void BucketFillsTheClosedShapeAndNothingForAReleaseJustOutsideThePicture()
     {
-        Start();
+        Start(new Dictionary<string, string> { { "file", "drawings/userart/pic.png" } });
+        Texture2D Layer() => Document().GetActiveLayer().texture;
+        Stroke(new Vector2(20, 0), new Vector2(20, 24), new Vector2(20, 47));
         Click(ArtToolBox.Find().transform.Find("ToolButtons/Bucket").gameObject);
-        Stroke(1000f);
-        Assert.False(HasRed(Document().GetActiveLayer().texture));
-        Stroke(0f);
-        Assert.True(HasRed(Document().GetActiveLayer().texture));
+        Stroke(new Vector2(5, 5));
+        Assert.Equal(Color.red, Layer().GetPixel(5, 40));
+        Assert.Equal(Color.clear, Layer().GetPixel(50, 30));
+
+        Stroke(new Vector2(5, 30), new Vector2(-0.6f, 30));
+        Stroke(new Vector2(50, 5), new Vector2(50, -0.6f));
+        Assert.Equal(Color.clear, Layer().GetPixel(50, 30));
+        Click(GameObject.Find("UndoButton"));
+        Assert.Equal(Color.clear, Layer().GetPixel(5, 40));
+        Assert.Equal(Color.red, Layer().GetPixel(20, 30));
     }
 
     [Fact]
     public void UndoAndRedoButtonsTakeTheStrokeBackAndForth()
     {
         Start();
-        Stroke();
+        Stroke(new Vector2(200, 228), new Vector2(330, 228));
         Click(GameObject.Find("UndoButton"));
         Assert.False(HasRed(Document().GetActiveLayer().texture));
         Click(GameObject.Find("RedoButton"));

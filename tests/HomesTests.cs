@@ -303,7 +303,6 @@ public class HomesTests : HostTest
     static void LinkedHomepage()
     {
         new GameObject("EventSystem").AddComponent<EventSystem>();
-        Host.Place<CYDAVIK.Core.V1.Settings.OrientationManager>();
         Host.Place<ClassroomLinkedHomepageLoader>();
         Player.Frames(2);
     }

@@ -5,7 +5,6 @@ using System.Linq;
 using Core.Localization.LinguaFranca.Runtime;
 using CYDAVIK.Assets.V2;
 using CYDAVIK.Core.Synapse.V1;
-using CYDAVIK.Core.V1.Settings;
 using CYDAVIK.Core.V1.UI;
 using CYDAVIK.DalneTia.Popups;
 using CYDAVIK.DalneTia.Webview;
@@ -37,7 +36,6 @@ public class PagesTests : HostTest
 
     static void OpenDashboardAtItsIntroduction()
     {
-        Host.Place<OrientationManager>();
         Host.Place<ParentDashboardHomeLoader>();
         Assert.True(Player.RunUntil(() => Object.FindObjectOfType<ParentIntroduction>() != null, 60));
     }
@@ -55,7 +53,6 @@ public class PagesTests : HostTest
     static ParentDashboardPassword LoadPasswordGate()
     {
         new GameObject("ParentDashboardPasswordContainer");
-        Host.Place<OrientationManager>();
         Host.Place<ParentDashboardPasswordLoader>();
         Player.Frame();
         Assert.Equal("ParentDashboardPasswordContainer", ParentDashboardPassword.instance.transform.parent.name);
@@ -193,6 +190,24 @@ public class PagesTests : HostTest
         Assert.NotEqual(0u, farmer.getCurrentFrameNumber());
         farm.transform.Find("Page").gameObject.SetActive(false);
         Assert.Equal(0u, farmer.getCurrentFrameNumber());
+    }
+
+    [Fact]
+    public void FarmerGoesOnWhenAnotherContentSoundPlaysAfterHisVoiceEnded()
+    {
+        GameObject farm = null;
+        BundleStorage.instance.GetInstantiatedGameObject("FarmLandingPage", (ok, obj, request) => farm = obj, null, null);
+        GAFMovieClip farmer = farm.GetComponentInChildren<GAFMovieClip>();
+        Assert.True(Player.RunUntil(() => farmer.isPlaying(), 30));
+        AudioSource voice = GameObject.Find("[~Sound2D] farm_landing_farmer_vo").GetComponent<AudioSource>();
+        Assert.True(Player.RunUntil(() => !voice.isPlaying, 40));
+        Assert.True(farmer.isPlaying());
+
+        UnityAudioPlayerController.instance.PreloadSound(new SoundConfigParamObject { m_uniqueId = "moo", m_groupType = AudioGroupType.CONTENT_AUDIO, m_pathToClip = "Audio/moo", m_clip = AudioClip.Create("moo", 44100, 1, 44100, false) });
+        Player.Frame();
+        UnityAudioPlayerController.instance.PlaySoundById("moo");
+        Player.Frame();
+        Assert.True(farmer.isPlaying());
     }
 
     [Fact]

@@ -139,7 +139,7 @@ namespace CYDAVIK.UnityAudio.V1
                 {
                     if (other != sound)
                     {
-                        other.Stop();
+                        StopIfSounding(other);
                     }
                 }
             }
@@ -174,12 +174,17 @@ namespace CYDAVIK.UnityAudio.V1
         {
             foreach (Sound2D sound in SoundsIn(new List<AudioGroupType>() { group }))
             {
-                // Only a sound that plays, waits for its Start to play, or is paused (it keeps its
-                // time) is stopped; one that never played or has stopped reports nothing.
-                if (sound.isPlaying || sound.isPlayedOnLoad || sound.timeAsSeconds > 0f)
-                {
-                    sound.Stop();
-                }
+                StopIfSounding(sound);
+            }
+        }
+
+        // Only a sound that plays, waits for its Start to play, or is paused (it keeps its time) is
+        // stopped; one that never played or has stopped reports nothing.
+        static void StopIfSounding(Sound2D sound)
+        {
+            if (sound.isPlaying || sound.isPlayedOnLoad || sound.timeAsSeconds > 0f)
+            {
+                sound.Stop();
             }
         }
 

@@ -34,10 +34,15 @@ namespace CYDAVIK.Core.V1.Doodle
         
         /// <summary>
         /// The fill runs once, on release, seeded by the colour under the pointer in the cloned
-        /// active layer.
+        /// active layer. A release outside the picture changes nothing.
         /// </summary>
         public override Texture2D OnDrawingEnd(Vector2 pixel)
         {
+            if (!IsValidPixelCoordinates(pixel, m_clonedAcvtiveLayerTexture))
+            {
+                return null;
+            }
+
             Color32[] curColors = m_clonedAcvtiveLayerTexture.GetPixels32();
             Color curColor = m_clonedAcvtiveLayerTexture.GetPixel((int)pixel.x, (int)pixel.y);
 			
