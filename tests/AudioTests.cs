@@ -13,7 +13,7 @@ public class AudioTests : HostTest
     }
 
     // A sound of that group whose clip is a blank clip of that many seconds at 44.1 kHz.
-    static SoundConfigParamObject Config(string id, AudioGroupType group, float seconds)
+    internal static SoundConfigParamObject Config(string id, AudioGroupType group, float seconds)
     {
         return new SoundConfigParamObject
         {

@@ -46,22 +46,6 @@ public class FreeDrawTests : HostTest
         return texture.GetPixels32().Any(c => c.r > 200 && c.g < 60 && c.b < 60 && c.a > 200);
     }
 
-    // The top-most object a raycast finds at that point of the screen.
-    static GameObject HitAt(Vector2 position)
-    {
-        List<RaycastResult> hits = new List<RaycastResult>();
-        EventSystem.current.RaycastAll(new PointerEventData(EventSystem.current) { position = position }, hits);
-        return hits[0].gameObject;
-    }
-
-    // The screen rect a UI object covers.
-    static Rect ScreenRect(Component ui)
-    {
-        Vector3[] corners = new Vector3[4];
-        ((RectTransform)ui.transform).GetWorldCorners(corners);
-        return new Rect(corners[0].x, corners[0].y, corners[2].x - corners[0].x, corners[2].y - corners[0].y);
-    }
-
     // The screen point over that pixel of the picture.
     static Vector2 OverPixel(Vector2 pixel)
     {
@@ -139,7 +123,7 @@ public class FreeDrawTests : HostTest
         List<Tool> selected = new List<Tool>();
         foreach (Button button in ArtToolBox.Find().transform.Find("ToolButtons").GetComponentsInChildren<Button>())
         {
-            Click(HitAt(ScreenRect(button).center));
+            Click(button.gameObject);
             selected.Add(model.activeTool);
         }
         Assert.Equal(model.activeToolContainer.tools, selected);

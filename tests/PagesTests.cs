@@ -173,11 +173,18 @@ public class PagesTests : HostTest
         Assert.False(LoadingIndicatorHandler.instance.transform.Find(LoadingIndicatorHandler.INDICATOR_NAME).gameObject.activeSelf);
     }
 
-    [Fact]
-    public void FarmPageStartsTheFarmerWithItsVoiceAndRewindsWhenDisabled()
+    // The farm page as its bundle gives it.
+    static GameObject FarmPage()
     {
         GameObject farm = null;
         BundleStorage.instance.GetInstantiatedGameObject("FarmLandingPage", (ok, obj, request) => farm = obj, null, null);
+        return farm;
+    }
+
+    [Fact]
+    public void FarmPageStartsTheFarmerWithItsVoiceAndRewindsWhenDisabled()
+    {
+        GameObject farm = FarmPage();
         GAFMovieClip farmer = farm.GetComponentInChildren<GAFMovieClip>();
         Assert.False(farmer.isPlaying());
         Assert.True(Player.RunUntil(() => farmer.isPlaying(), 30));
@@ -195,15 +202,13 @@ public class PagesTests : HostTest
     [Fact]
     public void FarmerGoesOnWhenAnotherContentSoundPlaysAfterHisVoiceEnded()
     {
-        GameObject farm = null;
-        BundleStorage.instance.GetInstantiatedGameObject("FarmLandingPage", (ok, obj, request) => farm = obj, null, null);
-        GAFMovieClip farmer = farm.GetComponentInChildren<GAFMovieClip>();
+        GAFMovieClip farmer = FarmPage().GetComponentInChildren<GAFMovieClip>();
         Assert.True(Player.RunUntil(() => farmer.isPlaying(), 30));
         AudioSource voice = GameObject.Find("[~Sound2D] farm_landing_farmer_vo").GetComponent<AudioSource>();
         Assert.True(Player.RunUntil(() => !voice.isPlaying, 40));
         Assert.True(farmer.isPlaying());
 
-        UnityAudioPlayerController.instance.PreloadSound(new SoundConfigParamObject { m_uniqueId = "moo", m_groupType = AudioGroupType.CONTENT_AUDIO, m_pathToClip = "Audio/moo", m_clip = AudioClip.Create("moo", 44100, 1, 44100, false) });
+        UnityAudioPlayerController.instance.PreloadSound(AudioTests.Config("moo", AudioGroupType.CONTENT_AUDIO, 1f));
         Player.Frame();
         UnityAudioPlayerController.instance.PlaySoundById("moo");
         Player.Frame();

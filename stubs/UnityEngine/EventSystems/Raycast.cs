@@ -55,12 +55,12 @@ namespace UnityEngine.EventSystems
             for (Transform t = go.transform; t != null; t = t.parent)
             {
                 Canvas canvas = t.GetComponent<Canvas>();
-                if (canvas != null && canvas.overrideSorting)
-                {
-                    return canvas.sortingOrder;
-                }
                 if (canvas != null)
                 {
+                    if (canvas.overrideSorting)
+                    {
+                        return canvas.sortingOrder;
+                    }
                     root = canvas;
                 }
             }
