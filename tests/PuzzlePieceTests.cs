@@ -41,6 +41,8 @@ public class PuzzlePieceTests : HostTest
         Assert.Contains("Board\n    LevelSelector\n    UICanvas\n      LevelSelectorTablet\n", printed);
         Assert.Contains("      Container\n        Preview1\n          DragIcon\n        Preview2\n", printed);
         Assert.Contains("Label \"3\"", printed);
+        // The toolbox leaves the UI layer's back button free.
+        Click(GameObject.Find("UILayer/BackButton"));
     }
 
     [Fact]
