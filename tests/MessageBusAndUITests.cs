@@ -255,7 +255,8 @@ public class MessageBusAndUITests : HostTest
     {
         Transform page = UIObject("Page", UILayer.Find().transform, new Vector2(800, 600), Vector3.zero).transform;
         new GameObject("Header", typeof(Text)).transform.SetParent(page);
-        GameObject links = new GameObject("Links");
+        // The page's links sit in a row, as the scene lays them out.
+        GameObject links = new GameObject("Links", typeof(RectTransform), typeof(HorizontalLayoutGroup));
         links.SetActive(false);
         links.transform.SetParent(page);
         NavigationPage navigation = links.AddComponent<NavigationPage>();
@@ -267,7 +268,7 @@ public class MessageBusAndUITests : HostTest
         Assert.Equal("Home", page.Find("Header").GetComponent<Text>().text);
         Button[] buttons = links.GetComponentsInChildren<Button>();
         Assert.Equal(new[] { "Classroom", "Farm" }, buttons.Select(b => b.GetComponentInChildren<Text>().text));
-        buttons[1].onClick.Invoke();
+        Click(buttons[1].gameObject);
         Assert.Equal("Farm", recorder.received.OfType<LoadSceneSC>().Single().m_scene);
     }
 }
