@@ -299,10 +299,13 @@ public class HomesTests : HostTest
         Assert.Contains("Error: Unknown type of button/prefab", Player.log);
     }
 
-    // The linked homepage's scene: its EventSystem and the loader.
+    // The linked homepage's scene: the loader, with the start's EventSystem, or its own once a scene load took that one.
     static void LinkedHomepage()
     {
-        new GameObject("EventSystem").AddComponent<EventSystem>();
+        if (EventSystem.current == null)
+        {
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+        }
         Host.Place<ClassroomLinkedHomepageLoader>();
         Player.Frames(2);
     }

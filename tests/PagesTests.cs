@@ -133,25 +133,18 @@ public class PagesTests : HostTest
     }
 
     [Fact]
-    public void PhoneOpensTheGateTheIntroductionAndTheDashboardInTheirPhoneViews()
+    public void OnThePhoneTheGateLocksTheHomeAfterTenIdleMinutesAndOpensOnTheRightPassword()
     {
         Player.SetScreen(1334, 750, 326);
-        Assert.Equal("Password_phone(Clone)", LoadPasswordGate().name);
-        Host.Place<ParentDashboardHomeLoader>();
-        Assert.True(Player.RunUntil(() => Object.FindObjectOfType<ParentIntroduction>() != null, 60));
+        ParentDashboardPassword gate = LoadPasswordGate();
+        Assert.Equal("Password_phone(Clone)", gate.name);
+        OpenDashboardAtItsIntroduction();
         Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
         Assert.Equal("ParentsIntroduction_phone(Clone)", Object.FindObjectOfType<ParentIntroduction>().name);
-
         ContinueFromIntroduction();
         Assert.Equal("ParentsHome_phone(Clone)", Object.FindObjectOfType<ParentDashboardHome>().name);
         Assert.Equal(640f, ((RectTransform)GameObject.Find("Viewport").transform.GetChild(0)).sizeDelta.y);
-        Assert.Empty(Player.exceptions);
-    }
-
-    [Fact]
-    public void PasswordGateLocksAfterTenIdleMinutesAndOpensOnTheRightPassword()
-    {
-        ParentDashboardPassword gate = LoadPasswordGate();
+        Recorder recorder = Recorder.Create();
         Player.Frames(45);
         Assert.False(gate.IsPopupActive || gate.GetComponent<Canvas>().enabled);
 
@@ -159,18 +152,30 @@ public class PagesTests : HostTest
         Assert.True(Player.RunUntil(() => gate.IsPopupActive, 40));
         Assert.True(gate.GetComponent<Canvas>().enabled && gate.GetComponent<GraphicRaycaster>().enabled);
         Assert.False(UnityWebviewController.instance.m_Webview.enabled);
+        // While it shows, the gate takes the taps meant for the home.
+        Assert.All(new[] { "Videos", "ProgressTracker" }, name => Assert.Same(gate.transform.Find("Panel").gameObject, HitAt(ScreenRect(Handler(name).transform).center)));
 
-        // An empty field is sent as it is, and the server does not take it.
+        // An empty field is sent as it is, and the server does not take it; nor a wrong password.
+        GameObject indicator = LoadingIndicatorHandler.instance.transform.Find(LoadingIndicatorHandler.INDICATOR_NAME).gameObject;
         Continue(gate, string.Empty);
         Assert.True(Player.RunUntil(() => ErrorMessage(gate).activeSelf, 10));
+        Continue(gate, Password + "x");
+        Assert.True(Player.RunUntil(() => !indicator.activeSelf, 10));
         Assert.True(gate.IsPopupActive);
 
         Continue(gate, Password);
         Assert.True(Player.RunUntil(() => !gate.IsPopupActive, 10));
         Assert.True(ParentDashboardPassword.m_isUserLoggedAndActive);
-        Assert.False(ErrorMessage(gate).activeSelf || gate.GetComponent<Canvas>().enabled);
+        Assert.False(ErrorMessage(gate).activeSelf || gate.GetComponent<Canvas>().enabled || indicator.activeSelf);
         Assert.True(UnityWebviewController.instance.m_Webview.enabled);
-        Assert.False(LoadingIndicatorHandler.instance.transform.Find(LoadingIndicatorHandler.INDICATOR_NAME).gameObject.activeSelf);
+        Click(Handler("Videos"));
+        Assert.Equal(new[] { "http://i.youku.com/i/EXAMPLECHANNEL" }, Application.openedUrls);
+
+        ParentDashboardPassword.m_lastFocusTime = DateTime.Now.AddMinutes(-10);
+        Assert.True(Player.RunUntil(() => gate.IsPopupActive, 40));
+        Click(gate.GetComponentByName<Button>("BackButton").gameObject);
+        Assert.Equal("StudentHomepageMain", recorder.received.OfType<LoadSceneSC>().Single().m_scene);
+        Assert.Empty(Player.exceptions);
     }
 
     // The farm page as its bundle gives it.

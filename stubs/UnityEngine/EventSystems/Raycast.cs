@@ -36,15 +36,15 @@ namespace UnityEngine.EventSystems
             s_current = this;
         }
 
-        // The active objects whose raycast-target Graphic rect holds the point: the higher sorting order of
-        // their canvas first, then top-most (last in hierarchy order) first.
+        // The active objects whose raycast-target Graphic rect holds the point, on an enabled canvas whose GraphicRaycaster
+        // is not disabled: the higher sorting order of their canvas first, then top-most (last in hierarchy order) first.
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
             raycastResults.AddRange(Under(eventData.position, go =>
             {
                 Graphic graphic = go.GetComponent<Graphic>();
-                return graphic != null && graphic.raycastTarget && graphic.enabled && BlocksRaycasts(go);
+                return graphic != null && graphic.raycastTarget && graphic.enabled && CanvasRaycasts(go) && BlocksRaycasts(go);
             }).OrderByDescending(SortingOrder).Select(go => new RaycastResult { gameObject = go }));
         }
 
@@ -77,6 +77,27 @@ namespace UnityEngine.EventSystems
             }
             hits.Reverse();
             return hits;
+        }
+
+        // As in Unity, a graphic belongs to its nearest enabled canvas: it is not hit when the canvases above it are all
+        // disabled, or when that canvas's GraphicRaycaster is disabled.
+        static bool CanvasRaycasts(GameObject go)
+        {
+            bool underCanvas = false;
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                Canvas canvas = t.GetComponent<Canvas>();
+                if (canvas != null)
+                {
+                    if (canvas.enabled)
+                    {
+                        GraphicRaycaster raycaster = t.GetComponent<GraphicRaycaster>();
+                        return raycaster == null || raycaster.enabled;
+                    }
+                    underCanvas = true;
+                }
+            }
+            return !underCanvas;
         }
 
         static bool BlocksRaycasts(GameObject go)
