@@ -51,20 +51,24 @@ namespace UnityEngine.EventSystems
         // The sorting order of the nearest canvas that overrides sorting, or else of the root canvas.
         static int SortingOrder(GameObject go)
         {
-            Canvas root = null;
+            List<Canvas> canvases = Canvases(go);
+            Canvas canvas = canvases.FirstOrDefault(c => c.overrideSorting) ?? canvases.LastOrDefault();
+            return canvas != null ? canvas.sortingOrder : 0;
+        }
+
+        // The canvases on the object and above it, nearest first.
+        static List<Canvas> Canvases(GameObject go)
+        {
+            List<Canvas> canvases = new List<Canvas>();
             for (Transform t = go.transform; t != null; t = t.parent)
             {
                 Canvas canvas = t.GetComponent<Canvas>();
                 if (canvas != null)
                 {
-                    if (canvas.overrideSorting)
-                    {
-                        return canvas.sortingOrder;
-                    }
-                    root = canvas;
+                    canvases.Add(canvas);
                 }
             }
-            return root != null ? root.sortingOrder : 0;
+            return canvases;
         }
 
         // The active objects that are targets and whose rect holds the point, top-most (last in hierarchy order) first; the collider mouse messages hit-test through it too.
@@ -83,21 +87,14 @@ namespace UnityEngine.EventSystems
         // disabled, or when that canvas's GraphicRaycaster is disabled.
         static bool CanvasRaycasts(GameObject go)
         {
-            bool underCanvas = false;
-            for (Transform t = go.transform; t != null; t = t.parent)
+            List<Canvas> canvases = Canvases(go);
+            Canvas canvas = canvases.FirstOrDefault(c => c.enabled);
+            if (canvas == null)
             {
-                Canvas canvas = t.GetComponent<Canvas>();
-                if (canvas != null)
-                {
-                    if (canvas.enabled)
-                    {
-                        GraphicRaycaster raycaster = t.GetComponent<GraphicRaycaster>();
-                        return raycaster == null || raycaster.enabled;
-                    }
-                    underCanvas = true;
-                }
+                return canvases.Count == 0;
             }
-            return !underCanvas;
+            GraphicRaycaster raycaster = canvas.GetComponent<GraphicRaycaster>();
+            return raycaster == null || raycaster.enabled;
         }
 
         static bool BlocksRaycasts(GameObject go)
