@@ -8,7 +8,7 @@ namespace CYDAVIK.Core.V1.Doodle
         /// <summary>
         /// Replaces the colour target by replacement in the area of width x height pixels (row by
         /// row, bottom row first) that holds (x, y) and is joined to it through its four neighbours.
-        /// Any other colour bounds the area. A start outside them fills nothing.
+        /// Any other colour bounds the area.
         /// </summary>
         public static void FloodFill(int x, int y, int width, int height, Color32 target, Color32 replacement, ref Color32[] pixels)
         {
@@ -18,7 +18,7 @@ namespace CYDAVIK.Core.V1.Doodle
             }
 
             Stack<int> open = new Stack<int>();
-            if (x >= 0 && x < width && y >= 0 && y < height) open.Push(y * width + x);
+            open.Push(y * width + x);
             while (open.Count > 0)
             {
                 int i = open.Pop();
