@@ -101,6 +101,13 @@ public class DoodleTests : HostTest
         Stroke(go, new Vector2(-8, -5), new Vector2(8, -5));
         Assert.All(Enumerable.Range(2, 17), x => Assert.Equal(x == 10 ? Color.black : Green, mask.GetPixel(x, 5)));
         Assert.Equal(Color.black, mask.GetPixel(10, 15));
+
+        // Shown at twice its size, the mask's pixels are twice as far apart on screen.
+        Texture2D small = new Texture2D(20, 20);
+        surface.Initialize(40, 40, small);
+        Stroke(go, new Vector2(-15, 11));
+        Assert.Equal(Green, small.GetPixel(2, 15));
+        Assert.Equal(Color.white, small.GetPixel(5, 15));
     }
 
     [Fact]
@@ -132,6 +139,15 @@ public class DoodleTests : HostTest
             }
             Facade.instance.Run(new UndoIC());
             Assert.All(Around(0, 63), c => Assert.Equal(Color.clear, c));
+
+            // A masking tool's one-pixel line off the picture's top-right corner paints only what
+            // lies inside the mask.
+            if (tool[1] == 1)
+            {
+                Texture2D line = new Texture2D(80, 48);
+                ((dynamic)((DrawingModel)Facade.instance.model).activeTool).DrawMaskedLine(28, 47, 70, 47, line);
+                Assert.All(Enumerable.Range(28, 43), x => Assert.Equal(x < 32 ? Color.red : Color.clear, line.GetPixel(x, 47)));
+            }
         }
     }
 
@@ -262,10 +278,11 @@ public class DoodleTests : HostTest
 
         BezierPath path = new BezierPath(new List<BezierData> { cubic });
         List<Vector2> points = path.EvaluateAll(10);
-        Assert.Equal(10, points.Count);
+        Assert.Equal(11, points.Count);
         Assert.True(points[5] == new Vector2(2, 3));
+        Assert.Equal(new Vector2(4, 0), points[10]);
         path.Scale(new Vector2(2, 1));
         path.Shift(new Vector2(1, 0));
-        Assert.Equal(new[] { new Vector2(1, 0), new Vector2(5, 3) }, path.EvaluateAll(2));
+        Assert.Equal(new[] { new Vector2(1, 0), new Vector2(5, 3), new Vector2(9, 0) }, path.EvaluateAll(2));
     }
 }

@@ -36,10 +36,9 @@ public class MessageBusAndUITests : HostTest
 
     static void Drag(GameObject target, Vector2 from, Vector2 to)
     {
-        PointerEventData data = new PointerEventData(EventSystem.current) { position = from };
+        PointerEventData data = new PointerEventData(EventSystem.current) { position = from, delta = to - from };
         ExecuteEvents.Execute(target, data, ExecuteEvents.beginDragHandler);
         data.position = to;
-        data.delta = to - from;
         ExecuteEvents.Execute(target, data, ExecuteEvents.dragHandler);
         ExecuteEvents.Execute(target, data, ExecuteEvents.endDragHandler);
     }
@@ -128,10 +127,13 @@ public class MessageBusAndUITests : HostTest
         Assert.False(layer.modalCanvas.activeSelf);
 
         Texture2D texture = new Texture2D(8, 4);
-        layer.SetBackButtonTexture(texture);
         Button back = layer.transform.Find("BackButton").GetComponent<Button>();
+        Sprite asset = back.image.sprite;
+        layer.SetBackButtonTexture(texture);
         Assert.Same(texture, back.image.sprite.texture);
         Assert.Equal("backbuttonsprite", back.image.sprite.name);
+        Player.Frame();
+        Assert.True(asset && asset.texture);
 
         Click(back.gameObject);
         Player.Frame();
@@ -162,6 +164,27 @@ public class MessageBusAndUITests : HostTest
         Assert.True(drag.image.enabled);
         Assert.Same(item.transform, icon.transform.parent);
         Assert.Equal(item.transform.position, icon.transform.position);
+
+        // On a canvas with no world camera, screen pixels are the positions.
+        layer.GetComponent<Canvas>().worldCamera = null;
+        Drag(item, new Vector2(200, 200), new Vector2(900, 810));
+        Assert.Equal(2, success);
+
+        // In a scroll list, a drag along the list scrolls it and one the item's way takes the item.
+        GameObject list = UIObject("List", layer, new Vector2(400, 200), new Vector3(1200, 200, 0));
+        ScrollRect scroll = list.AddComponent<ScrollRect>();
+        scroll.content = (RectTransform)UIObject("Content", list.transform, new Vector2(800, 200), new Vector3(1200, 200, 0)).transform;
+        DragItem listed = UIObject("Listed", scroll.content, new Vector2(100, 100), new Vector3(1200, 200, 0)).AddComponent<DragItem>();
+        listed.m_ScrollElement = true;
+        listed.m_takeDirection = DragItem.TakeDirection.UP;
+        listed.Initialize(zone, null);
+        int started = 0;
+        listed.StartDrag += e => started++;
+        Drag(listed.gameObject, new Vector2(1200, 200), new Vector2(1100, 210));
+        Assert.Equal(0, started);
+        Assert.Equal(new Vector2(-100, 10), scroll.content.anchoredPosition);
+        Drag(listed.gameObject, new Vector2(1200, 200), new Vector2(1210, 400));
+        Assert.Equal(1, started);
     }
 
     [Fact]
@@ -195,7 +218,10 @@ public class MessageBusAndUITests : HostTest
         item.AddComponent<CanvasGroup>();
         item.AddComponent<DraggableItem>();
 
+        // A drag of something else, such as a scroll view, released over the slot leaves it empty.
         PointerEventData data = new PointerEventData(EventSystem.current) { position = new Vector2(100, 100) };
+        ExecuteEvents.Execute(slot, data, ExecuteEvents.dropHandler);
+        Assert.Null(droppable.item);
         ExecuteEvents.Execute(item, data, ExecuteEvents.beginDragHandler);
         Assert.False(item.GetComponent<CanvasGroup>().blocksRaycasts);
         data.position = new Vector2(500, 500);
@@ -239,6 +265,9 @@ public class MessageBusAndUITests : HostTest
 
         Assert.False(controller.SelectValueByName("Green"));
         Assert.True(controller.SelectValueByName("Red"));
+        Player.Frame();
+        Assert.Same(toggles[0], controller.GetFirstActiveToggle());
+        Assert.Same(toggles[0], reported);
 
         GameObject buttonObject = new GameObject("Button", typeof(Button));
         new GameObject("Label", typeof(Text)).transform.SetParent(buttonObject.transform);

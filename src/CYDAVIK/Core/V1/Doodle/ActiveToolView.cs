@@ -305,7 +305,11 @@ namespace CYDAVIK.Core.V1.Doodle
         mat.shader = Shader.Find(mat.shader.name);
 
         // A per-tool material copy so recolouring does not change the shared material of other
-        // images.
+        // images; the previous tool's copy goes with that tool.
+        if (m_toolMaterial != null)
+        {
+          Destroy(m_toolMaterial);
+        }
         m_toolMaterial = new Material(image.material);
         image.material = m_toolMaterial;
 

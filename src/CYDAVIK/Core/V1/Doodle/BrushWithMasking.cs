@@ -151,12 +151,14 @@ namespace CYDAVIK.Core.V1.Doodle
             int left = 0;
             int top = 0;
             int width = 1;
+            int height = 1;
             if (m_maskLayer != null)
             {
                 mask = true;
                 left = (int) m_maskLayer.rect.x;
                 top = (int) m_maskLayer.rect.y;
-                width = (int) m_maskLayer.rect.width;
+                height = m_maskLayer.texture.height;
+                width = m_maskLayer.texture.width;
             }
 			
             bool steep = false;
@@ -187,7 +189,8 @@ namespace CYDAVIK.Core.V1.Doodle
                 {
                     if (mask)
                     {
-                        draw = m_maskPixels[(x - top) * width + (y - left)].a > 3;
+                        // Pixels outside the mask texture are rejected, as in the brush path.
+                        draw = x - top >= 0 && x - top < height && y - left >= 0 && y - left < width && m_maskPixels[(x - top) * width + (y - left)].a > 3;
                     }
                     if (draw)
                         texture.SetPixel(y, x, m_primaryColor);
@@ -196,7 +199,7 @@ namespace CYDAVIK.Core.V1.Doodle
                 {
                     if (mask)
                     {
-                        draw = m_maskPixels[(y - top) * width + (x - left)].a > 3;
+                        draw = y - top >= 0 && y - top < height && x - left >= 0 && x - left < width && m_maskPixels[(y - top) * width + (x - left)].a > 3;
                     }
                     if (draw)
                         texture.SetPixel(x, y, m_primaryColor);

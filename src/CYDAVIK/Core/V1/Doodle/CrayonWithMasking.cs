@@ -148,8 +148,7 @@ namespace CYDAVIK.Core.V1.Doodle
         }
 
         /// <summary>
-        /// Same masked line as the brush, except the mask width comes from the mask texture rather
-        /// than its rect.
+        /// Same masked line as the brush.
         /// </summary>
         public void DrawMaskedLine(int x0, int y0, int x1, int y1, Texture2D texture)
         {
@@ -157,11 +156,13 @@ namespace CYDAVIK.Core.V1.Doodle
             int left = 0;
             int top = 0;
             int width = 1;
+            int height = 1;
             if (m_maskLayer != null)
             {
                 mask = true;
                 left = (int) m_maskLayer.rect.x;
                 top = (int) m_maskLayer.rect.y;
+                height = m_maskLayer.texture.height;
                 width = (int) m_maskLayer.texture.width;
             }
 			
@@ -190,7 +191,8 @@ namespace CYDAVIK.Core.V1.Doodle
                 {
                     if (mask)
                     {
-                        draw = m_maskPixels[(x - top) * width + (y - left)].a > 3;
+                        // Pixels outside the mask texture are rejected, as in the crayon path.
+                        draw = x - top >= 0 && x - top < height && y - left >= 0 && y - left < width && m_maskPixels[(x - top) * width + (y - left)].a > 3;
                     }
                     if (draw)
                         texture.SetPixel(y, x, m_primaryColor);
@@ -199,7 +201,7 @@ namespace CYDAVIK.Core.V1.Doodle
                 {
                     if (mask)
                     {
-                        draw = m_maskPixels[(y - top) * width + (x - left)].a > 3;
+                        draw = y - top >= 0 && y - top < height && x - left >= 0 && x - left < width && m_maskPixels[(y - top) * width + (x - left)].a > 3;
                     }
                     if (draw)
                         texture.SetPixel(x, y, m_primaryColor);

@@ -182,9 +182,10 @@ namespace CYDAVIK.Core.V1.Doodle
 			}
 			
 			// Turns a pivot-relative point into 0..width and 0..height when the rect pivot is
-			// centred. For a 200×100 rect, local (-100,0) becomes (0,50). On failure this returns
-			// the centre.
-			return localCursor + new Vector2( m_image.rectTransform.rect.width/2 , m_image.rectTransform.rect.height/2 );
+			// centred, scaled from the rect's size to the bitmap's. For a 200×100 rect over a
+			// 200×100 bitmap, local (-100,0) becomes (0,50). On failure this returns the centre.
+			Vector2 rectPoint = localCursor + new Vector2( m_image.rectTransform.rect.width/2 , m_image.rectTransform.rect.height/2 );
+			return new Vector2( rectPoint.x * m_width / m_image.rectTransform.rect.width, rectPoint.y * m_height / m_image.rectTransform.rect.height );
 		}
 		/// <summary>
 		/// Clear the surface drawing
@@ -346,6 +347,8 @@ namespace CYDAVIK.Core.V1.Doodle
 			case ToolMode.BUCKET:
 				int x = (int)cellPosition.x, y = (int) cellPosition.y;
 				TextureUtilities.FloodFill( x , y , m_width, m_height, m_pixels[(y * m_width) + x], m_activeColor, ref m_pixels);
+				m_texture.SetPixels32(m_pixels);
+				m_texture.Apply();
 				m_mouseIsPressed = false;
 				break;
 			}

@@ -48,6 +48,7 @@ namespace CYDAVIK.Core.V1.Doodle
                 // from opposite ends.
                 List<Vector2> verts = GetGLVertsFromRect(m_maskLayer.rect, m_drawingTexture.height);
                 m_drawingTexture = Drawing.DrawGLQuads(verts, mat, m_primaryColor, m_drawingTexture, m_maskLayer.rect, false);
+                Object.Destroy(mat);
             }
             else
             {
@@ -78,14 +79,15 @@ namespace CYDAVIK.Core.V1.Doodle
             }
             Color[] maskPixels = maskLayer.texture.GetPixels((int)textureRect.x, (int)textureRect.y, (int)textureRect.width, (int)textureRect.height);
             Rect rect = maskLayer.rect;
-            int wMask = maskLayer.texture.width;
-            int hMask = maskLayer.texture.height;
+            // maskPixels holds only the textureRect part, so its size is the mask's size.
+            int wMask = (int)textureRect.width;
+            int hMask = (int)textureRect.height;
             Color32[] drawingPixels = drawingTexture.GetPixels32();
             int wDrawing = drawingTexture.width;
 
             int xMask = (int)rect.xMin;
             int yMask = (int)rect.yMin;
-            // The loop covers the full mask texture size starting at the rect's corner.
+            // The loop covers the mask's textureRect size starting at the rect's corner.
             int xMaskEnd = xMask + wMask;
             int yMaskEnd = yMask + hMask;
 

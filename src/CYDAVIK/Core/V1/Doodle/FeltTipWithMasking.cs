@@ -182,14 +182,15 @@ namespace CYDAVIK.Core.V1.Doodle
             int maskOffsetX = 0;
             int maskOffsetY = 0;
             int maskWidth = 1;
+            int maskHeight = 1;
             if (m_maskLayer != null)
             {
                 isMaskEnabled = true;
                 maskOffsetX = (int)(m_maskLayer.rect.x);
                 maskOffsetY = (int)(m_maskLayer.rect.y);
-                // Here the row stride comes from the mask rect width, while PaintMaskedLine uses
-                // the mask texture width.
-                maskWidth = (int)(m_maskLayer.rect.width);
+                // The row stride is the mask texture width, as in PaintMaskedLine.
+                maskHeight = m_maskLayer.texture.height;
+                maskWidth = m_maskLayer.texture.width;
             }
 
 
@@ -228,7 +229,8 @@ namespace CYDAVIK.Core.V1.Doodle
                 {
                     // check if active layer is masked
                     if (isMaskEnabled)
-                        isAllowToDraw = m_maskPixels[(x - maskOffsetY) * maskWidth + (y - maskOffsetX)].a > 3;
+                        isAllowToDraw = x - maskOffsetY >= 0 && x - maskOffsetY < maskHeight && y - maskOffsetX >= 0 && y - maskOffsetX < maskWidth
+                            && m_maskPixels[(x - maskOffsetY) * maskWidth + (y - maskOffsetX)].a > 3;
 
                     if (isAllowToDraw)
                         texture.SetPixel(y, x, m_primaryColor);
@@ -237,7 +239,8 @@ namespace CYDAVIK.Core.V1.Doodle
                 {
                     // check if active layer is masked
                     if (isMaskEnabled)
-                        isAllowToDraw = m_maskPixels[(y - maskOffsetY) * maskWidth + (x - maskOffsetX)].a > 3;
+                        isAllowToDraw = y - maskOffsetY >= 0 && y - maskOffsetY < maskHeight && x - maskOffsetX >= 0 && x - maskOffsetX < maskWidth
+                            && m_maskPixels[(y - maskOffsetY) * maskWidth + (x - maskOffsetX)].a > 3;
 
                     if (isAllowToDraw)
                         texture.SetPixel(x, y, m_primaryColor);

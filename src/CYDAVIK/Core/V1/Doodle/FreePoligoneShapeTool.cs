@@ -75,8 +75,8 @@ namespace CYDAVIK.Core.V1.Doodle
             {
                 float len = pixelStept.magnitude / 2.0f;
                 // With fixed proportions both axes get half the drag length, keeping their signs;
-                // a drag along one axis divides 0 by 0 and gives NaN.
-                pixelStept2 = new Vector2(len * Mathf.Abs(pixelStept.x) / pixelStept.x, len * Mathf.Abs(pixelStept.y) / pixelStept.y);
+                // an axis not dragged along counts as positive.
+                pixelStept2 = new Vector2(len * Mathf.Sign(pixelStept.x), len * Mathf.Sign(pixelStept.y));
 
             }
 

@@ -268,12 +268,17 @@ namespace CYDAVIK.Core.V1.UI
             // Raycasts from where the dragged item sits, not from the finger. The finger's world
             // point plus the grab offset is turned back into screen space. Since
             // firstPointerEventPosition equals the current position, the sum below is just
-            // screenPos in x and y. The drop handlers receive this changed position.
-            var worldPos = cam.ScreenToWorldPoint(new Vector3(pointerEvent.position.x, pointerEvent.position.y, cam.nearClipPlane)); // Near Clip plane, because if 0, point is probably out of bounds
+            // screenPos in x and y. The drop handlers receive this changed position. As in
+            // OnBeginDrag, with no world camera screen pixels are the positions.
+            var worldPos = (Vector3)pointerEvent.position;
+            if(cam != null) {
+                // 1 unit in front of the camera, where OnBeginDrag measured the grab offset
+                worldPos = cam.ScreenToWorldPoint(new Vector3(pointerEvent.position.x, pointerEvent.position.y, 1f));
+            }
             worldPos = worldPos + new Vector3(m_takeDeltaPosition.x, m_takeDeltaPosition.y, 0);
             
             // convert back to screen point
-            var screenPos = cam.WorldToScreenPoint(worldPos);
+            var screenPos = cam != null ? cam.WorldToScreenPoint(worldPos) : worldPos;
 
             // add difference to raycast origin
             pointerEvent.position = pointerEvent.position + new Vector2(screenPos.x - firstPointerEventPosition.x, screenPos.y - firstPointerEventPosition.y);
@@ -363,6 +368,8 @@ namespace CYDAVIK.Core.V1.UI
             if(m_ScrollElement)
             {
                 m_taken = false;
+                // The first drag delta then decides between taking the item and scrolling.
+                m_useTakeDirection = true;
                 // Cached for forwarding untaken gestures. A null here is retried in OnBeginDrag.
                 m_scrollRect = GetComponentInParent<ScrollRect>();
             }

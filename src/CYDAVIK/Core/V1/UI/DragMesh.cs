@@ -81,14 +81,17 @@ namespace CYDAVIK.Core.V1.UI
         
         // DRAG
         public void OnDrag(PointerEventData pointerEvent) {
+            // The pointer is projected through the main camera at the item's depth, with no grab
+            // offset.
+            var cam = Camera.main;
+            var pos = cam.ScreenToWorldPoint(new Vector3(pointerEvent.position.x, pointerEvent.position.y, cam.WorldToScreenPoint(transform.position).z));
+
             // set position
             if(m_dragIcon != null) {
-                // Pointer screen pixels are assigned as the position with no camera projection or
-                // grab offset.
-                m_dragIcon.transform.position = pointerEvent.position;
+                m_dragIcon.transform.position = pos;
             }
             else {
-                transform.position = pointerEvent.position;
+                transform.position = pos;
             }
             
             // sent event

@@ -75,23 +75,26 @@ namespace CYDAVIK.Core.V1.UI
         }
 
         /// <summary>
-        /// Waits until the toggle has persistent listeners, then sets its value and invokes the onValueChanged event.
+        /// Waits until the toggle has persistent listeners or the listener Start gives it, then sets its value and invokes the onValueChanged event.
         /// </summary>
         /// <returns>The coroutine enumerator.</returns>
         /// <param name="t">The toggle.</param>
         /// <param name="value">The value to set.</param>
         private IEnumerator InvokeOnValueChanged(Toggle t, bool value)
         {
-            // A toggle that never gets a persistent listener keeps this coroutine waiting until
-            // the object is deactivated or destroyed.
-            while (t.onValueChanged.GetPersistentEventCount() == 0)
+            // Start puts the toggle in this group as it adds its listener.
+            while (t.onValueChanged.GetPersistentEventCount() == 0 && t.group != this)
             {
                 yield return null;
             }
+            bool changed = t.isOn != value;
             t.isOn = value;
-            // Setting isOn already raises onValueChanged when the value actually changes, so
-            // listeners may receive this value twice.
-            t.onValueChanged.Invoke(value);
+            // Setting isOn already raises onValueChanged when the value actually changes, so it
+            // is raised here only otherwise.
+            if (!changed)
+            {
+                t.onValueChanged.Invoke(value);
+            }
         }
 
         protected virtual void DoOnChange(Toggle newactive)

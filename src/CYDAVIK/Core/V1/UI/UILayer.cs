@@ -107,7 +107,8 @@ namespace CYDAVIK.Core.V1.UI
             {
                 return;
             }
-            if (m_backButton != null && m_backButton.image != null && m_backButton.image.sprite != null)
+            // Only a sprite made here is destroyed; the one the button starts with is an asset.
+            if (m_backButton != null && m_backButton.image != null && m_backButton.image.sprite != null && m_backButton.image.sprite.name == "backbuttonsprite")
             {
                 // The outgoing sprite's texture is destroyed as well, so a texture passed to an
                 // earlier call must not be used elsewhere once this runs again.

@@ -14,9 +14,9 @@ namespace CYDAVIK.Core.V1.Doodle.Shapes
 	{
 		public enum BezierMode { NONE, QUADRATIC, CUBIC };
 		/// <summary>
-		/// Not serialized, so only the constructors set it.
+		/// Set by the constructors and serialized with the points.
 		/// </summary>
-		private BezierMode m_bezierMode;
+		[ SerializeField ] private BezierMode m_bezierMode;
 
 		[ SerializeField ] private Vector2 m_p0;
 		[ SerializeField ] private Vector2 m_p1;

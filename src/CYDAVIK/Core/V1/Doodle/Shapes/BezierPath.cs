@@ -138,6 +138,9 @@ namespace CYDAVIK.Core.V1.Doodle.Shapes
 					{
 						result.Add ( bezierData.Evaluate ( j ) );
 					}
+
+					// The span's end ( t = 1.0f ), where the next span starts
+					result.Add ( bezierData.Evaluate ( 1.0f ) );
 				}
 			}
 			else if ( mode == BezierData.BezierMode.QUADRATIC )
@@ -159,8 +162,8 @@ namespace CYDAVIK.Core.V1.Doodle.Shapes
 						result.Add ( bezierData.Evaluate ( 0.0f ) );
 					}
 
-					// Iterate through all the segments of this curve
-					for ( int j = 0; j <= segments; j++ )
+					// Iterate through all the segments of this curve, after its start
+					for ( int j = 1; j <= segments; j++ )
 					{
 						float t = ( float ) j / ( float ) segments;
 						result.Add ( bezierData.Evaluate ( t ) );

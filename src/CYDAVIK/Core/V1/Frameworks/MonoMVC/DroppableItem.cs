@@ -38,9 +38,10 @@ namespace CYDAVIK.Core.V1.Frameworks.MonoMVC
 	    //Called whenever releasing the mouse click
 	    public virtual void OnDrop(PointerEventData eventData)
 	    {
-	        // Occupied slots ignore drops. onDrop fires before reparenting, so listeners still see
-	        // the item under its old parent, and the flag is always true.
-	        if (!item)
+	        // Occupied slots ignore drops, and so do drags of anything but a DraggableItem. onDrop
+	        // fires before reparenting, so listeners still see the item under its old parent, and
+	        // the flag is always true.
+	        if (!item && DraggableItem.itemBeingDragged != null)
             {
                 if(onDrop != null)
                     onDrop.Invoke(true, DraggableItem.itemBeingDragged.transform);
