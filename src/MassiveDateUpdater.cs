@@ -10,8 +10,8 @@ public class MassiveDateUpdater: MonoBehaviour
 
 	public void OnPickerChanged()
 	{
-		// The month shows as the selected item index, not as a month name.
-		string month = MonthPicker.GetSelectedItemIndex().ToString();
+		// The month shows as its number, one more than the selected item index, not as a month name.
+		string month = (MonthPicker.GetSelectedItemIndex() + 1).ToString();
 		string year = YearPicker.GetSelectedPickerItem().name;
 		// The format is the same as in DateUpdater, e.g. "2020年5月" for Chinese.
 		switch(PickerTestManager.Instance.currentLanguage)

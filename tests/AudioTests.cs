@@ -167,6 +167,19 @@ public class AudioTests : HostTest
         sound.SetCurrentPosition(1.5f, false);
         Assert.False(sound.isPlaying);
         Assert.Equal(1.5f, sound.timeAsSeconds);
+
+        // A play waiting out its delay does not start after a stop, a pause or its group's stop.
+        SoundConfigParamObject late = Config("late", AudioGroupType.CONTENT_AUDIO, 2f);
+        late.m_delay = 0.5f;
+        Audio.PreloadSound(late);
+        Player.Frame();
+        foreach (System.Action halt in new System.Action[] { () => Audio.StopSound("late"), () => Audio.PauseSound("late"), () => Audio.StopAllSounds(AudioGroupType.CONTENT_AUDIO) })
+        {
+            Audio.PlaySoundById("late");
+            halt();
+            Player.Frames(30);
+            Assert.False(Source("late").isPlaying);
+        }
     }
 
     [Fact]

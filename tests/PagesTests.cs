@@ -107,6 +107,7 @@ public class PagesTests : HostTest
         Click(Handler("LanguageToggle"));
         Player.Frames(2);
         Assert.Equal(Language.zh_CN, TranslationManager.instance.currentLanguage);
+        Assert.False(LoadingIndicatorHandler.instance.transform.Find(LoadingIndicatorHandler.INDICATOR_NAME).gameObject.activeSelf);
         Button toggle = Handler("LanguageToggle").GetComponentInChildren<Button>();
         Assert.Same(toggle.transform.Find("ImageBG_EN").GetComponent<Image>(), toggle.targetGraphic);
         Assert.False(toggle.transform.Find("ImageBG_CN").gameObject.activeSelf);

@@ -85,10 +85,10 @@ public class PickerTests : HostTest
         Player.Frame();
         massive.MonthPicker.ScrollTo(3);
         massive.OnPickerChanged();
-        Assert.Equal("2020年3月", massive.DateText.text);
+        Assert.Equal("2020年4月", massive.DateText.text);
         manager.ToggleLanguage();
         massive.OnPickerChanged();
-        Assert.Equal("3 2020", massive.DateText.text);
+        Assert.Equal("4 2020", massive.DateText.text);
     }
 
     [Fact]

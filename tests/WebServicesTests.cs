@@ -75,6 +75,13 @@ public class WebServicesTests : HostTest
 
         var cancel = Call<CYDAVIKWebServicesResponse<JObject>>(cb => api.CancelActivity(game, new Dictionary<string, string>(), cb));
         Assert.False(cancel.m_success);
+
+        // Without a category id or any parameters nothing is sent, and the answer is null as for a failed request.
+        int posted = BackendServer.Posted("/api/user_start_activity").Count + BackendServer.Posted("/api/user_end_activity").Count + BackendServer.Posted("/api/user_cancel_activity").Count;
+        Assert.Null(Call<CYDAVIKWebServicesResponse<JObject>>(cb => api.StartActivity(new Dictionary<string, string> { { "level", "2" } }, cb)));
+        Assert.Null(Call<CYDAVIKWebServicesResponse<JObject>>(cb => api.EndActivity(game, null, cb)));
+        Assert.Null(Call<CYDAVIKWebServicesResponse<JObject>>(cb => api.CancelActivity(game, null, cb)));
+        Assert.Equal(posted, BackendServer.Posted("/api/user_start_activity").Count + BackendServer.Posted("/api/user_end_activity").Count + BackendServer.Posted("/api/user_cancel_activity").Count);
     }
 
     [Fact]

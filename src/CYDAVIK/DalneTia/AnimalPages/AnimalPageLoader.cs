@@ -125,9 +125,9 @@ namespace CYDAVIK.DalneTia.AnimalPages
         /// <param name="data">Payload data</param>
         private void OnAudioAssetsDownloaded(CYDAVIKWebServicesResponse<GetAssetsPayload> data)
         {
-            // A missing key is logged but not fatal: the page still loads, keeping whatever audio
-            // map it held before, which is empty on first load.
-            if (data.m_payload != null && data.m_payload.m_assets.ContainsKey(ASSETS_KEY + m_id))
+            // A failed request or a missing key is logged but not fatal: the page still loads,
+            // with no audio map, not the one of an animal shown before.
+            if (data != null && data.m_payload != null && data.m_payload.m_assets.ContainsKey(ASSETS_KEY + m_id))
             {
                 var payload = data.m_payload;
                 m_audioAssets = payload.m_assets[ASSETS_KEY + m_id];
@@ -135,6 +135,7 @@ namespace CYDAVIK.DalneTia.AnimalPages
             else
             {
                 Debug.LogError("Could not download assets list from GetAssets, using key: animal_pages_" + m_id);
+                m_audioAssets = new Dictionary<string, string>();
             }
 
             // load the page

@@ -247,10 +247,10 @@ namespace CYDAVIK.DalneTia.AnimalPages
             // cache the vo and announcer files audio, only the vo needs a callback to restore the volume after it 
             // is done playing, the announcer is playing longer and after that we turn down the media player volume
             // (happening whenever there is any activity visible to children that is not the video).
-            m_page.LoadAudioAsset(FACTS_VO, null);
-            // Only the announcer gets a callback, which restores the media player volume once it
+            m_page.LoadAudioAsset(FACTS_VO, page.RestoreMediaPlayerVolume);
+            // Only the vo gets a callback, which restores the media player volume once it
             // finishes.
-            m_page.LoadAudioAsset(FACTS_ANNOUNCER, page.RestoreMediaPlayerVolume);
+            m_page.LoadAudioAsset(FACTS_ANNOUNCER, null);
         }
 
         /// <summary>

@@ -71,7 +71,12 @@ namespace CYDAVIK.DalneTia.Facebook
         public static void LogEvent(string inSerializedFBEvent)
         {
             Debug.Log("FacebookManager: About to LogEvent: " + inSerializedFBEvent);
-            FacebookLogEventActivity _ev = JsonConvert.DeserializeObject<FacebookLogEventActivity>(inSerializedFBEvent);
+            FacebookLogEventActivity _ev = null;
+            try {
+                _ev = JsonConvert.DeserializeObject<FacebookLogEventActivity>(inSerializedFBEvent);
+            } catch (JsonException) {
+                // A malformed string is invalid input, as below.
+            }
 
             if (_ev == null) {
                 Debug.LogError("FacebookManager: Event input is invalid.");
@@ -158,9 +163,11 @@ namespace CYDAVIK.DalneTia.Facebook
             _eventParams.Add("_appVersion", Application.version);
             if (inParams != null) {
                 foreach (KeyValuePair<string, object> _param in inParams) {
-                    // Keys must not repeat the four keys above, because Add throws on a duplicate
-                    // key. Every value must be non-null for ToString.
-                    _eventParams.Add(_param.Key, _param.Value.ToString());
+                    // A key that repeats one of the four above is left out, and a null value is
+                    // sent empty.
+                    if (!_eventParams.ContainsKey(_param.Key)) {
+                        _eventParams.Add(_param.Key, Convert.ToString(_param.Value));
+                    }
                 }
             }
             Debug.Log("FacebookManager: Current eventParams is:\n" + JsonConvert.SerializeObject(new Dictionary<string, string>[]{_eventParams}));

@@ -338,6 +338,7 @@ namespace CYDAVIK.ParentDashboard.V1
             TranslationManager.instance.ToggleLanguage_parent_dashboard();
             yield return null;
             SetTranslationToggle(TranslationManager.instance.currentLanguage_parent_dashboard);
+            LoadingIndicatorHandler.instance.ShowProgressIndicator(false);
         }
     }
 }

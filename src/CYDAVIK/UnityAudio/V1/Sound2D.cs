@@ -35,6 +35,10 @@ namespace CYDAVIK.UnityAudio.V1
         private bool m_resumeAfterScenePause;
         private bool m_playOnStart;
         private float m_delay;
+        /// <summary>
+        /// A play waiting out m_delay; Stop and Pause cancel it.
+        /// </summary>
+        private Coroutine m_delayedPlay;
 
         //
         //  Synamic Variables for Evaluation
@@ -305,6 +309,14 @@ namespace CYDAVIK.UnityAudio.V1
             }
         }
 
+        internal bool isWaitingOutDelay
+        {
+            get
+            {
+                return m_delayedPlay != null;
+            }
+        }
+
         internal bool isKeptAlive
         {
             get; private set;
@@ -466,7 +478,7 @@ namespace CYDAVIK.UnityAudio.V1
             // m_delay applies to every Play, including the one made by ResumeAfterScenePause.
             if (m_delay > 0.0f)
             {
-                StartCoroutine(doPlayDelay(startedPlayingCallback, m_soundName, m_delay));
+                m_delayedPlay = StartCoroutine(doPlayDelay(startedPlayingCallback, m_soundName, m_delay));
             }
             else
             {
@@ -482,6 +494,7 @@ namespace CYDAVIK.UnityAudio.V1
         IEnumerator doPlayDelay(SoundStartedPlaying startedPlayingCallback, string m_soundName, float delay)
         {
             yield return new WaitForSeconds(delay);
+            m_delayedPlay = null;
             doPlay(startedPlayingCallback, m_soundName);
         }
 
@@ -510,6 +523,13 @@ namespace CYDAVIK.UnityAudio.V1
                 // source.
                 m_isPaused = true;
                 m_playOnStart = false;
+                // Neither Start nor a delayed play starts the sound after this.
+                isPlayedOnAwake = false;
+                if (m_delayedPlay != null)
+                {
+                    StopCoroutine(m_delayedPlay);
+                    m_delayedPlay = null;
+                }
             }
             if (m_stoppedPlayingCallback != null)
             {
@@ -520,15 +540,20 @@ namespace CYDAVIK.UnityAudio.V1
 
         internal void Pause(bool isScenePause = false)
         {
-            // Only a scene pause of a sound that is playing marks it for resume. Any other Pause
-            // clears the mark.
-            if (isScenePause == true && m_audioSrc.isPlaying == true)
+            // Only a scene pause of a sound that is playing, or waiting out its delay, marks it for
+            // resume. Any other Pause clears the mark.
+            if (isScenePause == true && (m_audioSrc.isPlaying == true || m_delayedPlay != null))
             {
                 m_resumeAfterScenePause = true;
             }
             else
             {
                 m_resumeAfterScenePause = false;
+            }
+            if (m_delayedPlay != null)
+            {
+                StopCoroutine(m_delayedPlay);
+                m_delayedPlay = null;
             }
             if (m_audioSrc != null && m_audioSrc.isPlaying)
             {

@@ -178,11 +178,11 @@ namespace CYDAVIK.UnityAudio.V1
             }
         }
 
-        // Only a sound that plays, waits for its Start to play, or is paused (it keeps its time) is
-        // stopped; one that never played or has stopped reports nothing.
+        // Only a sound that plays, waits for its Start or its delay to play, or is paused (it keeps
+        // its time) is stopped; one that never played or has stopped reports nothing.
         static void StopIfSounding(Sound2D sound)
         {
-            if (sound.isPlaying || sound.isPlayedOnLoad || sound.timeAsSeconds > 0f)
+            if (sound.isPlaying || sound.isPlayedOnLoad || sound.isWaitingOutDelay || sound.timeAsSeconds > 0f)
             {
                 sound.Stop();
             }

@@ -198,8 +198,8 @@ namespace CYDAVIK.Art.V1.FreeDraw {
 		}
 
 		/// <summary>
-		/// Starts Initialize through the callback after the request finishes, whatever texture the
-		/// response holds.
+		/// Starts Initialize through the callback after the request finishes; a failed download
+		/// leaves no texture, so the activity starts blank.
 		/// </summary>
 		private IEnumerator DownloadUserTextureByUrl(string url, Action callback)
 		{
@@ -207,7 +207,8 @@ namespace CYDAVIK.Art.V1.FreeDraw {
 			
 			yield return www;
 
-			m_userArtTexture = www.texture;
+			m_userArtTexture = www.error == null ? www.texture : null;
+			www.Dispose();
 
 			callback ();
 		}

@@ -9,7 +9,7 @@ namespace CYDAVIK.Art.V1.FreeDraw {
 	/// Starts background music when the activity starts and stops it when it ends or the object is
 	/// destroyed.
 	/// </summary>
-	public class FreeDrawAudioController : MonoBehaviour, IMonoListener<StartActivityOC>
+	public class FreeDrawAudioController : MonoBehaviour, IMonoListener<StartActivityOC>, IMonoListener<EndActivityOC>
 	{
 		public float HandleOC(StartActivityOC command)
 		{

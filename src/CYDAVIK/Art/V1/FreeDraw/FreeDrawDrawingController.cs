@@ -77,11 +77,12 @@ namespace CYDAVIK.Art.V1.FreeDraw {
 
 			m_pointerDown = false;
 
-			layerTexture = activeTool.OnDrawingEnd(base.ConvertScreenToTextureCoord(ActiveToolView.instance.hotSpot.position));
+			Texture2D texture = activeTool.OnDrawingEnd(base.ConvertScreenToTextureCoord(ActiveToolView.instance.hotSpot.position));
 			// A null texture means the tool produced no change, so nothing is sent to the model or
-			// history.
-			if(layerTexture != null)
+			// history, and the layer texture is kept for OnDestroy.
+			if(texture != null)
 			{
+				layerTexture = texture;
 				Rect textureRect = new Rect(0f, 0f, layerTexture.width, layerTexture.height);
 
 				Facade.instance.Run(new FreeDrawEndDrawingIC(layerTexture, activeTool.origLayerId, textureRect, textureRect));

@@ -100,6 +100,8 @@ namespace CYDAVIK.Art.V1.UI
         public void SetLevels(int levels)
         {
             m_levels = levels;
+            // Taken off first, so a rebuild does not listen twice.
+            m_handednessButton.HandednessChange -= ChangeHand;
             m_handednessButton.HandednessChange += ChangeHand;
             InitChildren();
         }

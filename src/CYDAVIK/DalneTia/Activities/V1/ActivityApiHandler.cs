@@ -13,12 +13,17 @@ namespace CYDAVIK.DalneTia.Activities.V1
     public class ActivityApiHandler
     {
         /// <summary>
-        /// Returns through the overload below; if args is null or lacks "cid", the built argument
-        /// is null and ToJSONString on it throws.
+        /// Returns through the overload below; if args is null or lacks "cid", nothing is sent and
+        /// the callback gets null, as for a failed request.
         /// </summary>
         public void StartActivity<T>(Dictionary<string, string> args, Action<T> callback) where T : WebServicesResponse
         {
             StartActivityArgument arg = BuildStartActivityArgs(args);
+            if (arg == null)
+            {
+                callback(null);
+                return;
+            }
             StartActivity<T>(arg, callback);
         }
 
@@ -71,6 +76,12 @@ namespace CYDAVIK.DalneTia.Activities.V1
         public void CancelActivity<T>(long gameResultId, Dictionary<string, string> parameters, Action<T> callback) where T : WebServicesResponse
         {
             CancelActivityArgument arg = BuildCancelActivityArgs(gameResultId, parameters);
+            // Without parameters nothing is sent and the callback gets null.
+            if (arg == null)
+            {
+                callback(null);
+                return;
+            }
             CancelActivity<T>(arg, callback);
         }
 
@@ -91,6 +102,12 @@ namespace CYDAVIK.DalneTia.Activities.V1
         public void EndActivity<T>(long gameResultId, Dictionary<string, string> args, Action<T> callback) where T : WebServicesResponse
         {
             EndActivityArgument arg = BuildEndActivityArgs(gameResultId, args);
+            // Without parameters nothing is sent and the callback gets null.
+            if (arg == null)
+            {
+                callback(null);
+                return;
+            }
             EndActivity<T>(arg, callback);
         }
 
@@ -298,19 +315,20 @@ namespace CYDAVIK.DalneTia.Activities.V1
                 memberLessonId = parameters["member_lesson_id"];
             }
 
-            if (parameters.ContainsKey("custom_Points"))
+            // A value that is not an integer is sent as no points, -1.
+            if (parameters.ContainsKey("custom_Points") && !int.TryParse(parameters["custom_Points"], out customPoint))
             {
-                // int.Parse throws on a value that is not an integer; unlike the start arguments,
-                // nothing here falls back to a default.
-                customPoint = int.Parse(parameters["custom_Points"]);
+                customPoint = -1;
             }
 
             var analyticsInfo = BuildAnalyticsInfo(parameters);
 
             var builder = new EndActivityArgument.EndActivityArgumentsBuilder(gameResultId, 0, customPoint, 0, 0, 0);
-            // teachers_lessons_id is parsed strictly and throws on bad input, while bid and
+            // A teachers_lessons_id that is not an integer is sent as 0, its default, while bid and
             // member_lesson_id pass through as strings.
-            return builder.TeacherLessonId(int.Parse(teacherLesssonId)).AnalyticsInfo(analyticsInfo).BlockId(blockId).MemberLessonId(memberLessonId).Build();
+            int teacherLessonIdInt;
+            int.TryParse(teacherLesssonId, out teacherLessonIdInt);
+            return builder.TeacherLessonId(teacherLessonIdInt).AnalyticsInfo(analyticsInfo).BlockId(blockId).MemberLessonId(memberLessonId).Build();
         }
 
         /// <summary>

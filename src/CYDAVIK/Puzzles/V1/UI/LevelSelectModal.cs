@@ -61,7 +61,7 @@ namespace CYDAVIK.Puzzles.V1.UI
         {
           resourcePath = "Tablet/";
         }
-        prefab = Resources.Load(resourcePath + PREFAB_NAME);
+        prefab = Resources.Load(resourcePath + modalParams.m_prefabName);
         modalGo = UnityEngine.Object.Instantiate(prefab) as GameObject;
       }
 
