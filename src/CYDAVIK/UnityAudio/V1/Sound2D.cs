@@ -491,6 +491,15 @@ namespace CYDAVIK.UnityAudio.V1
             m_audioSrc.PlayOneShot(m_audioSrc.clip);
         }
 
+        void CancelDelayedPlay()
+        {
+            if (m_delayedPlay != null)
+            {
+                StopCoroutine(m_delayedPlay);
+                m_delayedPlay = null;
+            }
+        }
+
         IEnumerator doPlayDelay(SoundStartedPlaying startedPlayingCallback, string m_soundName, float delay)
         {
             yield return new WaitForSeconds(delay);
@@ -525,11 +534,7 @@ namespace CYDAVIK.UnityAudio.V1
                 m_playOnStart = false;
                 // Neither Start nor a delayed play starts the sound after this.
                 isPlayedOnAwake = false;
-                if (m_delayedPlay != null)
-                {
-                    StopCoroutine(m_delayedPlay);
-                    m_delayedPlay = null;
-                }
+                CancelDelayedPlay();
             }
             if (m_stoppedPlayingCallback != null)
             {
@@ -542,7 +547,7 @@ namespace CYDAVIK.UnityAudio.V1
         {
             // Only a scene pause of a sound that is playing, or waiting out its delay, marks it for
             // resume. Any other Pause clears the mark.
-            if (isScenePause == true && (m_audioSrc.isPlaying == true || m_delayedPlay != null))
+            if (isScenePause == true && (m_audioSrc.isPlaying == true || isWaitingOutDelay))
             {
                 m_resumeAfterScenePause = true;
             }
@@ -550,11 +555,7 @@ namespace CYDAVIK.UnityAudio.V1
             {
                 m_resumeAfterScenePause = false;
             }
-            if (m_delayedPlay != null)
-            {
-                StopCoroutine(m_delayedPlay);
-                m_delayedPlay = null;
-            }
+            CancelDelayedPlay();
             if (m_audioSrc != null && m_audioSrc.isPlaying)
             {
                 SetCustomeDebugLog(string.Format("pPause = {0}", "BeforePause"));
