@@ -104,9 +104,9 @@ namespace CYDAVIK.Core.V1.Settings
 			float height = Screen.height;
 			// Pixel diagonal divided by DPI gives inches. For example, 1920x1080 at 440 DPI is
 			// sqrt(1920² + 1080²) ≈ 2202.9 px, and 2202.9 / 440 ≈ 5.0 in.
-			float physicalSize = Mathf.Sqrt( Mathf.Pow(width,2) + Mathf.Pow(height,2) );
+			float pixelDiagonal = Mathf.Sqrt( Mathf.Pow(width,2) + Mathf.Pow(height,2) );
 			float deviceDpi = Screen.dpi;
-			float screenSize = physicalSize / deviceDpi;
+			float screenSize = pixelDiagonal / deviceDpi;
 			
 			return screenSize;
 		}
