@@ -87,15 +87,13 @@ namespace CYDAVIK.Core.V1.Settings
 				string phone = "Phone";
 				HandheldType type = GetDeviceType();
 				// Only TABLET gives "Tablet"; any other type reads as "Phone".
-				string deviceType = (type == HandheldType.TABLET) ? tablet : phone;
-				return deviceType;
+				return (type == HandheldType.TABLET) ? tablet : phone;
 			}
 		}
 
 		public static int GetQualityIndex(QualityDetectionMode mode = QualityDetectionMode.DPI)
 		{
-			int index = 0;
-			return index;
+			return 0;
 		}
 
 		public static float GetDisplaySize()
@@ -106,9 +104,7 @@ namespace CYDAVIK.Core.V1.Settings
 			// sqrt(1920² + 1080²) ≈ 2202.9 px, and 2202.9 / 440 ≈ 5.0 in.
 			float pixelDiagonal = Mathf.Sqrt( Mathf.Pow(width,2) + Mathf.Pow(height,2) );
 			float deviceDpi = Screen.dpi;
-			float screenSize = pixelDiagonal / deviceDpi;
-			
-			return screenSize;
+			return pixelDiagonal / deviceDpi;
 		}
 
 		/// <summary>
