@@ -48,19 +48,17 @@ namespace CYDAVIK.Core.V1.Doodle
             col2.a = 0.0f;
             col.a = 1.0f;
             float rad1 = rad;
-            // Here minx and maxx hold row bounds and miny and maxy hold column bounds, so the x
-            // and y names are swapped against the texture axes.
-            float minx = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad1, 0, tex.height);
-            float miny = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad1, 0, tex.width);
-            float maxx = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad1, 0, tex.height);
-            float maxy = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad1, 0, tex.width);
-            float lenx = maxy - miny;
-            float leny = maxx - minx;
+            float minY = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad1, 0, tex.height);
+            float minX = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad1, 0, tex.width);
+            float maxY = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad1, 0, tex.height);
+            float maxX = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad1, 0, tex.width);
+            float lenx = maxX - minX;
+            float leny = maxY - minY;
             // The radius is widened by one pixel before squaring, so rad 4 accepts squared
             // distances up to 25.
             var radsq = (rad + 1) * (rad + 1);
-            Color[] palette = tex.GetPixels((int) miny, (int) minx, (int) lenx, (int) leny, 0);
-            var center_pos = new Vector2(miny, minx);
+            Color[] palette = tex.GetPixels((int) minX, (int) minY, (int) lenx, (int) leny, 0);
+            var center_pos = new Vector2(minX, minY);
             var x0 = (int) center_pos.x;
             var y0 = (int) center_pos.y;
             for (int y = 0; y < (int) leny; y++)
