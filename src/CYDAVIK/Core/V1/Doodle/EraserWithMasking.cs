@@ -39,11 +39,10 @@ namespace CYDAVIK.Core.V1.Doodle
                 height = m_maskLayer.texture.height;
                 width = m_maskLayer.texture.width;
             }
-            float rad1 = rad;
-            float minY = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad1, 0, tex.height);
-            float minX = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad1, 0, tex.width);
-            float maxY = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad1, 0, tex.height);
-            float maxX = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad1, 0, tex.width);
+            float minY = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
+            float minX = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);
+            float maxY = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad, 0, tex.height);
+            float maxX = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad, 0, tex.width);
             float lenx = maxX - minX;
             float leny = maxY - minY;
             var radsq = (rad + 1) * (rad + 1);
@@ -109,11 +108,10 @@ namespace CYDAVIK.Core.V1.Doodle
             Color col2 = col;
             col2.a = 0.0f;
             col.a = 1.0f;
-            float rad1 = rad;
-            float minY = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad1, 0, tex.height);
-            float minX = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad1, 0, tex.width);
-            float maxY = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad1, 0, tex.height);
-            float maxX = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad1, 0, tex.width);
+            float minY = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
+            float minX = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);
+            float maxY = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad, 0, tex.height);
+            float maxX = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad, 0, tex.width);
             float lenx = maxX - minX;
             float leny = maxY - minY;
             int xOffset = (int)minX;

@@ -71,13 +71,12 @@ namespace CYDAVIK.Core.V1.Doodle
             // caller's colour had.
             col.a = 1;
 
-            float radius = rad;
             // Rows are clamped to the texture, so a stroke partly off the canvas only touches
             // visible pixels; a stroke fully off gives w or h of 0 and an empty loop.
-            float i0 = Mathf.Clamp(Mathf.Min(from.y, to.y) - radius, 0, tex.height);
-            float j0 = Mathf.Clamp(Mathf.Min(from.x, to.x) - radius, 0, tex.width);
-            float i1 = Mathf.Clamp(Mathf.Max(from.y, to.y) + radius, 0, tex.height);
-            float j1 = Mathf.Clamp(Mathf.Max(from.x, to.x) + radius, 0, tex.width);
+            float i0 = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
+            float j0 = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);
+            float i1 = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad, 0, tex.height);
+            float j1 = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad, 0, tex.width);
 
             int w = (int)(j1 - j0);
             int h = (int)(i1 - i0);

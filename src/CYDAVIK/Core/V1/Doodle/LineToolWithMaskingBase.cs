@@ -67,12 +67,11 @@ namespace CYDAVIK.Core.V1.Doodle
             // Full alpha at the core, so the line is opaque in the middle.
             col.a = 1;
 
-            float radius = rad + 0;
             // The read area is clamped to the texture; if it is empty, nothing is painted.
-            float i0 = Mathf.Clamp(Mathf.Min(from.y, to.y) - radius, 0, tex.height);
-            float j0 = Mathf.Clamp(Mathf.Min(from.x, to.x) - radius, 0, tex.width);
-            float i1 = Mathf.Clamp(Mathf.Max(from.y, to.y) + radius, 0, tex.height);
-            float j1 = Mathf.Clamp(Mathf.Max(from.x, to.x) + radius, 0, tex.width);
+            float i0 = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
+            float j0 = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);
+            float i1 = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad, 0, tex.height);
+            float j1 = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad, 0, tex.width);
 
             int w = (int)(j1 - j0);
             int h = (int)(i1 - i0);

@@ -65,13 +65,12 @@ namespace CYDAVIK.Core.V1.Doodle
             // Pencil strokes top out at 0.6 alpha, so the lines stay partly see-through.
             col.a = 0.6f;
 
-            float radius = rad;
             // Clamping keeps the read area inside the texture; a stroke fully outside gives a
             // zero-sized area and paints nothing.
-            float i0 = Mathf.Clamp(Mathf.Min(from.y, to.y) - radius, 0, tex.height);
-            float j0 = Mathf.Clamp(Mathf.Min(from.x, to.x) - radius, 0, tex.width);
-            float i1 = Mathf.Clamp(Mathf.Max(from.y, to.y) + radius, 0, tex.height);
-            float j1 = Mathf.Clamp(Mathf.Max(from.x, to.x) + radius, 0, tex.width);
+            float i0 = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
+            float j0 = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);
+            float i1 = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad, 0, tex.height);
+            float j1 = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad, 0, tex.width);
 
             int w = (int)(j1 - j0);
             int h = (int)(i1 - i0);
