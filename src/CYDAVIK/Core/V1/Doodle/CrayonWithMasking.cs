@@ -62,8 +62,8 @@ namespace CYDAVIK.Core.V1.Doodle
                 height = m_maskLayer.texture.height;
                 width = m_maskLayer.texture.width;
             }
-            Color col2 = col;
-            col2.a = 0.0f;
+            Color transparentColor = col;
+            transparentColor.a = 0.0f;
             col.a = 1.0f;
             float minY = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
             float minX = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);
@@ -132,7 +132,7 @@ namespace CYDAVIK.Core.V1.Doodle
                         // Unlike the brush, the blend starts from the brush colour at zero alpha
                         // and ignores the existing colour; the higher-alpha rule below keeps older
                         // paint.
-                        newCol = Color.Lerp(col2, col, mag);
+                        newCol = Color.Lerp(transparentColor, col, mag);
                         if (origColor.a > newCol.a)
                         {
                             newCol = origColor;

@@ -105,8 +105,8 @@ namespace CYDAVIK.Core.V1.Doodle
                 top = (int)m_maskLayer.rect.y;
                 width = (int)m_maskLayer.texture.width;
             }
-            Color col2 = col;
-            col2.a = 0.0f;
+            Color transparentColor = col;
+            transparentColor.a = 0.0f;
             col.a = 1.0f;
             float minY = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
             float minX = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);

@@ -137,25 +137,25 @@ namespace CYDAVIK.Core.V1.Doodle
                         {
                             Color color = new Color();
 
-                            Color newColor = colors[i * w + j];
+                            Color fromColor = colors[i * w + j];
                             // A fully transparent pixel has its colour replaced by the brush
                             // colour before blending, so the edge does not fade through an
                             // unrelated colour such as black.
-                            if (newColor.a > 0.00001f)
+                            if (fromColor.a > 0.00001f)
                             {
-                                color = Color.Lerp(newColor, col, drawAmount);
+                                color = Color.Lerp(fromColor, col, drawAmount);
                             }
                             else
                             {
-                                newColor = new Color(col.r, col.g, col.b, 0);
-                                color = Color.Lerp(newColor, col, drawAmount);
+                                fromColor = new Color(col.r, col.g, col.b, 0);
+                                color = Color.Lerp(fromColor, col, drawAmount);
                             }
 
-                            Color tmpColor = colors[i * w + j];
+                            Color oldColor = colors[i * w + j];
                             // Keeping the more opaque of old and new stops a repeated pass from
                             // thinning a part already painted.
-                            if (tmpColor.a > color.a)
-                                color = tmpColor;
+                            if (oldColor.a > color.a)
+                                color = oldColor;
 
                             colors[i * w + j] = color;
 

@@ -144,24 +144,24 @@ namespace CYDAVIK.Core.V1.Doodle
                         {
                             Color color = new Color();
 
-                            Color newColor = colors[i * w + j];
+                            Color fromColor = colors[i * w + j];
                             // Transparent pixels take the brush colour at alpha 0 before blending,
                             // so the fade has no dark fringe.
-                            if (newColor.a > 0.00001f)
+                            if (fromColor.a > 0.00001f)
                             {
-                                color = Color.Lerp(newColor, col, drawAmount);
+                                color = Color.Lerp(fromColor, col, drawAmount);
                             }
                             else
                             {
-                                newColor = new Color(col.r, col.g, col.b, 0);
-                                color = Color.Lerp(newColor, col, drawAmount);
+                                fromColor = new Color(col.r, col.g, col.b, 0);
+                                color = Color.Lerp(fromColor, col, drawAmount);
                             }
 
-                            Color tmpColor = colors[i * w + j];
+                            Color oldColor = colors[i * w + j];
                             // The more opaque of old and new colour wins, so going over a spot
                             // never lightens it.
-                            if (tmpColor.a > color.a)
-                                color = tmpColor;
+                            if (oldColor.a > color.a)
+                                color = oldColor;
 
                             colors[i * w + j] = color;
 
