@@ -57,9 +57,9 @@ namespace CYDAVIK.Core.V1.Doodle
             // distances up to 25.
             var radsq = (rad + 1) * (rad + 1);
             Color[] palette = tex.GetPixels((int) minX, (int) minY, (int) lenx, (int) leny, 0);
-            var center_pos = new Vector2(minX, minY);
-            var x0 = (int) center_pos.x;
-            var y0 = (int) center_pos.y;
+            var corner = new Vector2(minX, minY);
+            var x0 = (int) corner.x;
+            var y0 = (int) corner.y;
             for (int y = 0; y < (int) leny; y++)
             {
                 for (int x = 0; x < (int) lenx; x++)
@@ -83,7 +83,7 @@ namespace CYDAVIK.Core.V1.Doodle
                     }
                     if (!draw)
                         continue;
-                    var point_of_drawing = new Vector2(x, y) + center_pos;
+                    var point_of_drawing = new Vector2(x, y) + corner;
                     // Distance is measured from the pixel centre, not its corner.
                     var test_point = point_of_drawing + (new Vector2(.5f, .5f));
                     var pnt = Mathfx.NearestPointStrict(from, to, test_point);
@@ -135,7 +135,7 @@ namespace CYDAVIK.Core.V1.Doodle
                     }
                 }
             }
-            tex.SetPixels((int) center_pos.x, (int) center_pos.y, (int) lenx, (int) leny, palette, 0);
+            tex.SetPixels((int) corner.x, (int) corner.y, (int) lenx, (int) leny, palette, 0);
             return tex;
         }
 

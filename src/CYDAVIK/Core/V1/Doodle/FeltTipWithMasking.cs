@@ -85,18 +85,18 @@ namespace CYDAVIK.Core.V1.Doodle
             float maxDist = (rad + 1) * (rad + 1);
 
             Color[] colors = tex.GetPixels((int)j0, (int)i0, w, h, 0);
-            Vector2 center = new Vector2(j0, i0);
+            Vector2 corner = new Vector2(j0, i0);
 
-            int centTexX = (int)center.x;
-            int centTexY = (int)center.y;
+            int cornerX = (int)corner.x;
+            int cornerY = (int)corner.y;
             for (int i = 0; i < h; ++i)
             {
                 for (int j = 0; j < w; ++j)
                 {
                     bool isAllowToDraw = true;
 
-                    int currentTexX = j + centTexX - maskOffsetX;
-                    int currentTexY = i + centTexY - maskOffsetY;
+                    int currentTexX = j + cornerX - maskOffsetX;
+                    int currentTexY = i + cornerY - maskOffsetY;
                     // Mask rows are assumed to be maskWidth pixels wide, so a pixel outside the
                     // mask rectangle would index the wrong row or leave the array.
                     bool isInMaskBoundingRect = currentTexX >= 0 && currentTexX < maskWidth && currentTexY >= 0 && currentTexY < maskHeight;
@@ -107,7 +107,7 @@ namespace CYDAVIK.Core.V1.Doodle
                         {
                             // Alpha is compared against 3, so this only passes where the mask
                             // alpha is above 3 on whatever scale m_maskPixels uses.
-                            isAllowToDraw = m_maskPixels[(i + centTexY - maskOffsetY) * maskWidth + (j + centTexX - maskOffsetX)].a > 3;
+                            isAllowToDraw = m_maskPixels[(i + cornerY - maskOffsetY) * maskWidth + (j + cornerX - maskOffsetX)].a > 3;
                         }
                         else
                         {
@@ -119,7 +119,7 @@ namespace CYDAVIK.Core.V1.Doodle
 
                     if (isAllowToDraw)
                     {
-                        Vector2 point = new Vector2(j, i) + center;
+                        Vector2 point = new Vector2(j, i) + corner;
                         // Distance is measured from the pixel centre, hence the half-pixel offset.
                         Vector2 p = point + new Vector2(0.5f, 0.5f);
                         float dist = (p - Mathfx.NearestPointStrict(from, to, p)).sqrMagnitude;
@@ -166,7 +166,7 @@ namespace CYDAVIK.Core.V1.Doodle
             }
 
 
-            tex.SetPixels((int)(center.x), (int)center.y, w, h, colors, 0);
+            tex.SetPixels((int)(corner.x), (int)corner.y, w, h, colors, 0);
             return tex;
         }
         #endregion

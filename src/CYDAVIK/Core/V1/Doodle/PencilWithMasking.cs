@@ -78,18 +78,18 @@ namespace CYDAVIK.Core.V1.Doodle
             float maxDist = (rad + 1) * (rad + 1);
 
             Color[] colors = tex.GetPixels((int)j0, (int)i0, w, h, 0);
-            Vector2 center = new Vector2(j0, i0);
+            Vector2 corner = new Vector2(j0, i0);
 
-            int centTexX = (int)center.x;
-            int centTexY = (int)center.y;
+            int cornerX = (int)corner.x;
+            int cornerY = (int)corner.y;
             for (int i = 0; i < h; ++i)
             {
                 for (int j = 0; j < w; ++j)
                 {
                     bool isAllowToDraw = true;
 
-                    int currentTexX = j + centTexX - maskOffsetX;
-                    int currentTexY = i + centTexY - maskOffsetY;
+                    int currentTexX = j + cornerX - maskOffsetX;
+                    int currentTexY = i + cornerY - maskOffsetY;
                     // The mask is indexed with maskWidth as its row stride, so only pixels inside
                     // its rectangle may be looked up.
                     bool isInMaskBoundingRect = currentTexX >= 0 && currentTexX < maskWidth && currentTexY >= 0 && currentTexY < maskHeight;
@@ -99,7 +99,7 @@ namespace CYDAVIK.Core.V1.Doodle
                         if (isInMaskBoundingRect)
                         {
                             // Only mask pixels with alpha above 3 let paint through.
-                            isAllowToDraw = m_maskPixels[(i + centTexY - maskOffsetY) * maskWidth + (j + centTexX - maskOffsetX)].a > 3;
+                            isAllowToDraw = m_maskPixels[(i + cornerY - maskOffsetY) * maskWidth + (j + cornerX - maskOffsetX)].a > 3;
                         }
                         else
                         {
@@ -111,7 +111,7 @@ namespace CYDAVIK.Core.V1.Doodle
 
                     if (isAllowToDraw)
                     {
-                        Vector2 point = new Vector2(j, i) + center;
+                        Vector2 point = new Vector2(j, i) + corner;
                         // The half-pixel offset measures distance from each pixel's centre.
                         Vector2 p = point + new Vector2(0.5f, 0.5f);
                         float dist = (p - Mathfx.NearestPointStrict(from, to, p)).sqrMagnitude;
@@ -172,7 +172,7 @@ namespace CYDAVIK.Core.V1.Doodle
             }
 
 
-            tex.SetPixels((int)(center.x), (int)center.y, w, h, colors, 0);
+            tex.SetPixels((int)(corner.x), (int)corner.y, w, h, colors, 0);
             return tex;
         }
         #endregion
