@@ -56,7 +56,7 @@ namespace CYDAVIK.Core.V1.Doodle
             // The radius is widened by one pixel before squaring, so rad 4 accepts squared
             // distances up to 25.
             var radsq = (rad + 1) * (rad + 1);
-            Color[] palette = tex.GetPixels((int) minX, (int) minY, (int) lenx, (int) leny, 0);
+            Color[] pixels = tex.GetPixels((int) minX, (int) minY, (int) lenx, (int) leny, 0);
             var corner = new Vector2(minX, minY);
             var x0 = (int) corner.x;
             var y0 = (int) corner.y;
@@ -110,7 +110,7 @@ namespace CYDAVIK.Core.V1.Doodle
                     if (mag > 0)
                     {
                         Color newCol = new Color();
-                        Color originalcolor = palette[y * (int) lenx + x];
+                        Color originalcolor = pixels[y * (int) lenx + x];
                         // A fully transparent pixel lerps from the brush colour at zero alpha, so
                         // soft edges do not pull in the old pixel's colour.
                         if (originalcolor.a > 0.00001f)
@@ -123,7 +123,7 @@ namespace CYDAVIK.Core.V1.Doodle
                             newCol = Color.Lerp(originalcolor, col, mag);
                         }
 
-                        Color orig = palette[y * (int) lenx + x];
+                        Color orig = pixels[y * (int) lenx + x];
                         // Keeping whichever alpha is higher stops repeated passes of a soft edge
                         // from thinning already-painted strokes.
                         if (orig.a > newCol.a)
@@ -131,11 +131,11 @@ namespace CYDAVIK.Core.V1.Doodle
                             newCol = orig;
                         }
 
-                        palette[y * (int) lenx + x] = newCol;
+                        pixels[y * (int) lenx + x] = newCol;
                     }
                 }
             }
-            tex.SetPixels((int) corner.x, (int) corner.y, (int) lenx, (int) leny, palette, 0);
+            tex.SetPixels((int) corner.x, (int) corner.y, (int) lenx, (int) leny, pixels, 0);
             return tex;
         }
 

@@ -72,7 +72,7 @@ namespace CYDAVIK.Core.V1.Doodle
             float lenx = maxX - minX;
             float leny = maxY - minY;
             var radsq = (rad + 1) * (rad + 1);
-            Color[] palette = tex.GetPixels((int) minX, (int) minY, (int) lenx, (int) leny, 0);
+            Color[] pixels = tex.GetPixels((int) minX, (int) minY, (int) lenx, (int) leny, 0);
             var corner = new Vector2(minX, minY);
             var x0 = (int) corner.x;
             var y0 = (int) corner.y;
@@ -128,7 +128,7 @@ namespace CYDAVIK.Core.V1.Doodle
                     if (mag > 0)
                     {
                         Color newCol = new Color();
-                        Color origColor = palette[y * (int) lenx + x];
+                        Color origColor = pixels[y * (int) lenx + x];
                         // Unlike the brush, the blend starts from the brush colour at zero alpha
                         // and ignores the existing colour; the higher-alpha rule below keeps older
                         // paint.
@@ -138,11 +138,11 @@ namespace CYDAVIK.Core.V1.Doodle
                             newCol = origColor;
                         }
 						
-                        palette[y * (int) lenx + x] = newCol;
+                        pixels[y * (int) lenx + x] = newCol;
                     }
                 }
             }
-            tex.SetPixels((int) corner.x, (int) corner.y, (int) lenx, (int) leny, palette, 0);
+            tex.SetPixels((int) corner.x, (int) corner.y, (int) lenx, (int) leny, pixels, 0);
             return tex;
         }
 

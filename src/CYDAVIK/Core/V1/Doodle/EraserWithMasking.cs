@@ -46,7 +46,7 @@ namespace CYDAVIK.Core.V1.Doodle
             float lenx = maxX - minX;
             float leny = maxY - minY;
             var radsq = (rad + 1) * (rad + 1);
-            Color[] palette = tex.GetPixels((int)minX, (int)minY, (int)lenx, (int)leny, 0);
+            Color[] pixels = tex.GetPixels((int)minX, (int)minY, (int)lenx, (int)leny, 0);
             var corner = new Vector2(minX, minY);
             var x0 = (int)corner.x;
             var y0 = (int)corner.y;
@@ -80,11 +80,11 @@ namespace CYDAVIK.Core.V1.Doodle
                     mag = Mathfx.GaussFalloff(mag / 100, rad) * hardness;
                     if (mag > 0)
                     {
-                        palette[y * (int)lenx + x] = Color.white;
+                        pixels[y * (int)lenx + x] = Color.white;
                     }
                 }
             }
-            tex.SetPixels((int)corner.x, (int)corner.y, (int)lenx, (int)leny, palette, 0);
+            tex.SetPixels((int)corner.x, (int)corner.y, (int)lenx, (int)leny, pixels, 0);
             return tex;
         }
 
@@ -117,7 +117,7 @@ namespace CYDAVIK.Core.V1.Doodle
             int xOffset = (int)minX;
             int yOffset = (int)minY;
             var radsq = (rad + 1) * (rad + 1);
-            Color[] palette = tex.GetPixels((int)minX, (int)minY, (int)lenx, (int)leny, 0);
+            Color[] pixels = tex.GetPixels((int)minX, (int)minY, (int)lenx, (int)leny, 0);
             var corner = new Vector2(minX, minY);
             float value = 0f;
             for (int y = 0; y < (int)leny; y++)
@@ -151,17 +151,17 @@ namespace CYDAVIK.Core.V1.Doodle
                     var mag = Mathf.Sqrt(dd);
                     value = 1 - (hardness)*Mathf.Abs(rad - mag)/(rad);
 
-                    Color originalcol = palette[y * (int)lenx + x];
+                    Color originalcol = pixels[y * (int)lenx + x];
                     // Pixels just past rad give a value over 1, which raises alpha rather than
                     // lowering it.
                     if (value > 0)
                     {
                        originalcol.a = originalcol.a * value;
                     }
-                    palette[y * (int)lenx + x] = originalcol;
+                    pixels[y * (int)lenx + x] = originalcol;
                 }
             }
-            tex.SetPixels((int)corner.x, (int)corner.y, (int)lenx, (int)leny, palette, 0);
+            tex.SetPixels((int)corner.x, (int)corner.y, (int)lenx, (int)leny, pixels, 0);
             return tex;
         }
     }
