@@ -19,7 +19,7 @@ namespace CYDAVIK.Core.V1.Doodle
         {
 
         }
-        #region go1
+        #region FeltTipWithMasking
         public override void OnDraw(Vector2 pixel)
         {
             // Anti-aliasing sample count is pushed into the shared Drawing state on every call,

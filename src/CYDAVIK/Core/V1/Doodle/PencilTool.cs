@@ -10,7 +10,7 @@ namespace CYDAVIK.Core.V1.Doodle
         public PencilTool() : base() { }
         public PencilTool(int id, int size) : base(id, size) { }
 
-        #region methodsm1
+        #region PencilTool
         // Determine wheter the tools draws on the active layer or on an overlay. True means that the
         // tool needs the active layer to work, false means that it can operate on an overlay.
         public override bool DoesNeedActiveLayerForDraw()

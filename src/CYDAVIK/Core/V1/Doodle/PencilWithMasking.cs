@@ -18,7 +18,7 @@ namespace CYDAVIK.Core.V1.Doodle
         {
 
         }
-        #region go
+        #region PencilWithMasking
         public override void OnDraw(Vector2 pixel)
         {
             // The sample count is set on shared Drawing state each call because other tools may
