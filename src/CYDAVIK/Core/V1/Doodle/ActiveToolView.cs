@@ -290,7 +290,7 @@ namespace CYDAVIK.Core.V1.Doodle
       // m_toolMaterial and m_hotSpot keep their earlier values.
       if (prefabTool == null) return 0f;
 
-      m_changeableToolObject = GameObject.Instantiate(prefabTool) as GameObject;
+      m_changeableToolObject = GameObject.Instantiate(prefabTool);
       m_changeableToolObject.transform.SetParent(transform);
 
       m_changeableToolObject.transform.localPosition = new Vector3(0f, 0f, 0f);
@@ -325,7 +325,7 @@ namespace CYDAVIK.Core.V1.Doodle
 
       // A missing "HotSpot" child makes the tool root the hotspot, so off-centre tapping adds no
       // offset.
-      Transform hotspotTool = m_changeableToolObject.transform.FindChild("HotSpot") as Transform;
+      Transform hotspotTool = m_changeableToolObject.transform.FindChild("HotSpot");
       if (hotspotTool == null)
       {
         m_hotSpot = m_changeableToolObject.transform;

@@ -162,7 +162,7 @@ namespace CYDAVIK.Core.V1.Doodle
                 left = (int) m_maskLayer.rect.x;
                 top = (int) m_maskLayer.rect.y;
                 height = m_maskLayer.texture.height;
-                width = (int) m_maskLayer.texture.width;
+                width = m_maskLayer.texture.width;
             }
 			
             bool steep = false;

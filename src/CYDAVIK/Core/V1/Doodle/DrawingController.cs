@@ -71,7 +71,7 @@ namespace CYDAVIK.Core.V1.Doodle
 
             Layer layer = m_document.GetActiveLayer();
             // Each stroke clones anew, since the history keeps the texture a stroke ends with.
-            m_clonedActiveLayerTexture = activeTool.DoesNeedActiveLayerForDraw() ? (Texture2D)Instantiate(layer.texture) : null;
+            m_clonedActiveLayerTexture = activeTool.DoesNeedActiveLayerForDraw() ? Instantiate(layer.texture) : null;
             activeTool.SetStroke(m_drawingTexture, m_clonedActiveLayerTexture, layer, maskLayer, m_color);
 
             m_pointerDown = true;

@@ -103,7 +103,7 @@ namespace CYDAVIK.Core.V1.Doodle
                 mask = true;
                 left = (int)m_maskLayer.rect.x;
                 top = (int)m_maskLayer.rect.y;
-                width = (int)m_maskLayer.texture.width;
+                width = m_maskLayer.texture.width;
             }
             Color transparentColor = col;
             transparentColor.a = 0.0f;
