@@ -114,8 +114,7 @@ namespace CYDAVIK.Core.V1.Doodle
       if (m_mainCamera != null)
       {
         // Rebuilt from the 2D screen position, so z is 0 when converting to world space.
-        Vector3 tempVector3 = new Vector3(data.position.x, data.position.y);
-        startPos = m_mainCamera.ScreenToWorldPoint(tempVector3);
+        startPos = m_mainCamera.ScreenToWorldPoint(new Vector3(data.position.x, data.position.y));
       }
       else
       {
@@ -158,8 +157,7 @@ namespace CYDAVIK.Core.V1.Doodle
       Vector3 curPos = Vector3.zero;
       if (m_mainCamera != null)
       {
-        Vector3 tempVector3 = new Vector3(data.position.x, data.position.y);
-        curPos = m_mainCamera.ScreenToWorldPoint(tempVector3);
+        curPos = m_mainCamera.ScreenToWorldPoint(new Vector3(data.position.x, data.position.y));
       }
       else
       {

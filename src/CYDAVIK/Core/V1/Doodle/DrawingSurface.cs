@@ -146,9 +146,7 @@ namespace CYDAVIK.Core.V1.Doodle
 		/// <param name="pixel">Pixel.</param>
 		public bool isCorrectPixelCoordinates (Vector2 pixel )
 		{
-			bool isCorrect = pixel.x >= 0 && pixel.y >= 0 && pixel.x < Width && pixel.y < Height;
-
-			return isCorrect;
+			return pixel.x >= 0 && pixel.y >= 0 && pixel.x < Width && pixel.y < Height;
 		}
 
 		/// <summary>

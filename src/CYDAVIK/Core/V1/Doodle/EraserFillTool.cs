@@ -39,8 +39,7 @@ namespace CYDAVIK.Core.V1.Doodle
             }
             if (Drawing.Mode == Drawing.DrawingMode.GL)
             {
-                Shader misk = Shader.Find("CYDAVIK/AlphaMask");
-                Material mat = new Material(misk);
+                Material mat = new Material(Shader.Find("CYDAVIK/AlphaMask"));
                 mat.SetTexture("_Mask", m_maskLayer.texture);
                 mat.SetTexture("_MainTex", m_drawingTexture);
                 mat.SetColor("_Color", m_primaryColor);

@@ -122,8 +122,7 @@ namespace CYDAVIK.Core.V1.Doodle
 
                 // Each edge becomes quad coordinates of width size; wrapping the index closes the
                 // outline back to the first point.
-                List<Vector2> res = Drawing.GetCoordsForLine(newVec1, newVec2, size, m_drawingTexture.height, new Rect());
-                resultLine.AddRange(res);
+                resultLine.AddRange(Drawing.GetCoordsForLine(newVec1, newVec2, size, m_drawingTexture.height, new Rect()));
 
             }
             #endregion

@@ -34,8 +34,7 @@ namespace CYDAVIK.Core.V1.Doodle
             Drawing.PaintLine(new Vector2(pixel.x, pixel.y), new Vector2(startPixel.x, pixel.y), size, m_primaryColor, 1.0f, m_drawingTexture);
             Drawing.PaintLine(new Vector2(pixel.x, startPixel.y), new Vector2(startPixel.x, startPixel.y), size, m_primaryColor, 1.0f, m_drawingTexture);
 
-            Vector2 pp2 = startPixel;
-            Drawing.PaintLine(new Vector2(pp2.x, pixel.y), new Vector2(startPixel.x, startPixel.y), size, m_primaryColor, 1.0f, m_drawingTexture);
+            Drawing.PaintLine(new Vector2(startPixel.x, pixel.y), new Vector2(startPixel.x, startPixel.y), size, m_primaryColor, 1.0f, m_drawingTexture);
 
             Drawing.PaintLine(new Vector2(pixel.x, pixel.y), new Vector2(pixel.x, startPixel.y), size, m_primaryColor, 1.0f, m_drawingTexture);
 

@@ -65,30 +65,22 @@ namespace CYDAVIK.Core.V1.Doodle.Shapes
 
 		private Vector2 EvaluateCubic ( float t )
 		{
-			Vector2 result = Vector2.zero;
-
 			float oneminust = 1 - t;
 			float oneMinusTSquared = Mathf.Pow ( oneminust, 2 );
 			float oneMinusTCubed = Mathf.Pow( oneminust, 3 );
 
 			// Cubic Bernstein form: t = 0 gives p0 and t = 1 gives p3. At t = 0.5 the weights are
 			// 1/8, 3/8, 3/8 and 1/8.
-			result = ( oneMinusTCubed * p0 ) + ( ( 3 * oneMinusTSquared ) * t * p1 ) + ( ( 3 ) * ( oneminust ) * ( t * t ) * p2 ) + ( t * t * t * p3 );
-
-			return result;
+			return ( oneMinusTCubed * p0 ) + ( ( 3 * oneMinusTSquared ) * t * p1 ) + ( ( 3 ) * ( oneminust ) * ( t * t ) * p2 ) + ( t * t * t * p3 );
 		}
 
 		private Vector2 EvaluateQuadratic ( float t )
 		{
-			Vector2 result = Vector2.zero;
-
 			float oneminust = 1 - t;
 			float oneMinusTSquared = Mathf.Pow ( oneminust, 2 );
 
 			// Quadratic form: at t = 0.5 the weights are 1/4, 1/2 and 1/4.
-			result = ( oneMinusTSquared * p0 ) + ( ( 2 ) * oneminust * t * p1 ) + ( t * t * p2 );
-
-			return result;
+			return ( oneMinusTSquared * p0 ) + ( ( 2 ) * oneminust * t * p1 ) + ( t * t * p2 );
 		}
 
 		/// <summary>
