@@ -136,8 +136,8 @@ namespace CYDAVIK.Core.V1.Doodle
 
         // Offset from hotspot to pivot is added again so the hotspot, not the pivot, lands under
         // the finger; e.g. finger at (5,0) and hotspot 1 left of pivot puts the pivot at (6,0).
-        Vector3 aprox = m_myTransform.position - hotSpot.position;
-        m_myTransform.position += aprox;
+        Vector3 hotSpotOffset = m_myTransform.position - hotSpot.position;
+        m_myTransform.position += hotSpotOffset;
 
         m_startPosition = m_myTransform.position;
       }
@@ -172,8 +172,8 @@ namespace CYDAVIK.Core.V1.Doodle
       {
         m_myTransform.position = curPos;
 
-        Vector3 aprox = m_myTransform.position - hotSpot.position;
-        m_myTransform.position += aprox;
+        Vector3 hotSpotOffset = m_myTransform.position - hotSpot.position;
+        m_myTransform.position += hotSpotOffset;
       }
     }
 

@@ -55,7 +55,7 @@ namespace CYDAVIK.Core.V1.Doodle
             for (int i = 0; i < iterations + 1; i++)
             {
                 Vector2 start = i * ((dashLength + emptyLength) * norm) + startPixel;
-                Vector2 endStart = start + (norm * dashLength);
+                Vector2 end = start + (norm * dashLength);
 
                 if (i == iterations)
                 {
@@ -63,10 +63,10 @@ namespace CYDAVIK.Core.V1.Doodle
                     // 20 = 5, which is more than 4, so it stays full.
                     float len = length - (dashLength + emptyLength) * iterations;
                     if (len < dashLength)
-                        endStart = start + (norm * len);
+                        end = start + (norm * len);
                 }
 
-                PaintMaskedLine(start, endStart, size, m_primaryColor, hardness, m_drawingTexture);
+                PaintMaskedLine(start, end, size, m_primaryColor, hardness, m_drawingTexture);
             }
 
 

@@ -66,24 +66,24 @@ namespace CYDAVIK.Core.V1.Doodle
             Drawing.FillTextureOneColor(m_drawingTexture, new Color32(0, 0, 0, 0));
             m_lastPixel = pixel;
 
-            // pixelStept2 is the half-extent of the box; the unit points span -1 to 1.
-            Vector2 pixelStept = m_lastPixel - startPixel;
-            Vector2 pixelStept2 = pixelStept / 2;
+            // halfSize is the half-extent of the box; the unit points span -1 to 1.
+            Vector2 drag = m_lastPixel - startPixel;
+            Vector2 halfSize = drag / 2;
 
 
             if (keepAspectRatio)
             {
-                float len = pixelStept.magnitude / 2.0f;
+                float len = drag.magnitude / 2.0f;
                 // With fixed proportions both axes get half the drag length, keeping their signs;
                 // an axis not dragged along counts as positive.
-                pixelStept2 = new Vector2(len * Mathf.Sign(pixelStept.x), len * Mathf.Sign(pixelStept.y));
+                halfSize = new Vector2(len * Mathf.Sign(drag.x), len * Mathf.Sign(drag.y));
 
             }
 
             // From the centre the start point is the middle, so the drag distance is already the
             // half-extent and is doubled.
             if (fromCenter)
-                pixelStept2 *= 2;
+                halfSize *= 2;
 
             #region line for quads
             List<Vector2> resultLine = new List<Vector2>();
@@ -103,8 +103,8 @@ namespace CYDAVIK.Core.V1.Doodle
                 Vector2 vec2Rotate = new Vector2(x2, y2);
 
 
-                var newVec1 = new Vector2(vec1Rotate.x * pixelStept2.x, vec1Rotate.y * pixelStept2.y);
-                var newVec2 = new Vector2(vec2Rotate.x * pixelStept2.x, vec2Rotate.y * pixelStept2.y);
+                var newVec1 = new Vector2(vec1Rotate.x * halfSize.x, vec1Rotate.y * halfSize.y);
+                var newVec2 = new Vector2(vec2Rotate.x * halfSize.x, vec2Rotate.y * halfSize.y);
 
                 if (fromCenter)
                 {

@@ -95,9 +95,9 @@ namespace CYDAVIK.Core.V1.Doodle
 			// to row h-1-r, so pix.Length must be a multiple of w.
 			for(int i=0; i < pix.Length; )
 			{
-				int x = i/w;
+				int y = i/w;
 
-				int ny = h - x;
+				int ny = h - y;
 				int t = (ny-1)*w;
 
 				for(int j = t ; j < t + w; ++j)
