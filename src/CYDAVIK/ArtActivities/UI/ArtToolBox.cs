@@ -47,7 +47,7 @@ namespace CYDAVIK.ArtActivities.UI
         public static ArtToolBox Create(Transform parent)
         {
             GameObject prefab = ActivityBundleLoader.Instance.LoadAsset<GameObject>(BUNDLE_ID, PREFAB_NAME);
-            return ((GameObject)Instantiate(prefab, parent, false)).GetComponent<ArtToolBox>();
+            return Instantiate(prefab, parent, false).GetComponent<ArtToolBox>();
         }
 
         public static ArtToolBox Find()

@@ -26,7 +26,7 @@ namespace CYDAVIK.Art.V1.EndDialog
         public static ArtActivityEndDilaog Create(UILayer uiLayer, bool hideOnCreate)
         {
             GameObject prefab = ActivityBundleLoader.Instance.LoadAsset<GameObject>(BUNDLE_ID, PREFAB_NAME);
-            ArtActivityEndDilaog dialog = ((GameObject)Instantiate(prefab, uiLayer.modalCanvas.transform, false)).GetComponent<ArtActivityEndDilaog>();
+            ArtActivityEndDilaog dialog = Instantiate(prefab, uiLayer.modalCanvas.transform, false).GetComponent<ArtActivityEndDilaog>();
             if (hideOnCreate)
             {
                 dialog.Hide();

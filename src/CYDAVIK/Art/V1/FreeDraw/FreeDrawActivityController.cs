@@ -113,7 +113,7 @@ namespace CYDAVIK.Art.V1.FreeDraw {
 			GameObject uiLayerRootPrefab = null;
 			
 			uiLayerRootPrefab = Resources.Load<GameObject>(MAIN_PREFAB_NAME);
-			m_uiLayerRootObject = UnityEngine.Object.Instantiate(uiLayerRootPrefab) as GameObject;
+			m_uiLayerRootObject = UnityEngine.Object.Instantiate(uiLayerRootPrefab);
 
 			ActivityCameraController.Find().InitializeUILayerCanvas();
 			

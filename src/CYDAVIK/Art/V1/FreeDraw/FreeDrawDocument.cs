@@ -23,7 +23,7 @@ namespace CYDAVIK.Art.V1.FreeDraw {
 		// Static constructor
 		public static FreeDrawDocument CreateInstance(int width, int height) {
 			FreeDrawDocument documentInstance = new FreeDrawDocument(width, height);
-			documentInstance.palette = new ColorInfoContainer () as ColorInfoContainer;
+			documentInstance.palette = new ColorInfoContainer ();
 			return documentInstance;
 		}
 	}

@@ -25,7 +25,7 @@ namespace CYDAVIK.Art.V1.FreeDraw
         public override void BuildNewDocument(CYDAVIK.Core.V1.Frameworks.MonoMVC.Document docBase)
         {
             CYDAVIK.Art.V1.FreeDraw.FreeDrawDocument drawingDoc = docBase as CYDAVIK.Art.V1.FreeDraw.FreeDrawDocument;
-            base.BuildNewDocument((CYDAVIK.Core.V1.Frameworks.MonoMVC.Document)drawingDoc);
+            base.BuildNewDocument(drawingDoc);
 
             InsertDrawingSurface();
         }

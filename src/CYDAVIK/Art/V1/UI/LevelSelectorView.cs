@@ -76,7 +76,7 @@ namespace CYDAVIK.Art.V1.UI
 
             levelSelectButton = UnityEngine.Resources.Load<GameObject>(LevelSelectButton.PREFAB_NAME);
 
-            GameObject container = GameObject.Instantiate(levelSelectorContainer) as GameObject;
+            GameObject container = GameObject.Instantiate(levelSelectorContainer);
             container.name = PREFAB_NAME;
             LevelSelectorView scorePanel = container.GetComponent<LevelSelectorView>();
             scorePanel.m_levelSelectButtonContainer = levelSelectButton;
@@ -159,7 +159,7 @@ namespace CYDAVIK.Art.V1.UI
 
             for (int i = 0; i < m_levels; ++i)
             {
-                GameObject levelSelectButton = GameObject.Instantiate(m_levelSelectButtonContainer) as GameObject;
+                GameObject levelSelectButton = GameObject.Instantiate(m_levelSelectButtonContainer);
                 LevelSelectButton selectButton = levelSelectButton.GetComponent<LevelSelectButton>();
                 
                 // Only the first button starts on, matching the selector's default level of 1.

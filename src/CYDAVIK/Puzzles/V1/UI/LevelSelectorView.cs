@@ -159,7 +159,7 @@ namespace CYDAVIK.Puzzles.V1.UI
 
       for (int i = 0; i < m_levels; ++i)
       {
-        GameObject obj = UnityObject.Instantiate(m_levelSelectButtonContainer) as GameObject;
+        GameObject obj = UnityObject.Instantiate(m_levelSelectButtonContainer);
         LevelSelectButton btn = obj.GetComponent<LevelSelectButton>();
         btn.toggle.isOn = false;
         btn.SetActiveLabel(false);
