@@ -20,11 +20,11 @@ namespace CYDAVIK.Puzzles.V1
           {
             // Matching is done in log2 space so width and height ratios blend evenly, e.g. ratios
             // 2 and 0.5 at match 0.5 give 2^0 = 1.
-            float num1 = Mathf.Log(screenSize.x / m_ReferenceResolution.x, 2f);
-            float num2 = Mathf.Log(screenSize.y / m_ReferenceResolution.y, 2f);
-            float num3 = Mathf.Lerp(num1, num2, m_MatchWidthOrHeight);
+            float logWidth = Mathf.Log(screenSize.x / m_ReferenceResolution.x, 2f);
+            float logHeight = Mathf.Log(screenSize.y / m_ReferenceResolution.y, 2f);
+            float logWeightedAverage = Mathf.Lerp(logWidth, logHeight, m_MatchWidthOrHeight);
 
-            scaleFactor = Mathf.Pow(2f, num3);
+            scaleFactor = Mathf.Pow(2f, logWeightedAverage);
 
             break;
           }
