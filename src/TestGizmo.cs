@@ -50,13 +50,13 @@ public class TestGizmo : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         Vector2 dir = mouse - pos;
         angle = (Mathf.Atan2(dir.y, dir.x) - startAngle) * Mathf.Rad2Deg;
 
-        Quaternion quaternion = Quaternion.AngleAxis(angle, transform.forward);
-        quaternion.y = 0;
+        Quaternion dragRotation = Quaternion.AngleAxis(angle, transform.forward);
+        dragRotation.y = 0;
 
-        quaternion.eulerAngles = new Vector3(0, 0, quaternion.eulerAngles.z);
+        dragRotation.eulerAngles = new Vector3(0, 0, dragRotation.eulerAngles.z);
 
         // This replaces the previous rotation rather than adding to it, so each drag is measured
         // from the rotation captured in Start.
-        transform.rotation = originalRotation * quaternion;
+        transform.rotation = originalRotation * dragRotation;
     }
 }

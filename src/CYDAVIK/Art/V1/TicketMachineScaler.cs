@@ -24,12 +24,12 @@ namespace CYDAVIK.Art.V1
         void InitScaleOfTicketMachine()
         {
             RectTransform ticketColliderRectTransform = this.gameObject.GetComponent<RectTransform>();
-            float ticketMachineHeight = 0, ticketMachineWidth = 0;
+            float ticketMachineHeight = 0, rootHeight = 0;
             ticketMachineHeight = ticketColliderRectTransform.sizeDelta.y;
-            ticketMachineWidth = rootRectTransform.sizeDelta.y;
+            rootHeight = rootRectTransform.sizeDelta.y;
             // Scale is the root's height divided by this rect's height, e.g. 1080 / 720 = 1.5. A
             // zero height gives infinity.
-            float scale = ticketMachineWidth / ticketMachineHeight;
+            float scale = rootHeight / ticketMachineHeight;
             this.transform.localScale = new Vector3(scale, scale, scale);
             // Z is multiplied by the same factor to keep depth in proportion with the new scale.
             ticketColliderRectTransform.SetZ(ticketColliderRectTransform.GetZ() * scale);

@@ -78,8 +78,8 @@ namespace CYDAVIK.Art.V1.UI
 
             GameObject container = GameObject.Instantiate(levelSelectorContainer);
             container.name = PREFAB_NAME;
-            LevelSelectorView scorePanel = container.GetComponent<LevelSelectorView>();
-            scorePanel.m_levelSelectButtonContainer = levelSelectButton;
+            LevelSelectorView selectorView = container.GetComponent<LevelSelectorView>();
+            selectorView.m_levelSelectButtonContainer = levelSelectButton;
             
             container.transform.SetParent(parent, false);
 
@@ -90,7 +90,7 @@ namespace CYDAVIK.Art.V1.UI
                 rt.sizeDelta = new Vector2(rt.sizeDelta.x, LevelSelectorView.PHONE_HEIGHT);
             }
 
-            return scorePanel;
+            return selectorView;
         }
 
         /// <summary>
