@@ -307,8 +307,7 @@ namespace CYDAVIK.Puzzles.V1
 			float halfH = m_pieceHeight / 2f;
 			float areaX = Mathf.Max( 0f, halfW * 2f - distX );
 			float areaY = Mathf.Max( 0f, halfH * 2f - distY );
-			float area = areaX * areaY;
-			return area;
+			return areaX * areaY;
 		}
 		
 		#endregion

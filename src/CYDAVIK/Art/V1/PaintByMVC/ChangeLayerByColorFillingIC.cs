@@ -54,9 +54,7 @@ namespace CYDAVIK.Art.V1.PaintByMVC
 
         protected override List<CYDAVIK.Core.V1.Frameworks.MonoMVC.OutputCommand> UnExecute(CYDAVIK.Core.V1.Frameworks.MonoMVC.Model  modelBase)
         {
-            List<CYDAVIK.Core.V1.Frameworks.MonoMVC.OutputCommand> oCMds = new List <CYDAVIK.Core.V1.Frameworks.MonoMVC.OutputCommand>();
-
-            return oCMds;
+            return new List<CYDAVIK.Core.V1.Frameworks.MonoMVC.OutputCommand>();
         }
     }
 }

@@ -53,9 +53,7 @@ namespace CYDAVIK.Art.V1.UI
         public static LevelSelector Create()
         {
             var levelSelectorContainer = new GameObject(CONTAINER_NAME);
-            var levelSelectObject = levelSelectorContainer.AddComponent<LevelSelector>();
-
-            return levelSelectObject;
+            return levelSelectorContainer.AddComponent<LevelSelector>();
         }
 
         public void Initialize(int levelDifficultiesCount, bool hideHandednessButton = false)

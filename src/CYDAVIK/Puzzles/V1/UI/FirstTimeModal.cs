@@ -31,9 +31,7 @@ namespace CYDAVIK.Puzzles.V1.UI
         /// </summary>
         public static bool NeedsToShow()
         {
-            bool needsToShow = true;
-
-            return needsToShow;
+            return true;
         }
 
         #region FIELDS
