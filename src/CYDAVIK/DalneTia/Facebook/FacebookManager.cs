@@ -155,11 +155,11 @@ namespace CYDAVIK.DalneTia.Facebook
             Dictionary<string, string> _eventParams = new Dictionary<string, string>();
             _eventParams.Add("_eventName", m_facebookEventMap[inEventName]);
             _eventParams.Add("_valueToSum", inValueToSum.ToString());
-            DateTime _unityEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            // Despite the name, this holds seconds since the Unix epoch in UTC, which
+            DateTime _unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            // This holds seconds since the Unix epoch in UTC, which
             // Convert.ToInt32 rounds to a whole number.
-            double _millisecondsSinceEpoch = (DateTime.UtcNow - _unityEpoch).TotalSeconds;
-			_eventParams.Add("_logTime", Convert.ToInt32(_millisecondsSinceEpoch).ToString());
+            double _secondsSinceEpoch = (DateTime.UtcNow - _unixEpoch).TotalSeconds;
+			_eventParams.Add("_logTime", Convert.ToInt32(_secondsSinceEpoch).ToString());
             _eventParams.Add("_appVersion", Application.version);
             if (inParams != null) {
                 foreach (KeyValuePair<string, object> _param in inParams) {
