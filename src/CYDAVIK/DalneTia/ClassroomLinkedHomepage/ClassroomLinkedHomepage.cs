@@ -40,9 +40,9 @@ namespace CYDAVIK.DalneTia.ClassroomLinkedHomepage
 		{
 			if(m_learningPathPopup != null && m_classroomPopup != null)
 			{
-				foreach(string m_buttonParent in m_buttonParents)
+				foreach(string buttonParent in m_buttonParents)
 				{
-					AddHandlerToAndRegisterButtons(m_buttonParent);
+					AddHandlerToAndRegisterButtons(buttonParent);
 				}
 			}
 		}

@@ -15,9 +15,9 @@ namespace CYDAVIK.DalneTia.ClassroomLinkedHomepage
 		{
 			// Popups start hidden and are only shown through Enable.
 			gameObject.SetActive(false);
-			foreach(string m_buttonParent in buttonParents)
+			foreach(string buttonParent in buttonParents)
 			{
-				AddHandlerToAndRegisterButtons(m_buttonParent);
+				AddHandlerToAndRegisterButtons(buttonParent);
 			}
 		}
 
