@@ -64,10 +64,10 @@ namespace CYDAVIK.DalneTia.Activities.V1
                 return m_instance;
             }
 
-            var t = GameObject.Find(CONTAINER_NAME);
-            if (t != null)
+            var container = GameObject.Find(CONTAINER_NAME);
+            if (container != null)
             {
-                m_instance = t.GetComponent<WebClientBridge>();
+                m_instance = container.GetComponent<WebClientBridge>();
             }
             else
             {
