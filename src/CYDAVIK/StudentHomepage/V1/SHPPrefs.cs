@@ -46,13 +46,13 @@ namespace CYDAVIK.StudentHomepage.V1
 				return null;
 			}
 
-			long num;
-			if (!long.TryParse(ticks, out num))
+			long parsedTicks;
+			if (!long.TryParse(ticks, out parsedTicks))
 			{
 				return null;
 			}
 
-			var date = new DateTime(num);
+			var date = new DateTime(parsedTicks);
 			return date;
 		}
 	}
