@@ -52,8 +52,7 @@ namespace CYDAVIK.StudentHomepage.V1
 				return null;
 			}
 
-			var date = new DateTime(parsedTicks);
-			return date;
+			return new DateTime(parsedTicks);
 		}
 	}
 }
