@@ -64,7 +64,7 @@ namespace CYDAVIK.Classroom.V1
 			}
 			foreach (ActivityGroupInfoPayload.ActivityInfo activity in payload.m_activities)
 			{
-				GameObject entry = (GameObject)Instantiate(m_entryTemplate, m_entryTemplate.transform.parent, false);
+				GameObject entry = Instantiate(m_entryTemplate, m_entryTemplate.transform.parent, false);
 				entry.name = activity.m_cid;
 				entry.GetComponentInChildren<Text>(true).text = activity.m_title;
 				entry.GetComponent<PointerEventHandler>().OnTapAction = () => Open(activity);
