@@ -324,8 +324,7 @@ namespace CYDAVIK.Classroom.V1
 			// and analytics.
 			if (!string.IsNullOrEmpty(m_navigationId))
 			{
-				LinkType navType = m_linkType;
-				switch (navType)
+				switch (m_linkType)
 				{
 					case LinkType.NATIVE:
 					case LinkType.UNITY:
@@ -378,11 +377,9 @@ namespace CYDAVIK.Classroom.V1
 							SessionManager.SetSubjectPageIdAndParams(id, m_jsonParams);
 						}
 						
-						var wsInstance = WebServicesWrapper.instance;
-						var endpointName = GET_ACTIVITYGROUP_INFO;
 						var argDict = new Dictionary<string, string>();
 						argDict.Add("arguments", m_jsonParams);
-						wsInstance.ApiRequestWithEndpoint<ClassroomCYDAVIKWebServicesResponse<ActivityGroupInfoPayload>>(endpointName, argDict, OnGroupInfoRequestComplete);
+						WebServicesWrapper.instance.ApiRequestWithEndpoint<ClassroomCYDAVIKWebServicesResponse<ActivityGroupInfoPayload>>(GET_ACTIVITYGROUP_INFO, argDict, OnGroupInfoRequestComplete);
 						
 						break;
 					default:
@@ -433,10 +430,9 @@ namespace CYDAVIK.Classroom.V1
 		public void OnGroupInfoRequestComplete(ClassroomCYDAVIKWebServicesResponse<ActivityGroupInfoPayload> jsonPayload)
         {
 			Debug.Log("OnGroupInfoRequestComplete ==> " + jsonPayload);
-			var payload = jsonPayload;
 			// m_activityGroupPopup is set in the ACTIVITY_GROUP branch before the request, so it
 			// exists by the time this callback runs.
-			StartCoroutine(m_activityGroupPopup.Initialize(payload.m_payload,m_groupActivityName));
+			StartCoroutine(m_activityGroupPopup.Initialize(jsonPayload.m_payload,m_groupActivityName));
         }
 
 		private void OnAudioReady(String id)
