@@ -129,8 +129,7 @@ namespace CYDAVIK.DalneTia.AnimalPages
             // with no audio map, not the one of an animal shown before.
             if (data != null && data.m_payload != null && data.m_payload.m_assets.ContainsKey(ASSETS_KEY + m_id))
             {
-                var payload = data.m_payload;
-                m_audioAssets = payload.m_assets[ASSETS_KEY + m_id];
+                m_audioAssets = data.m_payload.m_assets[ASSETS_KEY + m_id];
             }
             else
             {
