@@ -68,9 +68,9 @@ namespace UnityEngine.UI
         // Matching blends the width and height ratios in log2 space.
         protected virtual void HandleScaleWithScreenSize()
         {
-            float width = Mathf.Log(Screen.width / m_ReferenceResolution.x, 2f);
-            float height = Mathf.Log(Screen.height / m_ReferenceResolution.y, 2f);
-            SetScaleFactor(Mathf.Pow(2f, Mathf.Lerp(width, height, m_MatchWidthOrHeight)));
+            float logWidth = Mathf.Log(Screen.width / m_ReferenceResolution.x, 2f);
+            float logHeight = Mathf.Log(Screen.height / m_ReferenceResolution.y, 2f);
+            SetScaleFactor(Mathf.Pow(2f, Mathf.Lerp(logWidth, logHeight, m_MatchWidthOrHeight)));
             SetReferencePixelsPerUnit(m_ReferencePixelsPerUnit);
         }
 
