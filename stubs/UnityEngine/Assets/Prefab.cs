@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
-using UnityEngine.StandIn;
 
 namespace UnityEngine.StandIn
 {
