@@ -49,9 +49,7 @@ namespace UnityEngine.StandIn
                 Component component = go.GetComponent(type) is Component existing && (type == typeof(Transform) || type == typeof(RectTransform) || existing.GetType() == type) ? existing : go.AddComponent(type);
                 foreach (JProperty property in spec.Properties().Where(p => p.Name != "type"))
                 {
-                    JProperty p = property;
-                    GameObject r = root;
-                    fieldSetters.Add(() => SetMember(component, p.Name, p.Value, r));
+                    fieldSetters.Add(() => SetMember(component, property.Name, property.Value, root));
                 }
             }
             foreach (JObject child in (node["children"] as JArray ?? new JArray()).Cast<JObject>())
