@@ -1,6 +1,5 @@
 // The start: boots what the app's first scene would hold, adds the entry component its argument names, runs frames and prints.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using CYDAVIK.Core.Platforms.V1;
 using CYDAVIK.Core.V1.Scenes;
 using CYDAVIK.Core.V1.Settings;

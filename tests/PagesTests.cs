@@ -17,7 +17,6 @@ using Newtonsoft.Json.Linq;
 using Server;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
