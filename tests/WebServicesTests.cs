@@ -35,7 +35,7 @@ public class WebServicesTests : HostTest
     {
         Player.RunUntil(() => WebServicesWrapper.instance.resourceEnumerateData != null, 10);
         WebServicesWrapper wrapper = WebServicesWrapper.instance;
-        string root = (string)JObject.Parse(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "WebServicesSettings.json")))["root_url"];
+        string root = (string)JObject.Parse(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, WebServicesWrapper.SETTINGS_FILE)))["root_url"];
         Assert.Equal(root + "cdn/", wrapper.GetDomainWithKey(WebServicesWrapper.DomainKey.CdnContentRootUrl));
         Assert.Equal("https://www.dalnetia.com/", wrapper.GetDomainWithKey(WebServicesWrapper.DomainKey.SiteRootUrl));
         var prompt = wrapper.resourceEnumerateData.m_actionData.killSwitchData.informative.Single();
