@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using Xunit;
 
-public class FirstScriptsTests : HostTest
+public class DeviceAndSmallScriptsTests : HostTest
 {
     [Fact]
     public void DisplaySizeLabelsTellTabletFromPhone()
